@@ -1,0 +1,90 @@
+using System;
+using System.Linq;
+using UniRx;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the shared tooltip while the pointer is over this slot and keeps it in step with the
+/// equipment list until the pointer leaves.
+/// </summary>
+public class HoverItemDescription : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+{
+	[SerializeField]
+	private CanvasScaler canvasScaler;
+
+	[SerializeField]
+	private ItemManager itemManager;
+
+	private ItemDescription itemDescription;
+
+	private IDisposable disposable;
+
+	private void Start()
+	{
+		// The tooltip is found by tag once, so exactly one tagged object must be present when this
+		// starts.
+		itemDescription = GameObject.FindGameObjectWithTag(Constants.CGameObjectTag.ItemDescription.ToString()).GetComponent<ItemDescription>();
+		itemDescription.canvasGroup.FadeOut(0f);
+	}
+
+	public void OnPointerEnter(PointerEventData eventData)
+	{
+		// Only a direct active child tagged as an item counts; an empty slot shows no tooltip.
+		GameObject item = gameObject.GetChildren(false).FirstOrDefault((GameObject a) => a.gameObject.tag == Constants.CGameObjectTag.Item.ToString());
+		if (!(item != null))
+		{
+			return;
+		}
+		// Each enter makes a new subscription, and only the newest is kept in the field, so exit
+		// must dispose it before the next enter.
+		disposable = itemManager.RPEquipmentItemList.ObserveReplace().Subscribe(delegate(CollectionReplaceEvent<Item> value)
+		{
+			Item hoveredItem = GetItem(item);
+			// A replacement anywhere in the list redraws this slot's item; clearing the hovered
+			// item hides the tooltip and stops listening.
+			if (value.NewValue != null)
+			{
+				SetItemDescription(hoveredItem);
+			}
+			else if (hoveredItem == value.OldValue)
+			{
+				itemDescription.canvasGroup.FadeOut(0.2f);
+				disposable?.Dispose();
+			}
+		}).AddTo(base.gameObject);
+		Item currentItem = GetItem(item);
+		SetItemDescription(currentItem);
+		itemDescription.canvasGroup.FadeIn(0.2f);
+		// Offsets are in reference pixels, so they are scaled by screen width; for example, a 1920
+		// screen with a 960 reference doubles the 180 and 250 offsets.
+		float scale = (float)Screen.width / canvasScaler.referenceResolution.x;
+		// Slots on the left half put the tooltip to their right and the rest to their left,
+		// keeping it on screen.
+		if (base.transform.position.x < canvasScaler.referenceResolution.x / 2f)
+		{
+			((Component)itemDescription).transform.position = new Vector2(base.transform.position.x + 180f * scale, base.transform.position.y + 250f * scale);
+		}
+		else
+		{
+			((Component)itemDescription).transform.position = new Vector2(base.transform.position.x - 180f * scale, base.transform.position.y + 250f * scale);
+		}
+	}
+
+	public void OnPointerExit(PointerEventData eventData)
+	{
+		itemDescription.canvasGroup.FadeOut(0.2f);
+		disposable?.Dispose();
+	}
+
+	private Item GetItem(GameObject obj)
+	{
+		return obj.GetComponent<ItemObj>().item;
+	}
+
+	private void SetItemDescription(Item item)
+	{
+		itemDescription.SetDescription(item);
+	}
+}

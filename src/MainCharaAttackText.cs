@@ -1,0 +1,28 @@
+using System;
+using TMPro;
+using UniRx;
+using UnityEngine;
+
+[RequireComponent(typeof(TextMeshProUGUI))]
+public class MainCharaAttackText : MonoBehaviour
+{
+	[SerializeField]
+	private MainCharaStatusManager mainCharaStatusManager;
+
+	private TextMeshProUGUI Text_attack;
+
+	private void Awake()
+	{
+		Text_attack = GetComponent<TextMeshProUGUI>();
+	}
+
+	private void Start()
+	{
+		// The label is read once, so a later language change is not shown.
+		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Attack);
+		((IObservable<int>)((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPAttack).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int attack)
+		{
+			((TMP_Text)Text_attack).text = $"{translationUICommonWord}: {attack}";
+		})).AddTo(((Component)this).gameObject);
+	}
+}

@@ -1,0 +1,28 @@
+using System;
+using TMPro;
+using UniRx;
+using UnityEngine;
+
+[RequireComponent(typeof(TextMeshProUGUI))]
+public class MainCharaNeedLevelUpExpText : MonoBehaviour
+{
+	[SerializeField]
+	private MainCharaStatusManager mainCharaStatusManager;
+
+	private TextMeshProUGUI Text_Exp;
+
+	private void Awake()
+	{
+		Text_Exp = GetComponent<TextMeshProUGUI>();
+	}
+
+	private void Start()
+	{
+		// The label is read once, so a later language change is not shown.
+		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.LevelUp);
+		((IObservable<int>)((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPNeedLevelUpExp).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int exp)
+		{
+			((TMP_Text)Text_Exp).text = $"{translationUICommonWord}: {exp}";
+		})).AddTo(((Component)this).gameObject);
+	}
+}

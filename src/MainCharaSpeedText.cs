@@ -1,0 +1,28 @@
+using System;
+using TMPro;
+using UniRx;
+using UnityEngine;
+
+[RequireComponent(typeof(TextMeshProUGUI))]
+public class MainCharaSpeedText : MonoBehaviour
+{
+	[SerializeField]
+	private MainCharaStatusManager mainCharaStatusManager;
+
+	private TextMeshProUGUI Text_speed;
+
+	private void Awake()
+	{
+		Text_speed = GetComponent<TextMeshProUGUI>();
+	}
+
+	private void Start()
+	{
+		// The label is read once, so a later language change is not shown.
+		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Speed);
+		((IObservable<int>)((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPSpeed).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int level)
+		{
+			((TMP_Text)Text_speed).text = $"{translationUICommonWord}: {level}";
+		})).AddTo(((Component)this).gameObject);
+	}
+}
