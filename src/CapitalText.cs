@@ -14,9 +14,9 @@ public class CapitalText : MonoBehaviour
 	private void Start()
 	{
 		Text_Capital = GetComponent<TextMeshProUGUI>();
-		((IObservable<int>)((IObservable<int>)((IReadOnlyReactiveProperty<int>)capitalManager.RPCapital).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int value)
+		((IObservable<int>)((IReadOnlyReactiveProperty<int>)capitalManager.RPCapital).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int value)
 		{
 			((TMP_Text)Text_Capital).text = value.ToString("N0") + " G";
-		})).AddTo(((Component)this).gameObject);
+		}).AddTo(((Component)this).gameObject);
 	}
 }

@@ -15,7 +15,7 @@ public class DateTimeText : MonoBehaviour
 	private void Start()
 	{
 		Text_DateTime = GetComponent<TextMeshProUGUI>();
-		((IObservable<DateTime>)((IObservable<DateTime>)((IReadOnlyReactiveProperty<DateTime>)dateTimeManager.RPDateTime).ObserveEveryValueChanged((IReadOnlyReactiveProperty<DateTime> a) => a.Value)).Subscribe((Action<DateTime>)delegate(DateTime value)
+		((IObservable<DateTime>)((IReadOnlyReactiveProperty<DateTime>)dateTimeManager.RPDateTime).ObserveEveryValueChanged((IReadOnlyReactiveProperty<DateTime> a) => a.Value)).Subscribe((Action<DateTime>)delegate(DateTime value)
 		{
 			switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
 			{
@@ -43,6 +43,6 @@ public class DateTimeText : MonoBehaviour
 				((TMP_Text)Text_DateTime).text = value.ToString("yy年MM月dd日 HH:mm");
 				break;
 			}
-		})).AddTo(((Component)this).gameObject);
+		}).AddTo(((Component)this).gameObject);
 	}
 }

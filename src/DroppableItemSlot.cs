@@ -144,7 +144,7 @@ public class DroppableItemSlot : MonoBehaviour
                 }
 
                 //所持品枠の時
-                if (itemSlot.CItemSlot == Constants.CItemSlot.INVENTORY)
+                if (itemSlot.CItemSlot == Constants.CItemSlot.SELL)
                 {
                     //ドロップ可能判定をtrue
                     SetCanDropItem(true);

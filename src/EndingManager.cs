@@ -1,6 +1,5 @@
 using UnityEngine;
 using TMPro;
-using Landenia.AudioFader;
 using UniRx;
 
 /// <summary>

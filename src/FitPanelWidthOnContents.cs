@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Constants;
 using Cysharp.Threading.Tasks;
-using CALNORENUnityEngine;
 
 public class FitPanelWidthOnContents : MonoBehaviour
 {

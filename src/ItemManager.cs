@@ -54,12 +54,12 @@ public class ItemManager : MonoBehaviour
             this.rpEquipmentItemList.Add(null);
         }
         itemList = LoadCSVUtils.LoadItemList();
-        // Each time the dungeon state becomes OPEN, every obtained item is copied into the sale
+        // Each time the dungeon state becomes None, every obtained item is copied into the sale
         // list, up to the cap.
         dungeonManager.RPDungeonState
             .ObserveEveryValueChanged(a => a.Value)
             .Subscribe(dungeonState => {
-                if (dungeonState == CDungeonState.OPEN)
+                if (dungeonState == CDungeonState.None)
                 {
                     dungeonManager.RPObtainedItems.ToList().ForEach(a => {
                         a = CreateItemInstance(a);
@@ -357,7 +357,7 @@ public class ItemManager : MonoBehaviour
     {
         List<Item> newItemList = new List<Item>();
         items.ForEach(item => {
-            if (item.id != 0 && item.TypeName == CTypeName.NONE)
+            if (item.id != 0 && item.TypeName == CTypeName.NotSet)
             {
                 CTypeName cTypeName = itemList.Find(a => a.id == item.id).TypeName;
                 Item _item = item;

@@ -18,13 +18,13 @@ public class MainCharaHPText : MonoBehaviour
 
 	private void Start()
 	{
-		((IObservable<int>)((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPHp).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int hp)
+		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPHp).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int hp)
 		{
 			((TMP_Text)Text_hp).text = $"HP: {hp} / {mainCharaStatusManager.RPMaxHp}";
-		})).AddTo(((Component)this).gameObject);
-		((IObservable<int>)((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPMaxHp).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int maxHp)
+		}).AddTo(((Component)this).gameObject);
+		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPMaxHp).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int maxHp)
 		{
 			((TMP_Text)Text_hp).text = $"HP: {mainCharaStatusManager.RPHp} / {maxHp}";
-		})).AddTo(((Component)this).gameObject);
+		}).AddTo(((Component)this).gameObject);
 	}
 }

@@ -20,9 +20,9 @@ public class MainCharaLevelText : MonoBehaviour
 	{
 		// The label is read once, so a later language change is not shown.
 		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Level);
-		((IObservable<int>)((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPLevel).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int level)
+		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPLevel).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int level)
 		{
 			((TMP_Text)Text_level).text = $"{translationUICommonWord}: {level}";
-		})).AddTo(((Component)this).gameObject);
+		}).AddTo(((Component)this).gameObject);
 	}
 }

@@ -35,7 +35,7 @@ public class MainCharaMovementManager : MonoBehaviour
                 {
                     // Only the first state change after Start reaches here. With dungeon save data
                     // nothing is spawned, and the second subscription never sees this change.
-                    if (!IsInDungeon && dungeonState == Constants.CDungeonState.Start)
+                    if (!IsInDungeon && dungeonState == CDungeonState.Start)
                     {
                         GenerateMainChara(dungeonState);
                     }
@@ -52,11 +52,11 @@ public class MainCharaMovementManager : MonoBehaviour
                 {
                     // Skip(2) drops the initial value and the first change, which the subscription
                     // above owns, so no change is handled twice.
-                    if (dungeonState == Constants.CDungeonState.None)
+                    if (dungeonState == CDungeonState.None)
                     {
                         GenerateMainChara(dungeonState);
                     }
-                    else if (dungeonState == Constants.CDungeonState.Start)
+                    else if (dungeonState == CDungeonState.Start)
                     {
                         GenerateMainChara(dungeonState);
                     }
@@ -68,23 +68,23 @@ public class MainCharaMovementManager : MonoBehaviour
     {
         // メインキャラクター生成
         mainCharaMovement = LeanPool.Spawn(mainChara, new Vector2(0, 0), Quaternion.identity);
-        mainCharaMovement.SetDungeonState(Constants.CDungeonState.None);
+        mainCharaMovement.SetDungeonState(CDungeonState.None);
         mainCharaMovement.SetTargets(route);
         mainCharaMovement.OnTheBed();
     }
 
-    private void GenerateMainChara(Constants.CDungeonState dungeonState)
+    private void GenerateMainChara(CDungeonState dungeonState)
     {
         switch (dungeonState)
         {
-            case Constants.CDungeonState.None:
+            case CDungeonState.None:
                 // メインキャラクター生成
                 mainCharaMovement = LeanPool.Spawn(mainChara, new Vector2(0, 0), Quaternion.identity);
                 mainCharaMovement.SetDungeonState(dungeonState);
                 mainCharaMovement.SetTargets(route);
                 mainCharaMovement.BackHomeToSleep();
                 break;
-            case Constants.CDungeonState.Start:
+            case CDungeonState.Start:
                 // Start spawns nothing. It moves the character spawned earlier on the bed or by a
                 // None change.
                 mainCharaMovement.GoToDungeon();

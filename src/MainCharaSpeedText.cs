@@ -20,9 +20,9 @@ public class MainCharaSpeedText : MonoBehaviour
 	{
 		// The label is read once, so a later language change is not shown.
 		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Speed);
-		((IObservable<int>)((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPSpeed).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int level)
+		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPSpeed).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int level)
 		{
 			((TMP_Text)Text_speed).text = $"{translationUICommonWord}: {level}";
-		})).AddTo(((Component)this).gameObject);
+		}).AddTo(((Component)this).gameObject);
 	}
 }

@@ -36,10 +36,10 @@ public class SaleItemText : MonoBehaviour
 		waterWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Water) ?? "";
 		grassWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Grass) ?? "";
 		attributeWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Attribute) ?? "";
-		((IObservable<int>)((IObservable<int>)((IReadOnlyReactiveProperty<int>)dateTimeManager.RPDateCountFromNewGame).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate
+		((IObservable<int>)((IReadOnlyReactiveProperty<int>)dateTimeManager.RPDateCountFromNewGame).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate
 		{
 			SetSaleItem(GetSaleItem(dateTimeManager.RPDateTime.Value.Day));
-		})).AddTo(((Component)this).gameObject);
+		}).AddTo(((Component)this).gameObject);
 	}
 
 	private void SetSaleItem(string saleItem)

@@ -88,7 +88,7 @@ namespace ObtainedItem
                 return;
             }
 
-            SaveData saveData = SingletonMonoBehaviour<SaveDataLoadingManager>.Instance.GetCurrentDungeonSaveData();
+            Dungeons.SaveData saveData = SingletonMonoBehaviour<SaveDataLoadingManager>.Instance.GetCurrentDungeonSaveData();
             if(saveData == null)
             {
                 return;
@@ -146,7 +146,7 @@ namespace ObtainedItem
             gridLayoutGroup.enabled = enabled;
         }
 
-        private async void LoadSaveData(SaveData saveData)
+        private async void LoadSaveData(Dungeons.SaveData saveData)
         {
             // The async lambdas are not awaited, but each AddItem appends before its first await,
             // so grid order matches the save data.

@@ -1,0 +1,179 @@
+// The stand-in engine's own driver (not a Unity API): the host (example/ and the tests) runs frames
+// and game time with it, presses keys and clicks, says what is under the pointer, keeps prefab
+// templates, sets the save folder and seeds Random. One thread, virtual time: a run repeats exactly.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        /// <summary>What EventSystem.RaycastAll reports as under the pointer.</summary>
+        public static readonly List<GameObject> Hovered = new List<GameObject>();
+
+        private static readonly LoopContext Context = new LoopContext();
+
+        /// <summary>The loop's SynchronizationContext: async void methods resume here, on the loop.</summary>
+        public static SynchronizationContext SynchronizationContext => Context;
+
+        public static void Frame()
+        {
+            SynchronizationContext.SetSynchronizationContext(Context);
+            SceneManager.Update();
+            foreach (var b in Lifecycle.Behaviours.ToList())
+            {
+                if (!b.started && !b.destroyed && b.isActiveAndEnabled && b.gameObject.Lives)
+                {
+                    b.started = true;
+                    Lifecycle.Call(b, "Start");
+                }
+            }
+            Input.BeginFrame();
+            foreach (var b in Lifecycle.Behaviours.ToList())
+            {
+                if (b.started && !b.destroyed && b.isActiveAndEnabled && b.gameObject.Lives)
+                {
+                    Lifecycle.Call(b, "Update");
+                }
+            }
+            Animator.TickAll();
+            UniRx.RxLoop.Tick();
+            Cysharp.Threading.Tasks.UniTaskLoop.Tick();
+            DG.Tweening.TweenLoop.Tick(Time.deltaTime);
+            Context.RunPending();
+            Time.frameCount++;
+        }
+
+        public static void RunFrames(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                Frame();
+            }
+        }
+
+        public static void RunSeconds(float seconds)
+        {
+            float end = Time.time + seconds;
+            while (Time.time < end)
+            {
+                Frame();
+            }
+        }
+
+        /// <summary>Runs frames until the condition holds; false if it still does not after the time given.</summary>
+        public static bool RunUntil(Func<bool> condition, float maxSeconds = 60)
+        {
+            float end = Time.time + maxSeconds;
+            while (!condition())
+            {
+                if (Time.time >= end)
+                {
+                    return false;
+                }
+                Frame();
+            }
+            return true;
+        }
+
+        /// <summary>The key is down in the next frame.</summary>
+        public static void PressKey(KeyCode key) => Input.pressed.Add(key);
+
+        /// <summary>The left mouse button is down in the next frame.</summary>
+        public static void Click() => Input.pressed.Add(KeyCode.Mouse0);
+
+        public static void SetPersistentDataPath(string path)
+        {
+            System.IO.Directory.CreateDirectory(path);
+            Application.persistentDataPath = path;
+        }
+
+        public static void SetSystemLanguage(SystemLanguage language) => Application.systemLanguage = language;
+
+        public static void Seed(int seed) => Random.rng = new System.Random(seed);
+
+        /// <summary>Keeps the object as a template outside the scene, as a prefab asset is.</summary>
+        public static T MakePrefab<T>(T prefab) where T : Object
+        {
+            var go = prefab as GameObject ?? (prefab as Component).gameObject;
+            foreach (var g in go.SelfAndDescendants())
+            {
+                g.isPrefab = true;
+                GameObject.Live.Remove(g);
+            }
+            go.SetActiveSilently(true);
+            return prefab;
+        }
+
+        public static bool IsPrefab(GameObject go) => go.isPrefab;
+
+        /// <summary>Destroys every object and empties every queue: a fresh engine, for the next test.</summary>
+        public static void Reset()
+        {
+            SynchronizationContext.SetSynchronizationContext(Context);
+            foreach (var go in GameObject.Live.Where(g => g.transform.parent == null).ToList())
+            {
+                Object.Destroy(go);
+            }
+            GameObject.Live.Clear();
+            Lifecycle.Behaviours.Clear();
+            SceneManager.Reset();
+            UniRx.RxLoop.Reset();
+            Cysharp.Threading.Tasks.UniTaskLoop.Reset();
+            DG.Tweening.TweenLoop.Reset();
+            Lean.Pool.LeanPool.Reset();
+            Context.Clear();
+            Hovered.Clear();
+            Input.pressed.Clear();
+            Input.down.Clear();
+            Debug.Messages.Clear();
+            Time.frameCount = 0;
+            Seed(0);
+        }
+
+        private sealed class LoopContext : SynchronizationContext
+        {
+            private readonly Queue<(SendOrPostCallback, object)> queue = new Queue<(SendOrPostCallback, object)>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                lock (queue)
+                {
+                    queue.Enqueue((d, state));
+                }
+            }
+
+            public override void Send(SendOrPostCallback d, object state) => d(state);
+
+            public override SynchronizationContext CreateCopy() => this;
+
+            internal void RunPending()
+            {
+                while (true)
+                {
+                    (SendOrPostCallback d, object state) item;
+                    lock (queue)
+                    {
+                        if (queue.Count == 0)
+                        {
+                            return;
+                        }
+                        item = queue.Dequeue();
+                    }
+                    item.d(item.state);
+                }
+            }
+
+            internal void Clear()
+            {
+                lock (queue)
+                {
+                    queue.Clear();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The two TextMeshPro example pieces (jobs 25 and 26).</summary>
+public class LibraryPiecesTests
+{
+    [Fact]
+    public void PhoneNumberValidatorFormatsTypedDigits()
+    {
+        var validator = ScriptableObject.CreateInstance<TMP_PhoneNumberValidator>();
+        string text = "";
+        int pos = 0;
+        foreach (char ch in "12a34567890")
+        {
+            validator.Validate(ref text, ref pos, ch);
+        }
+
+        Assert.Equal("(123) 456-7890", text);
+        Assert.Equal((char)0, validator.Validate(ref text, ref pos, 'x'));
+    }
+
+    [Fact]
+    public void DropdownSampleReportsValuesOrAsksForASelection()
+    {
+        Host.Reset();
+        var go = new GameObject("DropdownSample");
+        var sample = go.AddComponent<DropdownSample>();
+        var label = new GameObject("Text").AddComponent<TextMeshProUGUI>();
+        var plain = new GameObject("Dropdown").AddComponent<TMP_Dropdown>();
+        var withPlaceholder = new GameObject("DropdownWithPlaceholder").AddComponent<TMP_Dropdown>();
+        void Set(string field, object value) => typeof(DropdownSample).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sample, value);
+        Set("text", label);
+        Set("dropdownWithoutPlaceholder", plain);
+        Set("dropdownWithPlaceholder", withPlaceholder);
+
+        withPlaceholder.value = -1;
+        sample.OnButtonClick();
+        Assert.Equal("Error: Please make a selection", label.text);
+
+        plain.value = 2;
+        withPlaceholder.value = 1;
+        sample.OnButtonClick();
+        Assert.Equal("Selected values:\n2 - 1", label.text);
+    }
+}
