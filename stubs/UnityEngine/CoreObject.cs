@@ -22,7 +22,7 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        public string name { get; set; }
+        public virtual string name { get; set; }
 
         public static bool operator ==(Object x, Object y)
         {
@@ -186,7 +186,6 @@ namespace UnityEngine
             }
             var component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
-            component.name = name;
             components.Add(component);
             if (Lives && activeInHierarchy && component is Behaviour)
             {
@@ -327,6 +326,18 @@ namespace UnityEngine
         {
             get => owner;
             internal set => owner = value;
+        }
+
+        public override string name
+        {
+            get => owner?.name;
+            set
+            {
+                if (owner != null)
+                {
+                    owner.name = value;
+                }
+            }
         }
 
         public Transform transform => owner.transform;
@@ -539,7 +550,6 @@ namespace UnityEngine
                 }
                 var copy = (Component)Activator.CreateInstance(c.GetType());
                 copy.gameObject = go;
-                copy.name = go.name;
                 go.components.Add(copy);
                 map[c] = copy;
             }
@@ -568,7 +578,15 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
-                    if (f.IsInitOnly || f.IsNotSerialized || !(stub || serialized) || f.FieldType.IsPointer || IsEvent(f.FieldType))
+                    if (IsEvent(f.FieldType))
+                    {
+                        if ((from as Component)?.gameObject.isPrefab == true)
+                        {
+                            CopyListeners(f.GetValue(from), f.GetValue(to), map);
+                        }
+                        continue;
+                    }
+                    if (f.IsInitOnly || f.IsNotSerialized || !(stub || serialized) || f.FieldType.IsPointer)
                     {
                         continue;
                     }
@@ -577,7 +595,26 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A clone's events start with no listeners added at run time.</summary>
+        /// <summary>
+        /// A prefab's listeners are the editor's (persistent) ones, and its clones get them, aimed at
+        /// the clone's own parts; a clone of a scene object starts with none.
+        /// </summary>
+        private static void CopyListeners(object fromEvent, object toEvent, Dictionary<Object, Object> map)
+        {
+            var field = fromEvent?.GetType().BaseType?.GetField("listeners", BindingFlags.Instance | BindingFlags.NonPublic)
+                ?? fromEvent?.GetType().GetField("listeners", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (field == null || toEvent == null)
+            {
+                return;
+            }
+            var target = (IList)field.GetValue(toEvent);
+            foreach (Delegate d in (IList)field.GetValue(fromEvent))
+            {
+                target.Add(d.Target is Object o && map.TryGetValue(o, out var mapped) ? Delegate.CreateDelegate(d.GetType(), mapped, d.Method) : d);
+            }
+        }
+
+        /// <summary>Events and delegates are not copied as values.</summary>
         private static bool IsEvent(Type type)
         {
             for (; type != null; type = type.BaseType)

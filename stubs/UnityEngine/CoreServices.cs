@@ -161,7 +161,7 @@ namespace UnityEngine
         {
             if (value == null)
             {
-                return IsList(type) ? new JsonArray() : type == typeof(string) ? JsonValue.Create("") : IsClass(type) ? ToNode(Activator.CreateInstance(type), type) : null;
+                return IsList(type) ? new JsonArray() : type == typeof(string) ? JsonValue.Create("") : IsClass(type) ? ToNode(NewObject(type), type) : null;
             }
             type = value.GetType();
             if (type.IsEnum)
@@ -227,7 +227,7 @@ namespace UnityEngine
                 }
                 return list;
             }
-            var result = Activator.CreateInstance(type, true);
+            var result = NewObject(type);
             var obj = node.AsObject();
             foreach (var f in SerializedFields(type))
             {
@@ -238,6 +238,9 @@ namespace UnityEngine
             }
             return result;
         }
+
+        // Like Unity, a class without a parameterless constructor is made without running one.
+        private static object NewObject(Type type) => type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 
         private static bool IsList(Type type) => type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>));
 

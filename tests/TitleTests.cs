@@ -1,0 +1,112 @@
+using System;
+using Constants;
+using Steamworks;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The Title scene and the start of a game (jobs 1, 2, 3, 5 and 6).</summary>
+public class TitleTests
+{
+    [Fact]
+    public void TitlePlaysItsMusicAtTheSavedVolumesAndWindow()
+    {
+        Play.Fresh();
+        SettingSaveUtils.SetBGMVolume(0.3f);
+        SettingSaveUtils.SetSEVolume(0.7f);
+        SettingSaveUtils.SetWindowSize(CWindowSize.Size_1920_1080);
+        var title = Play.Title();
+
+        Assert.Equal(KanKikuchi.AudioManager.BGMPath.NATSUYASUMINOTANKEN, Scenes.Bgm.CurrentPath);
+        Assert.Equal(0.3f, Scenes.Bgm.BaseVolume);
+        Assert.Equal(0.7f, Scenes.Se.BaseVolume);
+        Assert.Equal(1920, Screen.width);
+        Assert.Contains(Application.version, title.VersionLabel.text);
+        Assert.False(title.ContinueButton.interactable);
+    }
+
+    [Fact]
+    public void LanguageChangeRelabelsSwapsFontsAndIsSaved()
+    {
+        Play.Fresh();
+        var title = Play.Title();
+        title.LanguageDropdown.value = (int)CLanguage.JA;
+        Host.RunFrames(2);
+
+        Assert.Equal("ふたりの道具屋", title.TitleLabel.text);
+        Assert.StartsWith("JA", title.TitleLabel.font.name);
+        Assert.Equal(CLanguage.JA, SettingSaveUtils.GetLanguage());
+        Assert.False(string.IsNullOrEmpty(title.QuitDescription.text));
+    }
+
+    [Fact]
+    public void VolumeSlidersSaveApplyAndShowTheValue()
+    {
+        Play.Fresh();
+        var title = Play.Title();
+        title.BgmSlider.value = 0.456f;
+        title.SeSlider.value = 0.2f;
+        Host.RunFrames(2);
+
+        Assert.Equal("46/100", title.BgmValueLabel.text);
+        Assert.Equal("20/100", title.SeValueLabel.text);
+        Assert.Equal(0.456f, SettingSaveUtils.GetBGMVolume());
+        Assert.Equal(0.456f, Scenes.Bgm.BaseVolume);
+        Assert.Equal(0.2f, Scenes.Se.BaseVolume);
+    }
+
+    [Fact]
+    public void NewGameReachesTheGameSceneAsANewGame()
+    {
+        Play.Fresh();
+        var game = Play.NewGame();
+
+        Assert.Equal(nameof(CScene.Game), SceneManager.GetActiveScene().name);
+        Assert.True(SaveDataLoadingManager.Instance.isNewGame);
+        Assert.Contains(CGameState.Introducing, game.GameManager.RPCGameStates);
+    }
+
+    [Fact]
+    public void CostumePanelShowsOnlyWhenOwnedAndTheChoiceReachesTheSister()
+    {
+        Play.Fresh();
+        Assert.Equal(0f, Play.Title().DlcPanel.alpha);
+
+        var addOn = new AppId_t(2222230);
+        SteamApps.SetDlcOwnedForTests(addOn, true);
+        try
+        {
+            Play.Fresh();
+            var title = Play.Title();
+            Assert.Equal(1f, title.DlcPanel.alpha);
+            title.DlcCostumeButton.onClick.Invoke();
+            var game = Play.NewGame();
+
+            Assert.Same(game.SisterDlcController, game.SisterAnimator.runtimeAnimatorController);
+            Assert.Same(game.SisterDlcSprite, game.SisterImage.sprite);
+        }
+        finally
+        {
+            SteamApps.SetDlcOwnedForTests(addOn, false);
+        }
+    }
+
+    [Fact]
+    public void TimeWaitsForTheLastIntroLineAndTheHelp()
+    {
+        Play.Fresh();
+        var game = Play.NewGame();
+        string start = game.DateLabel.text;
+        Host.RunSeconds(5);
+        Assert.Equal(start, game.DateLabel.text);
+
+        Play.ReadIntro(game);
+        Assert.Contains(CGameState.Help, game.GameManager.RPCGameStates);
+        Host.RunSeconds(5);
+        Assert.Equal(start, game.DateLabel.text);
+
+        game.HelpCloseButton.onClick.Invoke();
+        Host.RunSeconds(5);
+        Assert.NotEqual(start, game.DateLabel.text);
+    }
+}
