@@ -38,5 +38,7 @@ public static partial class Program
             capital = game.CapitalLabel.text;
             Console.WriteLine($"[Day] {game.DateLabel.text}  capital {capital}{change}  {game.RentLabel.text}");
         }
+
+        PlayItems(game);
     }
 }
