@@ -40,5 +40,7 @@ public static partial class Program
         }
 
         PlayItems(game);
+        PlayDungeons(game);
+        PlaySave(game);
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -88,15 +87,16 @@ public class SaveDataList : MonoBehaviour
 
     /// <summary>
     /// Writes what each manager restores from in its "not a new game" branch, and the
-    /// unfinished dungeon run, or none, which reads back as null.
+    /// unfinished dungeon run, or none, which reads back as null. Empty item slots (null) are
+    /// written by JsonUtility as items with id 0, which ItemManager skips when loading.
     /// </summary>
     private void Save(int saveDataId)
     {
         SaveData saveData = new SaveData(
             saveDataId,
             itemManager.RPSellItemList.ToList(),
-            ToSaveItems(itemManager.RPPendingItemList),
-            ToSaveItems(itemManager.RPEquipmentItemList),
+            itemManager.RPPendingItemList.ToList(),
+            itemManager.RPEquipmentItemList.ToList(),
             capitalManager.RPCapital.Value,
             dateTimeManager.RPDateTime.Value.ToString("s"),
             mainCharaStatusManager.RPLevel.Value,
@@ -131,14 +131,6 @@ public class SaveDataList : MonoBehaviour
         SEController.SAVE();
         completedSaveText.SetText(saveDataId);
         LoadSaveDataList();
-    }
-
-    /// <summary>
-    /// Empty slots (null) are written as id 0, which ItemManager skips when loading.
-    /// </summary>
-    private List<Item> ToSaveItems(IEnumerable<Item> items)
-    {
-        return items.Select(a => a ?? new Item(0, default, "", "", 0, 0, 0, 0, 0, default, default, 0, "")).ToList();
     }
 
     /// <summary>

@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Constants;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Jobs 17-21 through the Game scene as the start builds it: the dungeon menu, the release
+/// dialogue, exploration, battle and the end of a run.
+/// </summary>
+public class DungeonsTests
+{
+    private static GameScene OpenMenu()
+    {
+        var g = Play.Shop();
+        g.DungeonButtonClick.onClick.Invoke();
+        Host.RunSeconds(0.5f);
+        return g;
+    }
+
+    private static void Click(Component c)
+    {
+        c.GetComponent<Button>().onClick.Invoke();
+        Host.RunSeconds(0.5f);
+    }
+
+    private static string[] Names(GameScene g) => g.DungeonNameLabels.Select(l => l.text).ToArray();
+
+    private static List<int> Ids(IEnumerable<Item> items) => items.Select(i => i.id).ToList();
+
+    /// <summary>Runs frames until done (calling watch before each), reading the clear dialogue on.</summary>
+    private static void Until(GameScene g, Func<bool> done, Action watch = null)
+    {
+        Assert.True(Host.RunUntil(() =>
+        {
+            watch?.Invoke();
+            if (g.GameManager.RPCGameStates.Contains(CGameState.DungeonClearSerif) && Time.frameCount % 30 == 0)
+            {
+                Host.PressKey(KeyCode.Space);
+            }
+            return done();
+        }, 120));
+    }
+
+    [Fact]
+    public void Job17_MenuPagesAndHoverShowTheDungeons()
+    {
+        Play.Fresh();
+        var g = OpenMenu();
+        Assert.Equal(1f, g.DungeonMenuPanel.GetComponent<CanvasGroup>().alpha);
+        Assert.False(g.GameManager.RPCanStartTime.Value);
+        Assert.Equal(new[] { "Starting Meadow", "Whispering Forest" }, Names(g));
+
+        g.DungeonNameButtons[1].OnPointerEnter(null);
+        Host.RunFrames(2);
+        Assert.True(g.DungeonCursors[1].enabled);
+        Assert.False(g.DungeonCursors[0].enabled);
+        Assert.Equal("A deep forest where the trees whisper.", g.DungeonInfoLabel.text);
+        Assert.Equal("Herb, Iron Spear, Cloth Armor, Short Bow", g.DungeonItemsLabel.text);
+        Assert.Equal("bg_forest", g.DungeonImage.sprite.name);
+        Assert.Contains("SE/touch_menu", Scenes.Se.Played);
+
+        Click(g.DungeonPageButtons[1]);
+        Assert.Equal(new[] { "Locked", "Locked" }, Names(g));
+        Assert.Equal(0.5f, g.DungeonNameLabels[0].color.r);
+        Assert.True(g.DungeonCursors[0].enabled);
+        Assert.Equal("A dark cave guarded by golems.", g.DungeonInfoLabel.text);
+    }
+
+    [Fact]
+    public void Job18_PayingThePriceReleasesTheDungeon()
+    {
+        Play.Fresh();
+        var g = OpenMenu();
+        Click(g.DungeonPageButtons[1]);
+        Click(g.DungeonNameButtons[0]);
+        Assert.True(g.ReleasePanel.gameObject.activeSelf);
+        Assert.Equal("Caro", g.ReleaseTalker.text);
+        Assert.Equal("Unlock Dim Cave for 500 G?", g.ReleaseContent.text);
+
+        var capital = g.CapitalManager.RPCapital.Value;
+        Click(g.ReleaseActionButton);
+        Assert.Equal(capital - 500, g.CapitalManager.RPCapital.Value);
+        Assert.Equal("Unlocked!", g.ReleaseContent.text);
+        Assert.Contains(3, g.DungeonManager.RPReleasedDungeonIds);
+
+        Host.PressKey(KeyCode.Space);
+        Host.RunSeconds(0.5f);
+        Assert.False(g.ReleasePanel.gameObject.activeSelf);
+        Assert.Equal(1f, g.DungeonMenuPanel.GetComponent<CanvasGroup>().alpha);
+        Assert.Equal(new[] { "Dim Cave", "Locked" }, Names(g));
+    }
+
+    [Fact]
+    public void Release_TooLittleMoneyRefusesAndCancelReturns()
+    {
+        Play.Fresh();
+        var g = OpenMenu();
+        Click(g.DungeonPageButtons[1]);
+        Click(g.DungeonNameButtons[1]);
+        Assert.Equal("Unlock Flame Volcano for 3000 G?", g.ReleaseContent.text);
+        var capital = g.CapitalManager.RPCapital.Value;
+        Click(g.ReleaseActionButton);
+        Assert.Equal("Not enough money...", g.ReleaseContent.text);
+        Assert.Equal(capital, g.CapitalManager.RPCapital.Value);
+        Host.PressKey(KeyCode.Return);
+        Host.RunSeconds(0.5f);
+        Assert.Equal("Locked", g.DungeonNameLabels[1].text);
+
+        Click(g.DungeonNameButtons[1]);
+        Click(g.ReleaseCancelButton);
+        Assert.False(g.ReleasePanel.gameObject.activeSelf);
+        Assert.Equal(1f, g.DungeonMenuPanel.GetComponent<CanvasGroup>().alpha);
+        Assert.Empty(g.DungeonManager.RPReleasedDungeonIds);
+        Assert.Contains(CGameState.SelectingDungeon, g.GameManager.RPCGameStates);
+    }
+
+    [Fact]
+    public void Job19_ExplorationWalksTheRoundsToTheBoss()
+    {
+        Play.Fresh();
+        var g = OpenMenu();
+        g.MainCharaStatusManager.SetExp(400);
+        var hero = Scenes.Get<MainCharaMovement>(g.MainCharaMovementManager, "mainCharaMovement");
+        Assert.Equal(g.HeroRoute[0].transform.position, hero.transform.position);
+        Click(g.DungeonNameButtons[1]);
+
+        var rounds = new HashSet<string>();
+        var monsters = new HashSet<string>();
+        var alert = false;
+        Until(g, () => g.DungeonManager.RPRound.Value == 4 && g.BattleManager.RPBattleState.Value == CBattleState.Start, () =>
+        {
+            if (g.RoundLabel.enabled) rounds.Add(g.RoundLabel.text);
+            if (g.EnemyRenderer.enabled) monsters.Add(g.DungeonManager.RPMonster.Value.monsterName);
+            alert |= g.BossAlertRenderer.enabled;
+        });
+
+        Assert.False(hero.gameObject.activeSelf);
+        Assert.True(g.DungeonBackgroundRenderer.enabled);
+        Assert.Equal("bg_forest", g.DungeonBackgroundRenderer.sprite.name);
+        Assert.Equal(new[] { "2/3", "3/3" }, rounds.OrderBy(r => r));
+        Assert.Subset(new HashSet<string> { "Mushroom", "Goblin", "Bat", "Treant" }, monsters);
+        Assert.Equal("Treant", g.DungeonManager.RPMonster.Value.monsterName);
+        Assert.True(alert);
+        Assert.Equal(3, Scenes.Se.Played.Count(p => p == "SE/boss_round"));
+        Assert.Equal("BGM/boss", Scenes.Bgm.CurrentPath);
+    }
+
+    [Fact]
+    public void Job20_FasterSideActsFirstAndDamageFollowsTheCalculator()
+    {
+        Play.Fresh();
+        var g = OpenMenu();
+        var sword = LoadCSVUtils.LoadItemList().Find(i => i.id == 1);
+        g.ItemManager.ChangeItem(CItemSlot.EQUIPMENT, sword, 1);
+        Click(g.DungeonNameButtons[0]);
+        var effects = new HashSet<string>();
+        Until(g, () => g.BattleManager.RPBattleState.Value is CBattleState.AllyTurn or CBattleState.EnemyTurn);
+
+        var monster = g.DungeonManager.RPMonster.Value;
+        var status = g.MainCharaStatusManager;
+        var first = status.RPSpeed.Value >= monster.speed ? CBattleState.AllyTurn : CBattleState.EnemyTurn;
+        Assert.Equal(first, g.BattleManager.RPBattleState.Value);
+        Assert.Equal(9, sword.availableCount);
+
+        Until(g, () => g.BattleManager.RPBattleState.Value == CBattleState.AllyTurn && g.DamageLabel.enabled,
+            () => effects.Add(g.AllyAttackEffect.GetComponent<Animator>().CurrentState));
+        var damage = int.Parse(g.DamageLabel.text);
+        var spread = status.RPAttack.Value - monster.defense;
+        Assert.InRange(damage, (int)(spread * 0.9f), (int)(spread * 1.1f));
+        Assert.Equal(Math.Max(0, monster.hp - damage), g.DungeonManager.RPMonsterHp.Value);
+        Assert.Equal($"{g.DungeonManager.RPMonsterHp.Value} / {monster.hp}", g.EnemyHpLabel.text);
+        Assert.Equal($"{status.RPHp.Value} / 30", g.AllyHpLabel.text);
+        Assert.Contains("SwordAttack", effects);
+        Assert.Contains("SE/sword_attack", Scenes.Se.Played);
+
+        var exp = "";
+        Until(g, () => g.DungeonManager.RPRound.Value == 2, () => exp = g.ExpLabel.enabled ? g.ExpLabel.text : exp);
+        Assert.Equal($"+{monster.exp}EXP", exp);
+        Assert.Equal(monster.exp, status.RPExp.Value);
+        var drop = LoadCSVUtils.LoadDungeonAppearanceList().Where(a => a.monsterId == monster.id && a.dungeonId == 1).Single().dropItemId;
+        Assert.InRange(g.DungeonManager.RPObtainedItems.Count, 1, 3);
+        Assert.All(g.DungeonManager.RPObtainedItems, i => Assert.Equal(drop, i.id));
+        Host.RunSeconds(3f);
+        Assert.Equal(g.DungeonManager.RPObtainedItems.Count, g.ObtainedItemList.transform.childCount);
+    }
+
+    [Fact]
+    public void Job21_BeatingTheBossClearsTheDungeonAndBringsTheDropsHome()
+    {
+        Play.Fresh();
+        var g = OpenMenu();
+        Click(g.DungeonNameButtons[0]);
+        var lines = new List<string>();
+        var levelUp = false;
+        Action watch = () =>
+        {
+            if (g.GameManager.RPCGameStates.Contains(CGameState.DungeonClearSerif)) lines.Add(g.ContentLabel.text);
+            levelUp |= g.LevelUpLabel.enabled;
+        };
+        Until(g, () => g.MainCharaStatusManager.RPLevel.Value == 2, watch);
+        Host.RunFrames(12);
+        Assert.Equal(36, g.MainCharaStatusManager.RPHp.Value);
+
+        Until(g, () => g.DungeonManager.RPDungeonState.Value == CDungeonState.None, watch);
+        Host.RunFrames(2);
+        Assert.Contains(1, g.DungeonManager.RPClearedDungeonIds);
+        Assert.Contains("Cleared the meadow!", lines);
+        Assert.True(levelUp);
+        Assert.Equal(1, g.DungeonManager.RPObtainedItems.Last().id);
+        Assert.Equal(Ids(g.DungeonManager.RPObtainedItems), Ids(g.ItemManager.RPSellItemList));
+        Assert.Equal("BGM/natsuyasuminotanken", Scenes.Bgm.CurrentPath);
+
+        Until(g, () => !g.GameManager.RPCGameStates.Contains(CGameState.GoingHome));
+        var hero = Scenes.Get<MainCharaMovement>(g.MainCharaMovementManager, "mainCharaMovement");
+        Assert.Equal(g.HeroRoute[0].transform.position, hero.transform.position);
+        Assert.Equal("Dungeons", g.DungeonButtonLabel.text);
+        Assert.True(g.DungeonClearLabels[0].enabled);
+        Assert.False(g.DungeonClearLabels[1].enabled);
+    }
+
+    [Fact]
+    public void Defeat_LosesTheRunsItemsAndHpRecoversAtHome()
+    {
+        Play.Fresh();
+        var g = OpenMenu();
+        Click(g.DungeonNameButtons[0]);
+        Until(g, () => g.DungeonManager.RPRound.Value == 2 && g.DungeonManager.RPDungeonState.Value == CDungeonState.Walk);
+        Assert.NotEmpty(g.DungeonManager.RPObtainedItems);
+        g.MainCharaStatusManager.SetHP(1);
+
+        var dying = false;
+        Until(g, () => g.DungeonManager.RPDungeonState.Value == CDungeonState.None,
+            () => dying |= g.DungeonButtonLabel.text == "Dying" && g.DungeonButtonImage.sprite == g.DyingSprite);
+        Host.RunFrames(2);
+        Assert.True(dying);
+        Assert.Empty(g.DungeonManager.RPObtainedItems);
+        Assert.Empty(g.ItemManager.RPSellItemList);
+        Assert.Empty(g.DungeonManager.RPClearedDungeonIds);
+        Assert.Equal(0, g.MainCharaStatusManager.RPHp.Value);
+        Host.RunSeconds(2f);
+        Assert.InRange(g.MainCharaStatusManager.RPHp.Value, 3, 30);
+    }
+
+    [Fact]
+    public void ReturnButton_BringsTheHeroHomeWithTheRunsItems()
+    {
+        Play.Fresh();
+        var g = OpenMenu();
+        Click(g.DungeonNameButtons[0]);
+        Until(g, () => g.DungeonManager.RPRound.Value == 2 && g.DungeonManager.RPDungeonState.Value == CDungeonState.Walk);
+        var ids = Ids(g.DungeonManager.RPObtainedItems);
+
+        g.DungeonButtonClick.onClick.Invoke();
+        Host.Frame();
+        Assert.Equal("Returning", g.DungeonButtonLabel.text);
+        Assert.Equal(CDungeonState.Suspension, g.DungeonManager.RPDungeonState.Value);
+        Until(g, () => g.DungeonManager.RPDungeonState.Value == CDungeonState.None);
+        Host.RunFrames(2);
+        Assert.Equal(ids, Ids(g.ItemManager.RPSellItemList));
+        Assert.Empty(g.DungeonManager.RPClearedDungeonIds);
+    }
+}
