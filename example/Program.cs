@@ -39,8 +39,10 @@ public static partial class Program
             Console.WriteLine($"[Day] {game.DateLabel.text}  capital {capital}{change}  {game.RentLabel.text}");
         }
 
+        PlayShop(game);
         PlayItems(game);
         PlayDungeons(game);
         PlaySave(game);
+        PlayGameOver(Scenes.Current);
     }
 }
