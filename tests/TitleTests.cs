@@ -99,6 +99,14 @@ public class TitleTests
         string start = game.DateLabel.text;
         Host.RunSeconds(5);
         Assert.Equal(start, game.DateLabel.text);
+        string first = game.ContentLabel.text;
+        Host.Click();
+        Host.RunSeconds(1);
+        Assert.NotEqual(first, game.ContentLabel.text);
+        string second = game.ContentLabel.text;
+        Host.PressKey(KeyCode.Return);
+        Host.RunSeconds(1);
+        Assert.NotEqual(second, game.ContentLabel.text);
 
         Play.ReadIntro(game);
         Assert.Contains(CGameState.Help, game.GameManager.RPCGameStates);

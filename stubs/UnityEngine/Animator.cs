@@ -28,7 +28,6 @@ namespace UnityEngine
         internal AnimatorStateInfo(string stateName) { this.stateName = stateName; }
 
         public int fullPathHash => Animator.StringToHash("Base Layer." + stateName);
-        public int shortNameHash => Animator.StringToHash(stateName);
 
         public bool IsName(string name) => name == stateName || name == "Base Layer." + stateName;
     }
@@ -64,13 +63,6 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) => triggers.Enqueue(name);
-
-        public void ResetTrigger(string name)
-        {
-            var rest = triggers.Where(t => t != name).ToList();
-            triggers.Clear();
-            rest.ForEach(triggers.Enqueue);
-        }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
 

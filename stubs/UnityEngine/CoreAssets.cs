@@ -61,10 +61,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-        }
     }
 
     public class Renderer : Component
@@ -87,12 +83,10 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
     }
 
     public class Canvas : Behaviour
     {
-        public int sortingOrder { get; set; }
     }
 
     public class CanvasGroup : Behaviour

@@ -7,7 +7,6 @@ namespace UnityEngine.Serialization
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class FormerlySerializedAsAttribute : Attribute
     {
-        public FormerlySerializedAsAttribute(string oldName) { }
     }
 }
 
@@ -16,6 +15,5 @@ namespace UnityEngine.Scripting.APIUpdating
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Enum | AttributeTargets.Interface | AttributeTargets.Delegate)]
     public sealed class MovedFromAttribute : Attribute
     {
-        public MovedFromAttribute(string sourceNamespace) { }
     }
 }

@@ -124,11 +124,8 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => !destroyed && activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -314,8 +311,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) => Live.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 
         public static GameObject[] FindGameObjectsWithTag(string tag) => Live.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-
-        public static GameObject Find(string name) => Live.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
     }
 
     public class Component : Object
@@ -345,7 +340,6 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => owner.tag == tag;
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
@@ -533,7 +527,7 @@ namespace UnityEngine
 
         private static GameObject CopyTree(GameObject original, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(original.name) { tag = original.tag, layer = original.layer };
+            var go = new GameObject(original.name) { tag = original.tag };
             map[original] = go;
             go.SetActiveSilently(original.activeSelf);
             if (original.transform is RectTransform)

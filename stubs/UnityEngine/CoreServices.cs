@@ -17,7 +17,6 @@ namespace UnityEngine
         /// <summary>Counted from whole frames, so that it does not drift.</summary>
         public static float time => (float)(frameCount / 60.0);
         public static int frameCount { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Random
@@ -29,20 +28,14 @@ namespace UnityEngine
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)rng.NextDouble() * (maxInclusive - minInclusive);
     }
 
+    /// <summary>Log keeps nothing; errors are written to standard error.</summary>
     public static class Debug
     {
-        /// <summary>Every message logged, for the host to read; errors are also written to standard error.</summary>
-        public static readonly List<string> Messages = new List<string>();
-
-        public static void Log(object message) => Messages.Add(message?.ToString());
-
-        public static void LogWarning(object message) => Messages.Add("Warning: " + message);
-
-        public static void LogError(object message)
+        public static void Log(object message)
         {
-            Messages.Add("Error: " + message);
-            Console.Error.WriteLine("Error: " + message);
         }
+
+        public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
     }
 
     public enum SystemLanguage
@@ -51,8 +44,6 @@ namespace UnityEngine
         English,
         Japanese,
         ChineseSimplified,
-        ChineseTraditional,
-        Unknown,
     }
 
     public static class Application
@@ -61,32 +52,24 @@ namespace UnityEngine
         public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "game-saves");
         public static string version => "1.0.0";
         public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
-        public static bool isQuitting { get; private set; }
-
-        public static void Quit() => isQuitting = true;
     }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; set; }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
         }
     }
 
     public enum KeyCode
     {
-        None = 0,
         Return = 13,
-        Escape = 27,
         Space = 32,
-        A = 97,
         D = 100,
         F = 102,
         Mouse0 = 323,
@@ -98,8 +81,6 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-
-        public static bool GetMouseButtonDown(int button) => button == 0 && down.Contains(KeyCode.Mouse0);
 
         internal static bool KeyDownThisFrame(KeyCode key) => down.Contains(key);
 

@@ -38,12 +38,6 @@ namespace UnityEngine
             set => localRotation = value;
         }
 
-        public Vector3 localEulerAngles
-        {
-            get => localRotation.eulerAngles;
-            set => localRotation = Quaternion.Euler(value.x, value.y, value.z);
-        }
-
         public Vector3 eulerAngles
         {
             get => rotation.eulerAngles;
@@ -81,10 +75,6 @@ namespace UnityEngine
             parentValue.children.Remove(this);
             parentValue.children.Insert(System.Math.Min(index, parentValue.children.Count), this);
         }
-
-        public int GetSiblingIndex() => parentValue == null ? 0 : parentValue.children.IndexOf(this);
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public Transform Find(string name)
         {
@@ -134,10 +124,7 @@ namespace UnityEngine
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+        public Rect rect => new Rect { height = sizeDelta.y };
 
         internal override void CopyTo(Transform other)
         {
@@ -147,9 +134,6 @@ namespace UnityEngine
                 r.sizeDelta = sizeDelta;
                 r.offsetMin = offsetMin;
                 r.offsetMax = offsetMax;
-                r.anchorMin = anchorMin;
-                r.anchorMax = anchorMax;
-                r.pivot = pivot;
             }
         }
     }

@@ -1,5 +1,5 @@
 // The stand-in engine's own driver (not a Unity API): the host (example/ and the tests) runs frames
-// and game time with it, presses keys and clicks, says what is under the pointer, keeps prefab
+// and game time with it, presses keys, says what is under the pointer, keeps prefab
 // templates, sets the save folder and seeds Random. One thread, virtual time: a run repeats exactly.
 using System;
 using System.Collections.Generic;
@@ -14,10 +14,8 @@ namespace UnityEngine
         /// <summary>What EventSystem.RaycastAll reports as under the pointer.</summary>
         public static readonly List<GameObject> Hovered = new List<GameObject>();
 
-        private static readonly LoopContext Context = new LoopContext();
-
         /// <summary>The loop's SynchronizationContext: async void methods resume here, on the loop.</summary>
-        public static SynchronizationContext SynchronizationContext => Context;
+        private static readonly LoopContext Context = new LoopContext();
 
         public static void Frame()
         {
@@ -91,8 +89,6 @@ namespace UnityEngine
             Application.persistentDataPath = path;
         }
 
-        public static void SetSystemLanguage(SystemLanguage language) => Application.systemLanguage = language;
-
         public static void Seed(int seed) => Random.rng = new System.Random(seed);
 
         /// <summary>Keeps the object as a template outside the scene, as a prefab asset is.</summary>
@@ -107,8 +103,6 @@ namespace UnityEngine
             go.SetActiveSilently(true);
             return prefab;
         }
-
-        public static bool IsPrefab(GameObject go) => go.isPrefab;
 
         /// <summary>Destroys every object and empties every queue: a fresh engine, for the next test.</summary>
         public static void Reset()
@@ -129,7 +123,6 @@ namespace UnityEngine
             Hovered.Clear();
             Input.pressed.Clear();
             Input.down.Clear();
-            Debug.Messages.Clear();
             Time.frameCount = 0;
             Seed(0);
         }
@@ -145,10 +138,6 @@ namespace UnityEngine
                     queue.Enqueue((d, state));
                 }
             }
-
-            public override void Send(SendOrPostCallback d, object state) => d(state);
-
-            public override SynchronizationContext CreateCopy() => this;
 
             internal void RunPending()
             {

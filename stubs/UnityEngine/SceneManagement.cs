@@ -9,13 +9,11 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode
     {
         Single,
-        Additive,
     }
 
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded => name != null;
     }
 
     public static class SceneManager

@@ -47,10 +47,6 @@ namespace UnityEngine.EventSystems
         }
 
         public Vector2 position { get; set; }
-
-        public GameObject pointerEnter { get; set; }
-
-        public List<GameObject> hovered = new List<GameObject>();
     }
 
     public struct RaycastResult

@@ -26,10 +26,6 @@ namespace UnityEngine.UI
 
         private float currentValue;
 
-        public float minValue { get; set; } = 0f;
-
-        public float maxValue { get; set; } = 1f;
-
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
         public float value
@@ -37,7 +33,7 @@ namespace UnityEngine.UI
             get { return currentValue; }
             set
             {
-                float clamped = Mathf.Clamp(value, minValue, maxValue);
+                float clamped = Mathf.Clamp(value, 0f, 1f);
                 if (clamped == currentValue)
                 {
                     return;
