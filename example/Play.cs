@@ -32,6 +32,12 @@ public static class Play
     public static GameScene NewGame()
     {
         Title().NewGameButton.onClick.Invoke();
+        return WaitForGame();
+    }
+
+    /// <summary>Waits for the Game scene to load and wake.</summary>
+    public static GameScene WaitForGame()
+    {
         Host.RunUntil(() => SceneManager.GetActiveScene().name == nameof(CScene.Game));
         Host.RunFrames(2);
         return Scenes.Current;

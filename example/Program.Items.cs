@@ -12,11 +12,7 @@ public static partial class Program
     public static void PlayItems(GameScene game)
     {
         // Items as a dungeon run brings them home: onto the sale list.
-        var items = LoadCSVUtils.LoadItemList();
-        foreach (int id in new[] { 1, 5, 7, 4, 2 })
-        {
-            game.ItemManager.AddItem(CItemSlot.SELL, items.First(a => a.id == id));
-        }
+        PutOnSale(game, 1, 5, 7, 4, 2);
         Host.RunSeconds(0.2f);
         PrintItems(game);
         Console.WriteLine($"[Items] hero: {game.HeroAttackLabel.text}, {game.HeroHpLabel.text}");
@@ -58,6 +54,15 @@ public static partial class Program
         }
         game.RecipeBookCloseButton.onClick.Invoke();
         Host.RunSeconds(0.3f);
+    }
+
+    private static void PutOnSale(GameScene game, params int[] ids)
+    {
+        var items = LoadCSVUtils.LoadItemList();
+        foreach (int id in ids)
+        {
+            game.ItemManager.AddItem(CItemSlot.SELL, items.First(a => a.id == id));
+        }
     }
 
     private static string Name(ItemSlot slot)

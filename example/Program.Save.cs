@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Constants;
 using UnityEngine;
-using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static partial class Program
 {
@@ -12,33 +12,31 @@ public static partial class Program
     /// </summary>
     public static void PlaySave(GameScene game)
     {
-        game.SaveButton.onClick.Invoke();
-        Host.RunSeconds(0.5f);
-        Console.WriteLine($"[Save] slots: {string.Join(" | ", game.Save.SlotLabels.Select(a => a.text))}");
-        game.Save.SlotButtons[0].onClick.Invoke();
-        Host.RunSeconds(0.5f);
-        Console.WriteLine($"[Save] {game.Save.ConfirmLabel.text} -> yes");
-        game.Save.YesButton.onClick.Invoke();
+        ChooseSlot1("Save", game.SaveButton, game.Save);
         Console.WriteLine($"[Save] {game.Save.CompletedLabel.text} (sound {Scenes.Se.Played.Last()}); slot 1: {game.Save.SlotLabels[0].text}");
         string saved = $"{game.DateLabel.text}, capital {game.CapitalLabel.text}, sale list {game.ItemManager.RPSellItemList.Count}";
 
-        SceneManager.LoadScene(nameof(CScene.Title));
-        Host.RunFrames(5);
-        var title = Scenes.Title;
+        var title = Play.Title();
         Console.WriteLine($"[Title] continue enabled: {title.ContinueButton.interactable}");
-        title.ContinueButton.onClick.Invoke();
-        Host.RunSeconds(0.5f);
-        Console.WriteLine($"[Continue] slots: {string.Join(" | ", title.Save.SlotLabels.Select(a => a.text))}");
-        title.Save.SlotButtons[0].onClick.Invoke();
-        Host.RunSeconds(0.5f);
-        Console.WriteLine($"[Continue] {title.Save.ConfirmLabel.text} -> yes");
-        title.Save.YesButton.onClick.Invoke();
-        Host.RunUntil(() => SceneManager.GetActiveScene().name == nameof(CScene.Game));
-        Host.RunFrames(2);
+        ChooseSlot1("Continue", title.ContinueButton, title.Save);
 
-        game = Scenes.Current;
+        game = Play.WaitForGame();
         Console.WriteLine($"[Continue] saved:  {saved}");
         Console.WriteLine($"[Continue] loaded: {game.DateLabel.text}, capital {game.CapitalLabel.text}, sale list {game.ItemManager.RPSellItemList.Count}");
         Console.WriteLine($"[Continue] intro skipped: {!game.GameManager.RPCGameStates.Contains(CGameState.Introducing)}, clock running: {game.GameManager.RPCanStartTime.Value}");
+    }
+
+    /// <summary>
+    /// Opens the save list with the given button, shows the slots, picks slot 1 and confirms.
+    /// </summary>
+    private static void ChooseSlot1(string step, Button open, SavePanel save)
+    {
+        open.onClick.Invoke();
+        Host.RunSeconds(0.5f);
+        Console.WriteLine($"[{step}] slots: {string.Join(" | ", save.SlotLabels.Select(a => a.text))}");
+        save.SlotButtons[0].onClick.Invoke();
+        Host.RunSeconds(0.5f);
+        Console.WriteLine($"[{step}] {save.ConfirmLabel.text} -> yes");
+        save.YesButton.onClick.Invoke();
     }
 }

@@ -30,11 +30,7 @@ public static partial class Program
         PrintShopSign(game);
 
         // Two items on the sale list; customers on route A buy the first one.
-        var items = LoadCSVUtils.LoadItemList();
-        foreach (int id in new[] { 4, 1 })
-        {
-            game.ItemManager.AddItem(CItemSlot.SELL, items.First(a => a.id == id));
-        }
+        PutOnSale(game, 4, 1);
         Console.WriteLine($"[Customers] on sale: {string.Join(", ", game.ItemManager.RPSellItemList.Select(a => $"{a.ItemName} ({a.cAttribute}, {a.salePrice} G)"))}");
         for (int sold = 0; sold < 2; sold++)
         {

@@ -1,7 +1,6 @@
 using System;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The start: loads the Title scene as the game does, starts a new game, reads the intro, closes
@@ -19,10 +18,7 @@ public static partial class Program
 
         Console.WriteLine($"[Title] click \"{title.NewGameButton.GetComponentInChildren<TextMeshProUGUI>().text}\"");
         title.NewGameButton.onClick.Invoke();
-        Host.RunUntil(() => SceneManager.GetActiveScene().name == "Game");
-        Host.RunFrames(2);
-
-        var game = Scenes.Current;
+        var game = Play.WaitForGame();
         Play.ReadIntro(game, line => Console.WriteLine("[Intro] " + line));
         Console.WriteLine($"[Help] open (alpha {game.HelpPanel.GetComponent<CanvasGroup>().alpha}), clock stopped at {game.DateLabel.text}");
         game.HelpCloseButton.onClick.Invoke();

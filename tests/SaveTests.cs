@@ -26,9 +26,7 @@ public class SaveTests
         title.Save.SlotButtons[slot - 1].onClick.Invoke();
         Host.RunSeconds(0.5f);
         title.Save.YesButton.onClick.Invoke();
-        Host.RunUntil(() => SceneManager.GetActiveScene().name == nameof(CScene.Game));
-        Host.RunFrames(2);
-        return Scenes.Current;
+        return Play.WaitForGame();
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System;
 using Constants;
 using Steamworks;
 using UnityEngine;

@@ -69,12 +69,9 @@ public partial class GameScene
     public TextMeshProUGUI LevelUpLabel;
     public TextMeshProUGUI RoundLabel;
     public Dungeons.AllyHp AllyHp;
-    public Image AllyHpBar;
     public TextMeshProUGUI AllyHpLabel;
     public Dungeons.EnemyHp EnemyHp;
-    public Image EnemyHpBar;
     public TextMeshProUGUI EnemyHpLabel;
-    public CanvasGroup EnemyInfoGroup;
     public TextMeshProUGUI EnemyAttackLabel;
     public Dungeons.DropItem[] DropItems = new Dungeons.DropItem[3];
     public ObtainedItem.ItemList ObtainedItemList;
@@ -169,15 +166,14 @@ public static partial class Scenes
         Set(round, "dungeonManager", s.DungeonManager);
         Set(round, "animConfig", s.AnimConfig);
 
-        s.AllyHp = NewHpBar<Dungeons.AllyHp>(canvas, "AllyHp", out s.AllyHpBar, out s.AllyHpLabel);
+        s.AllyHp = NewHpBar<Dungeons.AllyHp>(canvas, "AllyHp", out s.AllyHpLabel);
         Set(s.AllyHp, "mainCharaStatusManager", s.MainCharaStatusManager);
         Set(s.AllyHp, "battleManager", s.BattleManager);
-        s.EnemyHp = NewHpBar<Dungeons.EnemyHp>(canvas, "EnemyHp", out s.EnemyHpBar, out s.EnemyHpLabel);
+        s.EnemyHp = NewHpBar<Dungeons.EnemyHp>(canvas, "EnemyHp", out s.EnemyHpLabel);
         Set(s.EnemyHp, "dungeonManager", s.DungeonManager);
         Set(s.EnemyHp, "battleManager", s.BattleManager);
 
         var info = Ui<CanvasGroup>(canvas, "Panel_EnemyInfo");
-        s.EnemyInfoGroup = info;
         Set(info.gameObject.AddComponent<EnemyInfo.PanelController>(), "battleManager", s.BattleManager);
         s.EnemyAttackLabel = Label(info.gameObject, "Text_Attack");
         Set(s.EnemyAttackLabel.gameObject.AddComponent<EnemyInfo.AttackText>(), "dungeonManager", s.DungeonManager);
@@ -262,11 +258,11 @@ public static partial class Scenes
     /// <summary>
     /// An HP bar: the fill image (the first Image under it) and the "30 / 30" label.
     /// </summary>
-    private static T NewHpBar<T>(GameObject parent, string name, out Image bar, out TextMeshProUGUI label) where T : Component
+    private static T NewHpBar<T>(GameObject parent, string name, out TextMeshProUGUI label) where T : Component
     {
         var go = Child(parent, name);
         go.AddComponent<RectTransform>();
-        bar = Ui<Image>(go, "Image_Fill");
+        Ui<Image>(go, "Image_Fill");
         label = Label(go, "Text_Hp");
         return go.AddComponent<T>();
     }

@@ -89,8 +89,6 @@ public partial class GameScene
     public SisterTalkController SisterTalkController;
     public BalloonController BalloonPrefab;
     public Canvas TalkCanvas;
-
-    public CanvasGroup Loading;
 }
 
 public static partial class Scenes
@@ -128,7 +126,6 @@ public static partial class Scenes
         BuildSave(s);
 
         var loading = NewLoading();
-        s.Loading = loading.GetComponent<CanvasGroup>();
 
         Wake(s.ManagerRoots);
         Wake(new[] { s.Canvas });

@@ -18,16 +18,12 @@ public partial class GameScene
     public EventSystem EventSystem;
 
     // The three lists; slot i of a list shows entry i of ItemManager's list
-    public SellItemListController SellList;
     public List<ItemSlot> SellSlots = new List<ItemSlot>();
     public TextMeshProUGUI SellBoxCount;
-    public PendingItemListController PendingList;
     public List<ItemSlot> PendingSlots = new List<ItemSlot>();
     public TextMeshProUGUI PendingBoxCount;
-    public EquipmentItemList EquipmentList;
     public List<ItemSlot> EquipmentSlots = new List<ItemSlot>();
     public ItemObj ItemPrefab;
-    public Transform DragLayer;
     public PanelController BackPanel;
 
     // Tooltip
@@ -39,7 +35,6 @@ public partial class GameScene
     // Refining
     public RefineButton RefineButton;
     public TextMeshProUGUI RefineLabel;
-    public AlchemiseEffect AlchemiseEffect;
     public Animator AlchemiseAnimator;
 
     // Recipe book
@@ -53,11 +48,6 @@ public partial class GameScene
     // The hero's status
     public TextMeshProUGUI HeroHpLabel;
     public TextMeshProUGUI HeroAttackLabel;
-    public TextMeshProUGUI HeroDefenseLabel;
-    public TextMeshProUGUI HeroSpeedLabel;
-    public TextMeshProUGUI HeroLevelLabel;
-    public TextMeshProUGUI HeroExpLabel;
-    public TextMeshProUGUI HeroNeedExpLabel;
 
     /// <summary>
     /// Drags the item of one slot onto another as the pointer would: begin over the item, one frame
@@ -132,42 +122,12 @@ public static partial class Scenes
         s.ItemPrefab = NewItemPrefab();
 
         // Sale shelf: 13 slots in the shop, then the sales box (index 13 on).
-        var sellPanel = Ui<RectTransform>(ui, "Panel_SellItems").gameObject;
-        sellPanel.transform.position = new Vector3(400, 500, 0);
-        Word(sellPanel, "Text_Sales", Key.Sales);
-        Word(sellPanel, "Text_SalesBox", Key.SalesBox);
-        s.SellBoxCount = Label(sellPanel, "Text_BoxItemCount");
-        var sellBags = new List<SellItemList>();
-        foreach (var (id, count) in new[] { (0, 13), (1, 7) })
-        {
-            var bag = Ui<SellItemList>(sellPanel, "SellItemList" + id);
-            Set(bag, "id", id);
-            Tag(bag.gameObject, CGameObjectTag.SellItemList);
-            sellBags.Add(bag);
-            s.SellSlots.AddRange(Slots(s, bag.gameObject, count));
-        }
-        s.SellList = sellPanel.AddComponent<SellItemListController>();
-        Set(s.SellList, "Text_BoxItemCount", s.SellBoxCount);
-        Set(s.SellList, "sellItemListObjs", sellBags);
+        s.SellBoxCount = ItemList<SellItemList, SellItemListController>(s, "Panel_SellItems", new Vector3(400, 500, 0),
+            Key.Sales, Key.SalesBox, CGameObjectTag.SellItemList, "sellItemListObjs", s.SellSlots, 13, 7);
 
         // Storage: 6 slots taken to the dungeon, then the storage box (index 6 on).
-        var pendingPanel = Ui<RectTransform>(ui, "Panel_PendingItems").gameObject;
-        pendingPanel.transform.position = new Vector3(1400, 500, 0);
-        Word(pendingPanel, "Text_Storage", Key.Storage);
-        Word(pendingPanel, "Text_StorageBox", Key.StorageBox);
-        s.PendingBoxCount = Label(pendingPanel, "Text_BoxItemCount");
-        var pendingBags = new List<PendingItemList>();
-        foreach (var (id, count) in new[] { (0, 6), (1, 6) })
-        {
-            var bag = Ui<PendingItemList>(pendingPanel, "PendingItemList" + id);
-            Set(bag, "id", id);
-            Tag(bag.gameObject, CGameObjectTag.PendingItemList);
-            pendingBags.Add(bag);
-            s.PendingSlots.AddRange(Slots(s, bag.gameObject, count));
-        }
-        s.PendingList = pendingPanel.AddComponent<PendingItemListController>();
-        Set(s.PendingList, "Text_BoxItemCount", s.PendingBoxCount);
-        Set(s.PendingList, "pendingItemListObjs", pendingBags);
+        s.PendingBoxCount = ItemList<PendingItemList, PendingItemListController>(s, "Panel_PendingItems", new Vector3(1400, 500, 0),
+            Key.Storage, Key.StorageBox, CGameObjectTag.PendingItemList, "pendingItemListObjs", s.PendingSlots, 6, 6);
 
         // Equipment: head, arm, arm, torso, other, in child order.
         var equipment = Ui<RectTransform>(ui, "EquipmentItemList").gameObject;
@@ -175,14 +135,13 @@ public static partial class Scenes
         Tag(equipment, CGameObjectTag.EquipmentItemList);
         Word(equipment, "Text_Equipment", Key.Equipment);
         s.EquipmentSlots.AddRange(Slots(s, equipment, 5));
-        s.EquipmentList = equipment.AddComponent<EquipmentItemList>();
+        equipment.AddComponent<EquipmentItemList>();
 
         BuildHeroStatus(s);
 
         // A dragged item sits here while it moves.
         var dragLayer = Ui<RectTransform>(ui, "DragingItemTemp");
         Tag(dragLayer.gameObject, CGameObjectTag.DragingItemTemp);
-        s.DragLayer = dragLayer;
 
         // The dark panel behind the lists while dragging or refining.
         s.BackPanel = Panel(ui, "Panel_Back");
@@ -193,6 +152,33 @@ public static partial class Scenes
         BuildTooltip(s);
         BuildRefining(s);
         BuildRecipeBook(s);
+    }
+
+    /// <summary>
+    /// The sale or storage list: a panel with its titles ("Text_" + key), the box's item count
+    /// (returned), one tagged bag of slots per count (ids 0, 1, ...) and the controller over them.
+    /// </summary>
+    private static TextMeshProUGUI ItemList<TBag, TController>(GameScene s, string name, Vector3 position, Key title, Key boxTitle,
+        CGameObjectTag tag, string bagsField, List<ItemSlot> slots, params int[] counts) where TBag : Component where TController : Component
+    {
+        var panel = Ui<RectTransform>(s.Canvas, name).gameObject;
+        panel.transform.position = position;
+        Word(panel, "Text_" + title, title);
+        Word(panel, "Text_" + boxTitle, boxTitle);
+        var boxCount = Label(panel, "Text_BoxItemCount");
+        var bags = new List<TBag>();
+        for (int id = 0; id < counts.Length; id++)
+        {
+            var bag = Ui<TBag>(panel, typeof(TBag).Name + id);
+            Set(bag, "id", id);
+            Tag(bag.gameObject, tag);
+            bags.Add(bag);
+            slots.AddRange(Slots(s, bag.gameObject, counts[id]));
+        }
+        var controller = panel.AddComponent<TController>();
+        Set(controller, "Text_BoxItemCount", boxCount);
+        Set(controller, bagsField, bags);
+        return boxCount;
     }
 
     /// <summary>
@@ -244,13 +230,13 @@ public static partial class Scenes
             Set(label.gameObject.AddComponent<T>(), "mainCharaStatusManager", s.MainCharaStatusManager);
             return label;
         }
-        s.HeroLevelLabel = Status<MainCharaLevelText>("Text_Level");
+        Status<MainCharaLevelText>("Text_Level");
         s.HeroHpLabel = Status<MainCharaHPText>("Text_HP");
         s.HeroAttackLabel = Status<MainCharaAttackText>("Text_Attack");
-        s.HeroDefenseLabel = Status<MainCharaDefenseText>("Text_Defense");
-        s.HeroSpeedLabel = Status<MainCharaSpeedText>("Text_Speed");
-        s.HeroExpLabel = Status<MainCharaExpText>("Text_Exp");
-        s.HeroNeedExpLabel = Status<MainCharaNeedLevelUpExpText>("Text_NeedLevelUpExp");
+        Status<MainCharaDefenseText>("Text_Defense");
+        Status<MainCharaSpeedText>("Text_Speed");
+        Status<MainCharaExpText>("Text_Exp");
+        Status<MainCharaNeedLevelUpExpText>("Text_NeedLevelUpExp");
     }
 
     private static void BuildTooltip(GameScene s)
@@ -285,7 +271,7 @@ public static partial class Scenes
         Tag(effect, CGameObjectTag.AlchemiseEffect);
         s.AlchemiseAnimator = effect.AddComponent<Animator>();
         s.AlchemiseAnimator.runtimeAnimatorController = new RuntimeAnimatorController { name = "AlchemiseEffect" };
-        s.AlchemiseEffect = effect.AddComponent<AlchemiseEffect>();
+        effect.AddComponent<AlchemiseEffect>();
     }
 
     private static void BuildRecipeBook(GameScene s)

@@ -75,20 +75,22 @@ public static partial class Scenes
         Set(s.ShopButton, "Image_Open", s.ShopOpenSprite);
         Set(s.ShopButton, "Image_Close", s.ShopClosedSprite);
 
-        s.KanbanAnimator = Sign(map, "Kanban");
-        Set(s.KanbanAnimator.gameObject.AddComponent<KanbanController>(), "gameManager", s.GameManager);
-        Set(s.KanbanAnimator.GetComponent<KanbanController>(), "animator", s.KanbanAnimator);
-        s.CounterKanbanAnimator = Sign(map, "CounterKanban");
-        Set(s.CounterKanbanAnimator.gameObject.AddComponent<CounterKanbanController>(), "gameManager", s.GameManager);
-        Set(s.CounterKanbanAnimator.GetComponent<CounterKanbanController>(), "animator", s.CounterKanbanAnimator);
+        s.KanbanAnimator = Sign<KanbanController>(s, map, "Kanban");
+        s.CounterKanbanAnimator = Sign<CounterKanbanController>(s, map, "CounterKanban");
     }
 
-    private static Animator Sign(GameObject map, string name)
+    /// <summary>
+    /// A sign on the map with the controller (T) that turns it with the shop's state.
+    /// </summary>
+    private static Animator Sign<T>(GameScene s, GameObject map, string name) where T : Component
     {
         var sign = Child(map, name);
         sign.AddComponent<SpriteRenderer>();
         var animator = sign.AddComponent<Animator>();
         animator.runtimeAnimatorController = new RuntimeAnimatorController { name = name };
+        var controller = sign.AddComponent<T>();
+        Set(controller, "gameManager", s.GameManager);
+        Set(controller, "animator", animator);
         return animator;
     }
 

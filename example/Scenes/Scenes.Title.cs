@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Constants;
 using TMPro;
 using UnityEngine;
@@ -10,7 +9,6 @@ using Key = Translation.UICommonWordsKey;
 /// </summary>
 public class TitleScene
 {
-    public TitleManager Manager;
     public TextMeshProUGUI TitleLabel;
     public TextMeshProUGUI VersionLabel;
     public Button NewGameButton;
@@ -37,8 +35,6 @@ public class TitleScene
     public GameObject CharaSelect;
     public Button OriginalCostumeButton;
     public Button DlcCostumeButton;
-
-    public CanvasGroup Loading;
 }
 
 /// <summary>
@@ -68,7 +64,7 @@ public static partial class Scenes
         var t = new TitleScene();
 
         var manager = Root("TitleManager");
-        t.Manager = manager.AddComponent<TitleManager>();
+        manager.AddComponent<TitleManager>();
 
         var canvas = Root("Canvas");
         canvas.AddComponent<RectTransform>();
@@ -98,7 +94,6 @@ public static partial class Scenes
         BuildDlcSelect(t, canvas);
 
         var loading = NewLoading();
-        t.Loading = loading.GetComponent<CanvasGroup>();
 
         Wake(new[] { manager, canvas, loading });
         return t;
