@@ -21,7 +21,7 @@ namespace Lean.Pool
 
         public static T Spawn<T>(T prefab, Transform parent = null, bool worldPositionStays = false) where T : Object
         {
-            GameObject prefabObject = GameObjectOf(prefab);
+            GameObject prefabObject = GameObject.Of(prefab);
             GameObject clone = Take(prefabObject, parent, worldPositionStays);
             clone.SetActive(true);
             return Result<T>(clone);
@@ -29,7 +29,7 @@ namespace Lean.Pool
 
         public static T Spawn<T>(T prefab, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
         {
-            return Result<T>(Spawn(GameObjectOf(prefab), position, rotation, parent));
+            return Result<T>(Spawn(GameObject.Of(prefab), position, rotation, parent));
         }
 
         public static void Despawn(Component clone, float delay = 0)
@@ -85,12 +85,6 @@ namespace Lean.Pool
             GameObject clone = Object.Instantiate(prefab, parent);
             prefabOfClone.Add(clone, prefab);
             return clone;
-        }
-
-        private static GameObject GameObjectOf(Object prefab)
-        {
-            GameObject gameObject = prefab as GameObject;
-            return gameObject != null ? gameObject : ((Component)prefab).gameObject;
         }
 
         private static T Result<T>(GameObject clone) where T : Object

@@ -8,7 +8,7 @@ namespace UniRx
 {
     internal static class RxLoop
     {
-        private static List<FrameWork> frameWork = new List<FrameWork>();
+        private static readonly FrameQueue frameWork = new FrameQueue();
 
         // Delay, Throttle and ThrottleFirst run on this clock of game time.
         internal static readonly GameTimeScheduler Scheduler = new GameTimeScheduler();
@@ -18,7 +18,7 @@ namespace UniRx
         internal static IDisposable EveryFrame(Func<bool> step)
         {
             FrameWork work = new FrameWork(step);
-            frameWork.Add(work);
+            frameWork.Add(() => !work.Disposed && work.Step() && !work.Disposed);
             return work;
         }
 
@@ -40,40 +40,12 @@ namespace UniRx
         internal static void Tick()
         {
             Scheduler.RunDue();
-
-            // Work added while this runs waits for the next frame.
-            List<FrameWork> current = frameWork;
-            frameWork = new List<FrameWork>();
-            List<FrameWork> kept = new List<FrameWork>();
-            foreach (FrameWork work in current)
-            {
-                if (work.Disposed)
-                {
-                    continue;
-                }
-                bool keep;
-                try
-                {
-                    keep = work.Step();
-                }
-                catch (Exception e)
-                {
-                    // As in Unity's player loop: the failing work is logged and dropped, the rest runs.
-                    Debug.LogError(e);
-                    keep = false;
-                }
-                if (keep && !work.Disposed)
-                {
-                    kept.Add(work);
-                }
-            }
-            kept.AddRange(frameWork);
-            frameWork = kept;
+            frameWork.Tick();
         }
 
         internal static void Reset()
         {
-            frameWork = new List<FrameWork>();
+            frameWork.Clear();
             Scheduler.Clear();
         }
 

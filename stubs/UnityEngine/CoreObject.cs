@@ -83,7 +83,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            GameObject go = GameObject.Of(target);
             if (go != null)
             {
                 go.transform.root.gameObject.dontDestroyOnLoad = true;
@@ -141,6 +141,9 @@ namespace UnityEngine
         }
 
         internal bool Lives => !destroyed && !isPrefab;
+
+        /// <summary>The object itself, or the object a component is on.</summary>
+        internal static GameObject Of(Object obj) => obj as GameObject ?? (obj as Component)?.gameObject;
 
         /// <summary>Runs the callback when this object is destroyed (at once if it already is).</summary>
         internal void OnDestroyed(Action callback)

@@ -94,7 +94,7 @@ namespace UnityEngine
         /// <summary>Keeps the object as a template outside the scene, as a prefab asset is.</summary>
         public static T MakePrefab<T>(T prefab) where T : Object
         {
-            var go = prefab as GameObject ?? (prefab as Component).gameObject;
+            var go = GameObject.Of(prefab);
             foreach (var g in go.SelfAndDescendants())
             {
                 g.isPrefab = true;
@@ -164,5 +164,45 @@ namespace UnityEngine
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// Work that a library's loop step runs once a frame (UniRx's per-frame work, UniTask's waits):
+    /// each step runs again next frame while it returns true; steps added while it runs start next
+    /// frame; a step that throws is logged and dropped and the rest run, as in Unity's player loop.
+    /// </summary>
+    internal sealed class FrameQueue
+    {
+        private List<Func<bool>> steps = new List<Func<bool>>();
+
+        internal void Add(Func<bool> step) => steps.Add(step);
+
+        internal void Tick()
+        {
+            var current = steps;
+            steps = new List<Func<bool>>();
+            var kept = new List<Func<bool>>();
+            foreach (var step in current)
+            {
+                bool again;
+                try
+                {
+                    again = step();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                    again = false;
+                }
+                if (again)
+                {
+                    kept.Add(step);
+                }
+            }
+            kept.AddRange(steps);
+            steps = kept;
+        }
+
+        internal void Clear() => steps = new List<Func<bool>>();
     }
 }
