@@ -99,6 +99,7 @@ public class EquipmentItemList : MonoBehaviour
                 itemSlots[v.i].GetChildItemObjs().ForEach(a => {
                     LeanPool.Despawn(a);
                 });
+                itemSlots[v.i].DespawnChildItem();
             });
     }
 

@@ -108,6 +108,20 @@ public class ItemsTests
     }
 
     [Fact]
+    public void AnEmptiedArmSlotRefusesAWornItemAsANeverUsedOneDoes()
+    {
+        Play.Fresh();
+        var game = Play.Shop();
+        Put(game, CItemSlot.EQUIPMENT, (10, 1), (1, 2));
+        game.DragItem(game.EquipmentSlots[2], game.PendingSlots[0]);
+        Assert.Null(Shown(game.EquipmentSlots[2]));
+
+        game.DragItem(game.EquipmentSlots[1], game.EquipmentSlots[2]);
+        Assert.Equal(10, Shown(game.EquipmentSlots[1]));
+        Assert.Null(Shown(game.EquipmentSlots[2]));
+    }
+
+    [Fact]
     public void TooltipShowsTheHoveredItemInTheCurrentLanguage()
     {
         Play.Fresh();
