@@ -126,6 +126,12 @@ public class BattleController : MonoBehaviour
             {
                 if (equipments[i] == null) continue;
                 equipments[i].availableCount--;
+                // 使用回数が尽きた装備品は壊れて外れる
+                if (equipments[i].availableCount <= 0)
+                {
+                    SEController.EquipmentBroke();
+                    equipments[i] = null;
+                }
                 itemManager.ChangeItem(Constants.CItemSlot.EQUIPMENT, equipments[i], i);
             }
             this.CompareSpeed();

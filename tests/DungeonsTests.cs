@@ -188,6 +188,26 @@ public class DungeonsTests
     }
 
     [Fact]
+    public void Job20_AWornItemWithOneUseLeftBreaksInABattle()
+    {
+        Play.Fresh();
+        var g = OpenMenu();
+        var attack = g.MainCharaStatusManager.RPAttack.Value;
+        var sword = LoadCSVUtils.LoadItemList().Find(i => i.id == 1);
+        sword.availableCount = 1;
+        g.ItemManager.ChangeItem(CItemSlot.EQUIPMENT, sword, 1);
+        Click(g.DungeonNameButtons[0]);
+        Assert.Equal(attack + 3, g.MainCharaStatusManager.RPAttack.Value);
+
+        Until(g, () => g.BattleManager.RPBattleState.Value is CBattleState.AllyTurn or CBattleState.EnemyTurn);
+        Host.RunSeconds(0.2f);
+        Assert.Null(g.ItemManager.RPEquipmentItemList[1]);
+        Assert.Null(g.EquipmentSlots[1].GetChildItem());
+        Assert.Equal(attack, g.MainCharaStatusManager.RPAttack.Value);
+        Assert.Contains("SE/equipment_broke", Scenes.Se.Played);
+    }
+
+    [Fact]
     public void Job21_BeatingTheBossClearsTheDungeonAndBringsTheDropsHome()
     {
         Play.Fresh();
