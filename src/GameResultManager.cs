@@ -122,4 +122,15 @@ public class GameResultManager : MonoBehaviour
     {
         this.rpHasGameCleard.Value = hasGameCleard;
     }
+
+    public void BackToTitle()
+    {
+        LoadSceneUtils.NextScene(CScene.Title);
+    }
+
+    public void KeepGoing()
+    {
+        gameResultPanel.ClosePanel(0.2f);
+        gameManager.RemoveGameStates(CGameState.GameClear);
+    }
 }

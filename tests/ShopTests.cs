@@ -3,6 +3,7 @@ using System.Linq;
 using Constants;
 using KanKikuchi.AudioManager;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -103,6 +104,7 @@ public class ShopTests
 
         Assert.Equal("GAME OVER...", game.ResultLabel.text);
         Assert.Equal("-10 G", game.ResultCapitalLabel.text);
+        Assert.Equal("02/01/00 12:00 AM", game.ResultDateLabel.text);
         Assert.Equal(1, game.ResultPanel.GetComponent<CanvasGroup>().alpha);
         Assert.True(game.GameOverComment.enabled && game.GameOverImage.enabled);
         Assert.False(game.GameClearComment.enabled);
@@ -127,6 +129,47 @@ public class ShopTests
         Assert.False(game.BackToTitleButton.gameObject.activeSelf);
         Assert.Equal("We saved up so much money!", game.ContentLabel.text);
         Assert.True(game.GameResultManager.RPHasGameCleard.Value);
+    }
+
+    [Fact]
+    public void BackToTitleAfterAGameOverLetsANewGameStartFresh()
+    {
+        Play.Fresh();
+        var game = Play.Shop();
+        game.CapitalManager.DecreaseCapital(1001);
+        Host.RunSeconds(1);
+        game.BackToTitleButton.onClick.Invoke();
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == nameof(CScene.Title), 5));
+        Host.RunFrames(5);
+
+        Scenes.Title.NewGameButton.onClick.Invoke();
+        game = Play.WaitForGame();
+        Assert.Equal("1,000 G", game.CapitalLabel.text);
+        Assert.Equal(0, game.ResultPanel.GetComponent<CanvasGroup>().alpha);
+        Assert.Equal(new[] { CGameState.OpeningShop, CGameState.Introducing }, game.GameManager.RPCGameStates);
+    }
+
+    [Fact]
+    public void KeepGoingAfterAClearClosesTheResultAndTheClockRunsOn()
+    {
+        Play.Fresh();
+        var game = Play.Shop();
+        game.CapitalManager.IncreaseCapital(99000);
+        Host.RunSeconds(1);
+        while (game.SerifGroup.alpha > 0)
+        {
+            Host.PressKey(KeyCode.Space);
+            Host.RunSeconds(0.5f);
+        }
+        game.ResultContinueButton.onClick.Invoke();
+        Host.RunSeconds(0.5f);
+        Assert.Equal(0, game.ResultPanel.GetComponent<CanvasGroup>().alpha);
+        NextTick(game);
+
+        game.CapitalManager.IncreaseCapital(1000);
+        Host.RunSeconds(1);
+        Assert.DoesNotContain(CGameState.GameClear, game.GameManager.RPCGameStates);
+        Assert.Equal(0, game.ResultPanel.GetComponent<CanvasGroup>().alpha);
     }
 
     [Fact]

@@ -214,9 +214,11 @@ public static partial class Scenes
         Word(panel, "Text_CapitalTitle", Key.Capital);
         s.ResultCapitalLabel = Label(panel, "Text_Capital");
         s.ResultDateLabel = Label(panel, "Text_DateTime");
-        // No script of the game serves these two buttons (see scene-map), so they have no listener.
+        Set(s.ResultDateLabel.gameObject.AddComponent<DateTimeText>(), "dateTimeManager", s.DateTimeManager);
         s.ResultContinueButton = NewButton(panel, "Button_Continue", Key.KeepGoing);
+        s.ResultContinueButton.onClick.AddListener(s.GameResultManager.KeepGoing);
         s.BackToTitleButton = NewButton(panel, "Button_BackToTitle", Key.BackToTitle);
+        s.BackToTitleButton.onClick.AddListener(s.GameResultManager.BackToTitle);
 
         var result = s.GameResultManager;
         Set(result, "gameManager", s.GameManager);
