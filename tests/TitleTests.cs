@@ -55,6 +55,25 @@ public class TitleTests
     }
 
     [Fact]
+    public void QuitInThePromptAsksToQuitAndCancelClosesItWithout()
+    {
+        Play.Fresh();
+        var title = Play.Title();
+        title.QuitButton.onClick.Invoke();
+        Host.RunSeconds(0.5f);
+        Assert.Equal(1f, title.QuitPanel.GetComponent<CanvasGroup>().alpha);
+        title.QuitCancelButton.onClick.Invoke();
+        Host.RunSeconds(0.5f);
+        Assert.Equal(0f, title.QuitPanel.GetComponent<CanvasGroup>().alpha);
+        Assert.False(Host.QuitAsked);
+
+        title.QuitButton.onClick.Invoke();
+        Host.RunSeconds(0.5f);
+        title.QuitConfirmButton.onClick.Invoke();
+        Assert.True(Host.QuitAsked);
+    }
+
+    [Fact]
     public void NewGameReachesTheGameSceneAsANewGame()
     {
         Play.Fresh();

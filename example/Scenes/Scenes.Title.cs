@@ -26,6 +26,7 @@ public class TitleScene
 
     public PanelController QuitPanel;
     public TextMeshProUGUI QuitDescription;
+    public Button QuitConfirmButton;
     public Button QuitCancelButton;
 
     public SavePanel Save;
@@ -140,8 +141,9 @@ public static partial class Scenes
         var panel = t.QuitPanel.gameObject;
         t.QuitDescription = Label(panel, "Text_Description");
         Set(panel.AddComponent<QuitConfirmDescriptionText>(), "description", t.QuitDescription);
-        // "Quit" ends the application; no script of the game serves it, so it has no listener here.
-        NewButton(panel, "Button_Quit", Key.Quit);
+        t.QuitConfirmButton = NewButton(panel, "Button_Quit", Key.Quit);
+        var quit = t.QuitConfirmButton.gameObject.AddComponent<QuitGameButton>();
+        t.QuitConfirmButton.onClick.AddListener(quit.OnClick);
         t.QuitCancelButton = NewButton(panel, "Button_Cancel", Key.Cancel);
         t.QuitCancelButton.onClick.AddListener(() => t.QuitPanel.ClosePanel(0.2f));
 

@@ -1,6 +1,6 @@
-// Stand-in for Unity's engine services: Time (virtual), Random (seedable), Debug, Application,
-// Screen (no window: it keeps the resolution asked for), Input (keys the host presses) and
-// JsonUtility (public and [SerializeField] fields, lists, nested classes, enums as numbers).
+// Stand-in for Unity's engine services: Time (virtual), Random (seedable), Debug, Application (Quit
+// is only recorded), Screen (no window: it keeps the resolution asked for), Input (keys the host
+// presses) and JsonUtility (public and [SerializeField] fields, lists, nested classes, enums as numbers).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -52,6 +52,11 @@ namespace UnityEngine
         public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "game-saves");
         public static string version => "1.0.0";
         public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
+
+        /// <summary>No window to close: it only records the ask, which Host.QuitAsked reads.</summary>
+        public static void Quit() => quitAsked = true;
+
+        internal static bool quitAsked;
     }
 
     public static class Screen

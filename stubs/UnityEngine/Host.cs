@@ -1,6 +1,7 @@
 // The stand-in engine's own driver (not a Unity API): the host (example/ and the tests) runs frames
 // and game time with it, presses keys, says what is under the pointer, keeps prefab
-// templates, sets the save folder and seeds Random. One thread, virtual time: a run repeats exactly.
+// templates, sets the save folder, seeds Random and sees whether the game asked to quit. One thread,
+// virtual time: a run repeats exactly.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -91,6 +92,9 @@ namespace UnityEngine
 
         public static void Seed(int seed) => Random.rng = new System.Random(seed);
 
+        /// <summary>The game called Application.Quit: the host ends its run.</summary>
+        public static bool QuitAsked => Application.quitAsked;
+
         /// <summary>Keeps the object as a template outside the scene, as a prefab asset is.</summary>
         public static T MakePrefab<T>(T prefab) where T : Object
         {
@@ -124,6 +128,7 @@ namespace UnityEngine
             Input.pressed.Clear();
             Input.down.Clear();
             Time.frameCount = 0;
+            Application.quitAsked = false;
             Seed(0);
         }
 
