@@ -173,6 +173,7 @@ public class DungeonsTests
         Assert.Equal(Math.Max(0, monster.hp - damage), g.DungeonManager.RPMonsterHp.Value);
         Assert.Equal($"{g.DungeonManager.RPMonsterHp.Value} / {monster.hp}", g.EnemyHpLabel.text);
         Assert.Equal($"{status.RPHp.Value} / 30", g.AllyHpLabel.text);
+        Assert.Equal($"Attack: {monster.attack}", g.EnemyAttackLabel.text);
         Assert.Contains("SwordAttack", effects);
         Assert.Contains("SE/sword_attack", Scenes.Se.Played);
 
