@@ -243,6 +243,33 @@ public class DungeonsTests
     }
 
     [Fact]
+    public void Job21_TheThirdPagesDeepCaveIsReleasedAndItsClearPlaysItsLines()
+    {
+        Play.Fresh();
+        var g = OpenMenu();
+        Click(g.DungeonPageButtons[2]);
+        Assert.Equal(new[] { "Locked", "Locked" }, Names(g));
+        g.CapitalManager.IncreaseCapital(6000);
+        Click(g.DungeonNameButtons[0]);
+        Assert.Equal("Unlock Deep Cave for 6000 G?", g.ReleaseContent.text);
+        Click(g.ReleaseActionButton);
+        Host.PressKey(KeyCode.Space);
+        Host.RunSeconds(0.5f);
+        Assert.Equal(new[] { "Deep Cave", "Locked" }, Names(g));
+
+        g.MainCharaStatusManager.SetExp(400);
+        g.ItemManager.ChangeItem(CItemSlot.EQUIPMENT, LoadCSVUtils.LoadItemList().Find(i => i.id == 14), 1);
+        Click(g.DungeonNameButtons[0]);
+        var lines = new List<string>();
+        Until(g, () => g.DungeonManager.RPDungeonState.Value == CDungeonState.None, () =>
+        {
+            if (g.GameManager.RPCGameStates.Contains(CGameState.DungeonClearSerif)) lines.Add(g.ContentLabel.text);
+        });
+        Assert.Contains(5, g.DungeonManager.RPClearedDungeonIds);
+        Assert.Contains("Another dungeon cleared!", lines);
+    }
+
+    [Fact]
     public void Defeat_LosesTheRunsItemsAndHpRecoversAtHome()
     {
         Play.Fresh();

@@ -23,7 +23,7 @@ public partial class GameScene
 
     // The dungeon menu: name buttons (DungeonsPerPage a page), page buttons, info panel
     public const int DungeonsPerPage = 2;
-    public const int DungeonPages = 2;
+    public const int DungeonPages = 3;
     public PanelController DungeonMenuPanel;
     public DungeonNameListController DungeonNameList;
     public List<DungeonNameButton> DungeonNameButtons = new List<DungeonNameButton>();
