@@ -42,15 +42,17 @@ public class ItemsTests
         var game = Play.Shop();
         int baseAttack = Attack(game);
 
-        Put(game, CItemSlot.SELL, Enumerable.Range(1, 15).Select(id => (id, 0)).ToArray());
-        Put(game, CItemSlot.PENDING, (4, 7));
+        // The sale list full (111: 13 on the shelf, 98 in the box) and the last storage place (61):
+        // every entry is shown in its slot and counted in its box.
+        var sale = Enumerable.Range(0, 111).Select(i => i % 15 + 1).ToList();
+        Put(game, CItemSlot.SELL, sale.Select(id => (id, 0)).ToArray());
+        Put(game, CItemSlot.PENDING, (4, 61));
         Put(game, CItemSlot.EQUIPMENT, (12, 1));
 
-        Assert.Equal(Enumerable.Range(1, 15).Select(id => (int?)id), game.SellSlots.Take(15).Select(Shown));
-        Assert.Null(Shown(game.SellSlots[15]));
+        Assert.Equal(sale.Select(id => (int?)id), game.SellSlots.Select(Shown));
         Assert.Equal("item_aqua_robe", game.SellSlots[14].GetChildItemObj().GetComponent<Image>().sprite.name);
-        Assert.Equal("2", game.SellBoxCount.text);
-        Assert.Equal(4, Shown(game.PendingSlots[7]));
+        Assert.Equal("98", game.SellBoxCount.text);
+        Assert.Equal(4, Shown(game.PendingSlots[61]));
         Assert.Equal("1", game.PendingBoxCount.text);
         Assert.Equal(12, Shown(game.EquipmentSlots[1]));
         Assert.Equal(baseAttack + 15, Attack(game));

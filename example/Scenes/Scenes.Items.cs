@@ -121,13 +121,14 @@ public static partial class Scenes
         var ui = s.Canvas;
         s.ItemPrefab = NewItemPrefab();
 
-        // Sale shelf: 13 slots in the shop, then the sales box (index 13 on).
+        // Sale shelf: 13 slots in the shop, then the sales box (index 13 on): one slot for each of
+        // the 111 entries ItemManager keeps.
         s.SellBoxCount = ItemList<SellItemList, SellItemListController>(s, "Panel_SellItems", new Vector3(400, 500, 0),
-            Key.Sales, Key.SalesBox, CGameObjectTag.SellItemList, "sellItemListObjs", s.SellSlots, 13, 7);
+            Key.Sales, Key.SalesBox, CGameObjectTag.SellItemList, "sellItemListObjs", s.SellSlots, 13, 98);
 
-        // Storage: 6 slots taken to the dungeon, then the storage box (index 6 on).
+        // Storage: 6 slots taken to the dungeon, then the storage box (index 6 on), 62 in all.
         s.PendingBoxCount = ItemList<PendingItemList, PendingItemListController>(s, "Panel_PendingItems", new Vector3(1400, 500, 0),
-            Key.Storage, Key.StorageBox, CGameObjectTag.PendingItemList, "pendingItemListObjs", s.PendingSlots, 6, 6);
+            Key.Storage, Key.StorageBox, CGameObjectTag.PendingItemList, "pendingItemListObjs", s.PendingSlots, 6, 56);
 
         // Equipment: head, arm, arm, torso, other, in child order.
         var equipment = Ui<RectTransform>(ui, "EquipmentItemList").gameObject;
