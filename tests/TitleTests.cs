@@ -42,7 +42,11 @@ public class TitleTests
     public void VolumeSlidersSaveApplyAndShowTheValue()
     {
         Play.Fresh();
+        SettingSaveUtils.SetBGMVolume(0);
         var title = Play.Title();
+        Assert.Equal("0/100", title.BgmValueLabel.text);
+        Assert.Equal("50/100", title.SeValueLabel.text);
+
         title.BgmSlider.value = 0.456f;
         title.SeSlider.value = 0.2f;
         Host.RunFrames(2);

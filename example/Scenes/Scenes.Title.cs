@@ -112,15 +112,17 @@ public static partial class Scenes
         t.LanguageDropdown.onValueChanged.AddListener(_ => language.OnChanged());
 
         Word(panel, "Text_Volume", Key.Volume);
+        // Each value label holds the text of its slider's starting value (0), as the scene file
+        // does: the saved volume set in Awake changes it only when it differs from 0.
         t.BgmSlider = Ui<Slider>(panel, "Slider_BGM");
-        t.BgmValueLabel = Label(t.BgmSlider.gameObject, "Text_Value");
+        t.BgmValueLabel = Label(t.BgmSlider.gameObject, "Text_Value", "0/100");
         var bgm = t.BgmSlider.gameObject.AddComponent<BGMVolumeSlider>();
         Set(bgm, "soundSettingController", sound);
         Set(bgm, "Text_Value", t.BgmValueLabel);
         t.BgmSlider.onValueChanged.AddListener(_ => bgm.ChangeSliderValue());
 
         t.SeSlider = Ui<Slider>(panel, "Slider_SE");
-        t.SeValueLabel = Label(t.SeSlider.gameObject, "Text_Value");
+        t.SeValueLabel = Label(t.SeSlider.gameObject, "Text_Value", "0/100");
         var se = t.SeSlider.gameObject.AddComponent<SEVolumeSlider>();
         t.SeSlider.gameObject.AddComponent<SESlider>();
         Set(se, "soundSettingController", sound);
