@@ -158,6 +158,8 @@ public class SaveTests
         Assert.True(game.GameManager.RPHasReadAddedFirstStory.Value);
 
         dungeon = game.DungeonManager;
+        Assert.Equal("Return Home", game.DungeonButtonLabel.text);
+        Assert.Same(game.GoHomeSprite, game.DungeonButtonImage.sprite);
         Assert.Equal(2, dungeon.RPDungeon.Value.Id);
         Assert.Equal(round, dungeon.RPRound.Value);
         Assert.Equal(obtained, dungeon.RPObtainedItems.Select(a => a.id));

@@ -96,8 +96,10 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The controllers are manager roots: the encounter and battle controllers start before the
-    /// dungeon controller, which may resume a saved run at once.
+    /// The encounter, battle and view controllers are manager roots: they start before the dungeon
+    /// controller, which may resume a saved run at once. That one wakes after the canvas:
+    /// DungeonButton sets its starting look in Start and then follows only changes in the number of
+    /// game states, so it must start first to see the resumed run and read "Return Home".
     /// </summary>
     private static void BuildDungeonControllers(GameScene s)
     {
@@ -107,7 +109,9 @@ public static partial class Scenes
         s.StartDungeonUI = Manager<StartDungeonUIController>(s);
         s.WalkDungeonUI = Manager<WalkDungeonUIController>(s);
         s.EndDungeonUI = Manager<EndDungeonUIController>(s);
-        s.DungeonController = Manager<DungeonController>(s);
+        var controller = Root(nameof(DungeonController));
+        s.UiRoots.Add(controller);
+        s.DungeonController = controller.AddComponent<DungeonController>();
     }
 
     private static void BuildDungeonView(GameScene s)

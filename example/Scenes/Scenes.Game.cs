@@ -152,7 +152,8 @@ public static partial class Scenes
     /// Start order: GameManager, DateTimeManager, BaseStatusManager before MainCharaStatusManager,
     /// ItemManager before the item lists (which are UI, woken later). GameResultManager wakes after
     /// the canvas: the dialogue panel must see a game clear before this manager marks the game as
-    /// cleared (both listen to the state count), or the clear lines never play.
+    /// cleared (both listen to the state count), or the clear lines never play. DungeonController
+    /// wakes after the canvas too (see Scenes.Dungeons.cs).
     /// </summary>
     private static void BuildManagers(GameScene s)
     {
