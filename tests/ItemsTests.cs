@@ -139,7 +139,8 @@ public class ItemsTests
         var game = Play.Shop();
         Put(game, CItemSlot.PENDING, (1, 0), (5, 1));
         Put(game, CItemSlot.SELL, (1, 0), (5, 0));
-        Host.PressKey(KeyCode.F);
+        // The button turns refining on as the F key does.
+        game.RefineButton.GetComponent<Button>().onClick.Invoke();
         Host.RunFrames(2);
         Assert.Equal("Refine Mode ON", game.RefineLabel.text);
 

@@ -265,7 +265,7 @@ public static partial class Scenes
         Set(s.RefineButton, "Text_Label", s.RefineLabel);
         Set(s.RefineButton, "Image_NonRefine", NewSprite("button_refine_off"));
         Set(s.RefineButton, "Image_Refine", NewSprite("button_refine_on"));
-        button.onClick.AddListener(s.RefineButton.OnClick);
+        button.onClick.AddListener(s.RefineButton.SwitchRefineStatus);
 
         // The effect's animator has one state per rarity, named as CAlchemiseEffectAnimation.
         var effect = Ui<Image>(s.Canvas, "AlchemiseEffect").gameObject;
