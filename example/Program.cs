@@ -14,7 +14,7 @@ public static partial class Program
         var title = Play.Title();
         Console.WriteLine($"[Title] {title.TitleLabel.text}  {title.VersionLabel.text}");
         Console.WriteLine($"[Title] music {Scenes.Bgm.CurrentPath} at volume {Scenes.Bgm.BaseVolume}, sound effects at {Scenes.Se.BaseVolume}");
-        Console.WriteLine($"[Title] window {Screen.width}x{Screen.height}, continue enabled: {title.ContinueButton.interactable}");
+        Console.WriteLine($"[Title] window {Screen.width}x{Screen.height} {(Screen.fullScreen ? "full screen" : "windowed")}, continue enabled: {title.ContinueButton.interactable}");
 
         Console.WriteLine($"[Title] click \"{title.NewGameButton.GetComponentInChildren<TextMeshProUGUI>().text}\"");
         title.NewGameButton.onClick.Invoke();

@@ -14,12 +14,14 @@ public class TitleTests
         SettingSaveUtils.SetBGMVolume(0.3f);
         SettingSaveUtils.SetSEVolume(0.7f);
         SettingSaveUtils.SetWindowSize(CWindowSize.Size_1920_1080);
+        SettingSaveUtils.SetWindowMode(CWindowMode.FULL);
         var title = Play.Title();
 
         Assert.Equal(KanKikuchi.AudioManager.BGMPath.NATSUYASUMINOTANKEN, Scenes.Bgm.CurrentPath);
         Assert.Equal(0.3f, Scenes.Bgm.BaseVolume);
         Assert.Equal(0.7f, Scenes.Se.BaseVolume);
         Assert.Equal(1920, Screen.width);
+        Assert.True(Screen.fullScreen);
         Assert.Contains(Application.version, title.VersionLabel.text);
         Assert.False(title.ContinueButton.interactable);
     }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine services: Time (virtual), Random (seedable), Debug, Application,
-// Screen (no window: it keeps the resolution asked for), Input (keys the host presses) and
-// JsonUtility (public and [SerializeField] fields, lists, nested classes, enums as numbers).
+// Screen (no window: it keeps the resolution and full-screen flag asked for), Input (keys the host
+// presses) and JsonUtility (public and [SerializeField] fields, lists, nested classes, enums as numbers).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,11 +58,13 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
+        public static bool fullScreen { get; private set; }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
+            Screen.fullScreen = fullscreen;
         }
     }
 
