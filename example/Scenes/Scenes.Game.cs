@@ -14,7 +14,7 @@ using Key = Translation.UICommonWordsKey;
 public partial class GameScene
 {
     /// <summary>
-    /// Manager roots, woken first and in this order (their Start order matters, see scene-map).
+    /// Manager roots, woken first and in this order (their Start order matters, see BuildManagers).
     /// The area builders append (or insert) theirs.
     /// </summary>
     public List<GameObject> ManagerRoots = new List<GameObject>();
@@ -94,7 +94,7 @@ public partial class GameScene
 public static partial class Scenes
 {
     // Each area adds its objects here (before anything wakes), reading and wiring the core ones
-    // through GameScene. A builder that is not written yet is simply skipped.
+    // through GameScene.
     static partial void BuildShop(GameScene s);
     static partial void BuildItems(GameScene s);
     static partial void BuildDungeons(GameScene s);
@@ -215,7 +215,7 @@ public static partial class Scenes
         Word(panel, "Text_CapitalTitle", Key.Capital);
         s.ResultCapitalLabel = Label(panel, "Text_Capital");
         s.ResultDateLabel = Label(panel, "Text_DateTime");
-        // No script of the game serves these two buttons (see scene-map), so they have no listener.
+        // No script of the game serves these two buttons, so they have no listener.
         s.ResultContinueButton = NewButton(panel, "Button_Continue", Key.KeepGoing);
         s.BackToTitleButton = NewButton(panel, "Button_BackToTitle", Key.BackToTitle);
 
