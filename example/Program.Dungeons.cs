@@ -79,7 +79,7 @@ public static partial class Program
             }
             return dungeon.RPDungeonState.Value == CDungeonState.None && !game.GameManager.RPCGameStates.Contains(CGameState.GoingHome);
         }, 120);
-        Console.WriteLine($"[Home] hero level {hero.RPLevel.Value}, HP {hero.RPHp.Value}/{hero.RPMaxHp.Value}; sale list: {string.Join(", ", game.ItemManager.RPSellItemList.Select(i => i.ItemName))}");
+        Console.WriteLine($"[Home] hero level {hero.RPLevel.Value}, HP {hero.RPHp.Value}/{hero.RPMaxHp.Value}");
         Console.WriteLine($"[Menu] clear marks: {string.Join(" | ", game.DungeonClearLabels.Select(l => l.enabled ? l.text : "-"))}");
     }
 

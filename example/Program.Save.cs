@@ -14,7 +14,8 @@ public static partial class Program
     {
         ChooseSlot1("Save", game.SaveButton, game.Save);
         Console.WriteLine($"[Save] {game.Save.CompletedLabel.text} (sound {Scenes.Se.Played.Last()}); slot 1: {game.Save.SlotLabels[0].text}");
-        string saved = $"{game.DateLabel.text}, capital {game.CapitalLabel.text}, sale list {game.ItemManager.RPSellItemList.Count}";
+        string State(GameScene g) => $"{g.DateLabel.text}, capital {g.CapitalLabel.text}, worn {Name(g.EquipmentSlots[1])}, stored {Name(g.PendingSlots[0])}";
+        string saved = State(game);
 
         var title = Play.Title();
         Console.WriteLine($"[Title] continue enabled: {title.ContinueButton.interactable}");
@@ -22,7 +23,7 @@ public static partial class Program
 
         game = Play.WaitForGame();
         Console.WriteLine($"[Continue] saved:  {saved}");
-        Console.WriteLine($"[Continue] loaded: {game.DateLabel.text}, capital {game.CapitalLabel.text}, sale list {game.ItemManager.RPSellItemList.Count}");
+        Console.WriteLine($"[Continue] loaded: {State(game)}");
         Console.WriteLine($"[Continue] intro skipped: {!game.GameManager.RPCGameStates.Contains(CGameState.Introducing)}, clock running: {game.GameManager.RPCanStartTime.Value}");
     }
 

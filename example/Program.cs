@@ -1,10 +1,14 @@
 using System;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// The start: loads the Title scene as the game does, starts a new game, reads the intro, closes
-/// the help and lets one in-game day pass, printing what the player sees.
+/// The start: loads the Title scene as the game does and plays as a player: a new game, the intro
+/// and the help, the shop closed while a dungeon run and the map's item balloons bring the first
+/// items and they are refined, worn and stored, the shop open to customers and map events, a save
+/// continued from the title, then the days pass until the rent takes the last of the money. It
+/// prints what the player sees.
 /// </summary>
 public static partial class Program
 {
@@ -22,22 +26,24 @@ public static partial class Program
         Play.ReadIntro(game, line => Console.WriteLine("[Intro] " + line));
         Console.WriteLine($"[Help] open (alpha {game.HelpPanel.GetComponent<CanvasGroup>().alpha}), clock stopped at {game.DateLabel.text}");
         game.HelpCloseButton.onClick.Invoke();
-        Host.RunSeconds(1f);
 
-        // One in-game day: 96 ticks of 15 minutes, 0.625 s each; printed every 3 hours.
+        // Three in-game hours: 12 ticks of 15 minutes, 0.625 s each.
+        Host.RunSeconds(7.5f);
         Console.WriteLine($"[Day] {game.DateLabel.text}  capital {game.CapitalLabel.text}  {game.RentLabel.text}");
-        string capital = game.CapitalLabel.text;
-        for (int i = 0; i < 8; i++)
-        {
-            Host.RunSeconds(7.5f);
-            string change = capital != game.CapitalLabel.text ? $"  (was {capital})" : "";
-            capital = game.CapitalLabel.text;
-            Console.WriteLine($"[Day] {game.DateLabel.text}  capital {capital}{change}  {game.RentLabel.text}");
-        }
+
+        // The shop stays closed while the hero brings the first items home and they are sorted.
+        Console.WriteLine("[Shop] press D");
+        Host.PressKey(KeyCode.D);
+        Host.RunFrames(2);
+        PrintShopSign(game);
+        PlayDungeons(game);
+        PlayItems(game);
+        Console.WriteLine($"[Shop] click \"{game.ShopLabel.text}\"");
+        game.ShopButton.GetComponent<Button>().onClick.Invoke();
+        Host.RunFrames(2);
+        PrintShopSign(game);
 
         PlayShop(game);
-        PlayItems(game);
-        PlayDungeons(game);
         PlaySave(game);
         PlayGameOver(Scenes.Current);
     }
