@@ -14,12 +14,14 @@ public class TitleTests
         SettingSaveUtils.SetBGMVolume(0.3f);
         SettingSaveUtils.SetSEVolume(0.7f);
         SettingSaveUtils.SetWindowSize(CWindowSize.Size_1920_1080);
+        SettingSaveUtils.SetWindowMode(CWindowMode.FULL);
         var title = Play.Title();
 
         Assert.Equal(KanKikuchi.AudioManager.BGMPath.NATSUYASUMINOTANKEN, Scenes.Bgm.CurrentPath);
         Assert.Equal(0.3f, Scenes.Bgm.BaseVolume);
         Assert.Equal(0.7f, Scenes.Se.BaseVolume);
         Assert.Equal(1920, Screen.width);
+        Assert.True(Screen.fullScreen);
         Assert.Contains(Application.version, title.VersionLabel.text);
         Assert.False(title.ContinueButton.interactable);
     }
@@ -42,7 +44,11 @@ public class TitleTests
     public void VolumeSlidersSaveApplyAndShowTheValue()
     {
         Play.Fresh();
+        SettingSaveUtils.SetBGMVolume(0);
         var title = Play.Title();
+        Assert.Equal("0/100", title.BgmValueLabel.text);
+        Assert.Equal("50/100", title.SeValueLabel.text);
+
         title.BgmSlider.value = 0.456f;
         title.SeSlider.value = 0.2f;
         Host.RunFrames(2);

@@ -14,7 +14,7 @@ using Key = Translation.UICommonWordsKey;
 public partial class GameScene
 {
     /// <summary>
-    /// Manager roots, woken first and in this order (their Start order matters, see scene-map).
+    /// Manager roots, woken first and in this order (their Start order matters, see BuildManagers).
     /// The area builders append (or insert) theirs.
     /// </summary>
     public List<GameObject> ManagerRoots = new List<GameObject>();
@@ -94,7 +94,7 @@ public partial class GameScene
 public static partial class Scenes
 {
     // Each area adds its objects here (before anything wakes), reading and wiring the core ones
-    // through GameScene. A builder that is not written yet is simply skipped.
+    // through GameScene.
     static partial void BuildShop(GameScene s);
     static partial void BuildItems(GameScene s);
     static partial void BuildDungeons(GameScene s);
@@ -152,7 +152,8 @@ public static partial class Scenes
     /// Start order: GameManager, DateTimeManager, BaseStatusManager before MainCharaStatusManager,
     /// ItemManager before the item lists (which are UI, woken later). GameResultManager wakes after
     /// the canvas: the dialogue panel must see a game clear before this manager marks the game as
-    /// cleared (both listen to the state count), or the clear lines never play.
+    /// cleared (both listen to the state count), or the clear lines never play. DungeonController
+    /// wakes after the canvas too (see Scenes.Dungeons.cs).
     /// </summary>
     private static void BuildManagers(GameScene s)
     {
