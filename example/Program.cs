@@ -1,14 +1,16 @@
 using System;
+using Constants;
 using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
 /// The start: loads the Title scene as the game does and plays as a player: a new game, the intro
 /// and the help, the shop closed while a dungeon run and the map's item balloons bring the first
 /// items and they are refined, worn and stored, the shop open to customers and map events, a save
-/// continued from the title, then the days pass until the rent takes the last of the money. It
-/// prints what the player sees.
+/// continued from the title, the days pass until the rent takes the last of the money, then back
+/// to the title and quit. It prints what the player sees.
 /// </summary>
 public static partial class Program
 {
@@ -45,6 +47,19 @@ public static partial class Program
 
         PlayShop(game);
         PlaySave(game);
-        PlayGameOver(Scenes.Current);
+        game = Scenes.Current;
+        PlayGameOver(game);
+
+        // Back to the title, and quit from its prompt: the host ends its run when the game asks to quit.
+        Console.WriteLine($"[Result] click \"{game.BackToTitleButton.GetComponentInChildren<TextMeshProUGUI>().text}\"");
+        game.BackToTitleButton.onClick.Invoke();
+        Host.RunUntil(() => SceneManager.GetActiveScene().name == nameof(CScene.Title));
+        Host.RunFrames(5);
+        title = Scenes.Title;
+        title.QuitButton.onClick.Invoke();
+        Host.RunSeconds(0.5f);
+        Console.WriteLine($"[Title] continue enabled: {title.ContinueButton.interactable}; click \"{title.QuitButton.GetComponentInChildren<TextMeshProUGUI>().text}\": \"{title.QuitDescription.text}\"");
+        title.QuitConfirmButton.onClick.Invoke();
+        Console.WriteLine($"[Title] click \"{title.QuitConfirmButton.GetComponentInChildren<TextMeshProUGUI>().text}\": quit asked {Host.QuitAsked}, the run ends");
     }
 }
