@@ -6,7 +6,7 @@ using TMPro;
 using Constants;
 
 /// <summary>
-/// The F key toggles refining mode. OnClick does nothing, so a button click has no effect here.
+/// The F key, or the button (its click wired to SwitchRefineStatus), toggles refining mode. OnClick does nothing.
 /// </summary>
 [RequireComponent(typeof(Image))]
 public class RefineButton : ButtonBase
