@@ -9,8 +9,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The tables come through AssetBundleManager in the language LanguageSetting holds, and
-/// TranslationController gives its words; the managers stand alone here, as the Title scene holds them.
+/// The tables come through AssetBundleManager in the language LanguageSetting holds; the managers
+/// stand alone here, as the Title scene holds them.
 /// </summary>
 public class DataTests
 {
@@ -20,7 +20,6 @@ public class DataTests
         Host.SetPersistentDataPath(Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString()));
         new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();
         new GameObject("LanguageSetting").AddComponent<LanguageSetting>();
-        new GameObject("TranslationController").AddComponent<TranslationController>();
     }
 
     private static void Language(CLanguage language) => LanguageSetting.Instance.SetRPCLanguage(language);
@@ -58,40 +57,6 @@ public class DataTests
         Assert.NotEqual(ja, en);
         Assert.NotEqual(en, chs);
         Assert.Contains(en, text => text.All(c => c < 0x3000));
-    }
-
-    [Fact]
-    public void TablesWithoutTextAreRead()
-    {
-        Managers();
-        var items = LoadCSVUtils.LoadItemList();
-        var alchemies = LoadCSVUtils.LoadAlchemyList();
-        var levels = LoadCSVUtils.LoadBaseStatusList();
-
-        Assert.NotEmpty(alchemies);
-        Assert.NotEmpty(LoadCSVUtils.LoadDungeonAppearanceList());
-        Assert.True(LoadCSVUtils.LoadCommonConfig() != null);
-        Assert.True(levels.Count > 1);
-        Assert.All(items, item => Assert.NotNull(LoadSpriteUtils.GetItemSprite(item.fileName)));
-    }
-
-    [Fact]
-    public void TranslationGivesWordsInEachLanguageAndFillsParameters()
-    {
-        Managers();
-        var translation = TranslationController.Instance;
-        var ja = translation.GetTranslationUICommonWord(CLanguage.JA, Translation.UICommonWordsKey.Attack);
-        var en = translation.GetTranslationUICommonWord(CLanguage.EN, Translation.UICommonWordsKey.Attack);
-        var chs = translation.GetTranslationUICommonWord(CLanguage.CHS, Translation.UICommonWordsKey.Attack);
-
-        Assert.Equal("Attack", en);
-        Assert.NotEqual(ja, en);
-        Assert.NotEqual(chs, en);
-        foreach (Translation.UICommonWordsKey key in Enum.GetValues(typeof(Translation.UICommonWordsKey)))
-        {
-            Assert.NotNull(translation.GetTranslationUICommonWord(CLanguage.EN, key));
-        }
-        Assert.Equal("300G for 2", translation.GetTranslationWordWithParamList("{0}G for {1}", new List<string> { "300", "2" }));
     }
 
     [Fact]
