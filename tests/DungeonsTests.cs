@@ -80,9 +80,10 @@ public class DungeonsTests
         Assert.Equal("Caro", g.ReleaseTalker.text);
         Assert.Equal("Unlock Dim Cave for 500 G?", g.ReleaseContent.text);
 
-        var capital = g.CapitalManager.RPCapital.Value;
+        // Exactly the price is enough.
+        g.CapitalManager.DecreaseCapital(g.CapitalManager.RPCapital.Value - 500);
         Click(g.ReleaseActionButton);
-        Assert.Equal(capital - 500, g.CapitalManager.RPCapital.Value);
+        Assert.Equal(0, g.CapitalManager.RPCapital.Value);
         Assert.Equal("Unlocked!", g.ReleaseContent.text);
         Assert.Contains(3, g.DungeonManager.RPReleasedDungeonIds);
 
@@ -130,8 +131,13 @@ public class DungeonsTests
         var rounds = new HashSet<string>();
         var monsters = new HashSet<string>();
         var alert = false;
+        var drops = new List<int>();
+        var obtained = 0;
         Until(g, () => g.DungeonManager.RPRound.Value == 4 && g.BattleManager.RPBattleState.Value == CBattleState.Start, () =>
         {
+            var count = g.DungeonManager.RPObtainedItems.Count;
+            if (count != obtained) drops.Add(count - obtained);
+            obtained = count;
             if (g.RoundLabel.enabled) rounds.Add(g.RoundLabel.text);
             if (g.EnemyRenderer.enabled) monsters.Add(g.DungeonManager.RPMonster.Value.monsterName);
             alert |= g.BossAlertRenderer.enabled;
@@ -146,6 +152,10 @@ public class DungeonsTests
         Assert.True(alert);
         Assert.Equal(3, Scenes.Se.Played.Count(p => p == "SE/boss_round"));
         Assert.Equal("BGM/boss", Scenes.Bgm.CurrentPath);
+        // Each monster before the boss drops its item 1 to 3 times.
+        Assert.Equal(3, drops.Count);
+        Assert.All(drops, d => Assert.InRange(d, 1, 3));
+        Assert.Contains(drops, d => d > 1);
     }
 
     [Fact]
@@ -188,6 +198,41 @@ public class DungeonsTests
     }
 
     [Fact]
+    public void Damage_AttributesAndWornDefenseChangeBothSidesWithinTheSpread()
+    {
+        Play.Fresh();
+        var g = Play.NewGame();
+        var config = LoadCSVUtils.LoadCommonConfig();
+        var level = LoadCSVUtils.LoadBaseStatusList()[0];
+        var calculator = Scenes.Get<DamageCalculator>(g.BattleController, "damageCalculator");
+        (int, int) Bounds(float damage) => ((int)(damage + damage * (config.RandomDamageLowerLimit / 100f)),
+            (int)(damage + damage * (config.RandomDamageUpperLimit / 100f)));
+        (int, int) Spread(Func<int> hit)
+        {
+            var hits = Enumerable.Range(0, 300).Select(_ => hit()).ToList();
+            return (hits.Min(), hits.Max());
+        }
+
+        float advantage = 1 + config.Dominance, weakness = 1 - config.Inferior;
+        // The worn item, the monster, and the rates of the hero's and the monster's hits (0: not checked).
+        foreach (var (itemId, name, allyRate, enemyRate) in new[] { (10, "Fire Dragon", advantage, weakness), (8, "Salamander", weakness, advantage), (9, "Fire Dragon", 0f, 1f) })
+        {
+            var item = LoadCSVUtils.LoadItemList().Find(i => i.id == itemId);
+            var monster = LoadCSVUtils.LoadMonsterList().Find(m => m.monsterName == name);
+            g.ItemManager.ChangeItem(CItemSlot.EQUIPMENT, item, 0);
+            Host.RunSeconds(0.1f);
+            var worn = g.ItemManager.RPEquipmentItemList.ToList();
+            if (allyRate > 0)
+            {
+                Assert.Equal(Bounds((level.attack + item.attack - monster.defense) * allyRate),
+                    Spread(() => calculator.CalcDamageWithAllyAttack(g.MainCharaStatusManager, worn, monster)));
+            }
+            Assert.Equal(Bounds((monster.attack - level.defense - item.defense) * enemyRate),
+                Spread(() => calculator.CalcDamageWithEnemyAttack(g.MainCharaStatusManager, worn, monster)));
+        }
+    }
+
+    [Fact]
     public void Job21_BeatingTheBossClearsTheDungeonAndBringsTheDropsHome()
     {
         Play.Fresh();
@@ -210,6 +255,7 @@ public class DungeonsTests
         Assert.Contains("Cleared the meadow!", lines);
         Assert.True(levelUp);
         Assert.Equal(1, g.DungeonManager.RPObtainedItems.Last().id);
+        Assert.Single(g.DungeonManager.RPObtainedItems, i => i.id == 1);
         Assert.Equal(Ids(g.DungeonManager.RPObtainedItems), Ids(g.ItemManager.RPSellItemList));
         Assert.Equal("BGM/natsuyasuminotanken", Scenes.Bgm.CurrentPath);
 
@@ -240,8 +286,10 @@ public class DungeonsTests
         Assert.Empty(g.ItemManager.RPSellItemList);
         Assert.Empty(g.DungeonManager.RPClearedDungeonIds);
         Assert.Equal(0, g.MainCharaStatusManager.RPHp.Value);
-        Host.RunSeconds(2f);
-        Assert.InRange(g.MainCharaStatusManager.RPHp.Value, 3, 30);
+        // Each clock tick at home gives back the configured share of max HP, rounded up.
+        var step = (int)Math.Ceiling(g.MainCharaStatusManager.RPMaxHp.Value * LoadCSVUtils.LoadCommonConfig().RecoveryPercent / 100);
+        Assert.True(Host.RunUntil(() => g.MainCharaStatusManager.RPHp.Value > 0, 2));
+        Assert.Equal(step, g.MainCharaStatusManager.RPHp.Value);
     }
 
     [Fact]
