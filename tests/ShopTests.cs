@@ -149,6 +149,7 @@ public class ShopTests
 
         // A second click within 500 ms is dropped.
         button.onClick.Invoke();
+        Host.RunSeconds(0.45f);
         button.onClick.Invoke();
         Host.RunFrames(2);
         Assert.Equal("Open", game.ShopLabel.text);
@@ -156,12 +157,12 @@ public class ShopTests
         Assert.Equal("Open", game.CounterKanbanAnimator.CurrentState);
         Assert.True(Played("SE/open_shop"));
 
-        // While a blocking state is on, the D key does nothing; the button still works.
+        // While a blocking state is on, the D key does nothing; the button still works, and takes a
+        // click just past 500 ms from the last one it took.
         game.GameManager.AddGameStates(CGameState.System);
         Host.PressKey(KeyCode.D);
         Host.RunFrames(2);
         Assert.True(game.GameManager.RPIsOpeningShop.Value);
-        Host.RunSeconds(0.5f);
         button.onClick.Invoke();
         Host.RunFrames(2);
         Assert.Equal("Closed", game.ShopLabel.text);
@@ -202,9 +203,14 @@ public class ShopTests
         // Balloons share one pool: the sister's hang under the talk canvas, a customer's under the customer.
         BalloonController bubble = null;
         Assert.True(Host.RunUntil(() => (bubble = UnityEngine.Object.FindObjectOfType<BalloonController>()) != null && bubble.GetComponentInParent<CustomerMovement>() != null, 60));
-        var route = bubble.GetComponentInParent<CustomerMovement>().CCustomerRoute;
-        Assert.NotEqual(CCustomerRoute.ROUTE_A, route);
+        var customer = bubble.GetComponentInParent<CustomerMovement>();
+        Assert.NotEqual(CCustomerRoute.ROUTE_A, customer.CCustomerRoute);
         Assert.Contains(bubble.GetComponentInChildren<TMPro.TextMeshProUGUI>().text, LoadCSVUtils.LoadCustomerSpeechBubbleEvents().Select(e => e.Content));
+        // The bubble goes away after its 3 s.
+        Host.RunSeconds(2.9f);
+        Assert.Same(customer, bubble.GetComponentInParent<CustomerMovement>());
+        Host.RunSeconds(0.2f);
+        Assert.False(bubble.gameObject.activeSelf);
     }
 
     [Fact]
@@ -251,24 +257,33 @@ public class ShopTests
     }
 
     [Fact]
-    public void TheSisterAnnouncesTheDoubleSaleOnSaleDaysOnly()
+    public void EachAttributeSellsDoubleOnItsDayAsTheSisterAndTheLabelSay()
     {
         Play.Fresh();
         var game = Play.NewGame();
         Assert.Equal(new[] { "Today None items sell for double!" }, SisterSays(game));
-        Assert.Equal("Sells Double: Attribute None", game.SaleItemLabel.text);
         Host.RunSeconds(10);
         Assert.Empty(SisterSays(game));
 
         Play.ReadIntro(game);
         game.HelpCloseButton.onClick.Invoke();
-        TickFrom(game, new DateTime(2000, 1, 3, 23, 45, 0));
-        Assert.Equal(new[] { "Today Fire items sell for double!" }, SisterSays(game));
-        Assert.Equal("Sells Double: Attribute Fire", game.SaleItemLabel.text);
-
-        Host.RunSeconds(10);
-        TickFrom(game, new DateTime(2000, 1, 4, 23, 45, 0));
-        Assert.Empty(SisterSays(game));
-        Assert.Equal("", game.SaleItemLabel.text);
+        // An item of each attribute, and the attribute each day of the month sells double (by day % 7).
+        var items = new[] { 1, 4, 5, 6 }.Select(id => LoadCSVUtils.LoadItemList().Find(i => i.id == id)).ToList();
+        string[] sale = { null, "None", "Grass", "Water", "Fire", null, null };
+        for (int day = 2; day <= 8; day++)
+        {
+            TickFrom(game, new DateTime(2000, 1, day - 1, 23, 45, 0));
+            var attribute = sale[day % 7];
+            Assert.Equal(attribute == null ? new string[0] : new[] { $"Today {attribute} items sell for double!" }, SisterSays(game));
+            Assert.Equal(attribute == null ? "" : $"Sells Double: Attribute {attribute}", game.SaleItemLabel.text);
+            foreach (var item in items)
+            {
+                int capital = game.CapitalManager.RPCapital.Value;
+                game.ItemManager.AddItem(CItemSlot.SELL, item);
+                game.ItemManager.BuyItem(item, 0);
+                Assert.Equal(capital + item.salePrice * (item.cAttribute.ToString() == attribute ? 2 : 1), game.CapitalManager.RPCapital.Value);
+            }
+            Host.RunSeconds(10);
+        }
     }
 }
