@@ -8,7 +8,7 @@ using Xunit;
 public class SaveTests
 {
     /// <summary>Opens the game's save list, picks the slot and confirms the overwrite.</summary>
-    private static void SaveTo(GameScene game, int slot)
+    internal static void SaveTo(GameScene game, int slot)
     {
         game.SaveButton.onClick.Invoke();
         Host.RunSeconds(0.5f);
@@ -18,7 +18,7 @@ public class SaveTests
     }
 
     /// <summary>Loads the title again, continues the slot and waits for the Game scene.</summary>
-    private static GameScene Continue(int slot)
+    internal static GameScene Continue(int slot)
     {
         var title = Play.Title();
         title.ContinueButton.onClick.Invoke();
@@ -115,13 +115,13 @@ public class SaveTests
         Host.PressKey(KeyCode.D);
         Host.RunSeconds(1f);
 
-        // Into the forest until a monster has been hit after some items dropped.
+        // Into the forest until a monster has been hit after some items dropped, halfway through a cycle of turns.
         game.DungeonButtonClick.onClick.Invoke();
         Host.RunSeconds(0.5f);
         game.DungeonNameButtons[1].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         var dungeon = game.DungeonManager;
         Assert.True(Host.RunUntil(() => dungeon.RPObtainedItems.Count > 0 && dungeon.RPDungeonState.Value == CDungeonState.Battle
-            && dungeon.RPMonsterHp.Value < dungeon.RPMonster.Value.hp && dungeon.RPMonsterHp.Value > 0, 120));
+            && dungeon.RPMonsterHp.Value < dungeon.RPMonster.Value.hp && dungeon.RPMonsterHp.Value > 0 && game.BattleManager.Turn == 1, 120));
 
         SaveTo(game, 2);
         var sell = game.ItemManager.RPSellItemList.Select(a => a.id).ToList();
@@ -138,6 +138,7 @@ public class SaveTests
 
         Scenes.Se.Played.Clear();
         game = Continue(2);
+        Assert.Equal(1, game.BattleManager.Turn);
         // Restoring plays no level-up and no clear dialogue, and charges no rent.
         Assert.DoesNotContain("SE/level_up", Scenes.Se.Played);
         Assert.DoesNotContain(CGameState.DungeonClearSerif, game.GameManager.RPCGameStates);

@@ -36,6 +36,11 @@ public class TitleTests
         Assert.StartsWith("JA", title.TitleLabel.font.name);
         Assert.Equal(CLanguage.JA, SettingSaveUtils.GetLanguage());
         Assert.False(string.IsNullOrEmpty(title.QuitDescription.text));
+
+        title.LanguageDropdown.value = (int)CLanguage.CHS;
+        Host.RunFrames(2);
+        Assert.Equal("姐妹道具店", title.TitleLabel.text);
+        Assert.Equal("CHS Bold", title.TitleLabel.font.name);
     }
 
     [Fact]
@@ -58,11 +63,20 @@ public class TitleTests
     public void NewGameReachesTheGameSceneAsANewGame()
     {
         Play.Fresh();
-        var game = Play.NewGame();
+        // After a Continue of a slot that holds an unfinished run, New Game starts afresh.
+        var game = Play.Shop();
+        game.CapitalManager.IncreaseCapital(234);
+        SaveTests.SaveTo(game, 2);
+        SaveTests.Continue(2);
+        PlayingSaveUtils.SetDungeonSaveData(new Dungeons.SaveData { DungeonId = 2 }, 2);
+        game = Play.NewGame();
 
         Assert.Equal(nameof(CScene.Game), SceneManager.GetActiveScene().name);
         Assert.True(SaveDataLoadingManager.Instance.isNewGame);
         Assert.Contains(CGameState.Introducing, game.GameManager.RPCGameStates);
+        Assert.Equal(1000, game.CapitalManager.RPCapital.Value);
+        var hero = Scenes.Get<MainCharaMovement>(game.MainCharaMovementManager, "mainCharaMovement");
+        Assert.Equal(game.HeroRoute[0].transform.position, hero.transform.position);
     }
 
     [Fact]
