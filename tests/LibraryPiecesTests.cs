@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -12,13 +13,23 @@ public class LibraryPiecesTests
         var validator = ScriptableObject.CreateInstance<TMP_PhoneNumberValidator>();
         string text = "";
         int pos = 0;
+        var carets = new List<int>();
         foreach (char ch in "12a34567890")
         {
-            validator.Validate(ref text, ref pos, ch);
+            if (validator.Validate(ref text, ref pos, ch) != 0) carets.Add(pos);
         }
 
         Assert.Equal("(123) 456-7890", text);
+        Assert.Equal(new[] { 2, 3, 6, 7, 8, 10, 11, 12, 13, 14 }, carets);
         Assert.Equal((char)0, validator.Validate(ref text, ref pos, 'x'));
+
+        // A separator deleted and the digit typed again brings the separator back.
+        foreach (var (before, after, caret) in new[] { ("(", "(1", 2), ("(123", "(123) 4", 7), ("(123)", "(123) 4", 7), ("(123) 456", "(123) 456-7", 11) })
+        {
+            text = before;
+            validator.Validate(ref text, ref pos, after[^1]);
+            Assert.Equal((after, caret), (text, pos));
+        }
     }
 
     [Fact]
