@@ -55,7 +55,7 @@ public static partial class Program
         Host.RunFrames(2);
         Console.WriteLine($"[Rent] high speed, {game.DateTimeManager.RPDateCountFromNewGame.Value - day} days in {Time.time - start:0} s: {game.DateLabel.text}  capital {game.CapitalLabel.text}  {game.RentLabel.text}");
         Host.RunSeconds(1f);
-        Console.WriteLine($"[Result] {game.ResultLabel.text}  {game.ResultCapitalLabel.text}  \"{game.GameOverComment.text}\"  back to title shown: {game.BackToTitleButton.gameObject.activeSelf}");
+        Console.WriteLine($"[Result] {game.ResultLabel.text}  {game.ResultCapitalLabel.text}  {game.ResultDateLabel.text}  \"{game.GameOverComment.text}\"  back to title shown: {game.BackToTitleButton.gameObject.activeSelf}");
         while (game.SerifGroup.alpha > 0)
         {
             Console.WriteLine($"[Result] {game.SpeakerLabel.text}: {game.ContentLabel.text}");
