@@ -125,12 +125,15 @@ public class BattleController : MonoBehaviour
             for (var i = 0; i < equipments.Count; i++)
             {
                 if (equipments[i] == null) continue;
-                equipments[i].availableCount--;
                 // 使用回数が尽きた装備品は壊れて外れる
                 if (equipments[i].availableCount <= 0)
                 {
                     SEController.EquipmentBroke();
                     equipments[i] = null;
+                }
+                else
+                {
+                    equipments[i].availableCount--;
                 }
                 itemManager.ChangeItem(Constants.CItemSlot.EQUIPMENT, equipments[i], i);
             }

@@ -199,7 +199,7 @@ public class DungeonsTests
     }
 
     [Fact]
-    public void Job20_AWornItemWithOneUseLeftBreaksInABattle()
+    public void Job20_AWornItemWithOneUseLeftCountsInTheFirstRoundAndBreaksWhenALaterOneBegins()
     {
         Play.Fresh();
         var g = OpenMenu();
@@ -208,11 +208,17 @@ public class DungeonsTests
         sword.availableCount = 1;
         g.ItemManager.ChangeItem(CItemSlot.EQUIPMENT, sword, 1);
         Click(g.DungeonNameButtons[0]);
-        Assert.Equal(attack + 3, g.MainCharaStatusManager.RPAttack.Value);
 
-        Until(g, () => g.BattleManager.RPBattleState.Value is CBattleState.AllyTurn or CBattleState.EnemyTurn);
+        // The first round of turns spends the last use, and the sword still strikes in it.
+        Until(g, () => g.BattleManager.RPBattleState.Value == CBattleState.AllyTurn && g.DamageLabel.enabled);
+        Assert.Same(sword, g.ItemManager.RPEquipmentItemList[1]);
+        Assert.Equal(0, sword.availableCount);
+        Assert.Equal(attack + 3, g.MainCharaStatusManager.RPAttack.Value);
+        Assert.DoesNotContain("SE/equipment_broke", Scenes.Se.Played);
+
+        Until(g, () => g.ItemManager.RPEquipmentItemList[1] == null);
+        Assert.Equal(0, g.BattleManager.Turn);
         Host.RunSeconds(0.2f);
-        Assert.Null(g.ItemManager.RPEquipmentItemList[1]);
         Assert.Null(g.EquipmentSlots[1].GetChildItem());
         Assert.Equal(attack, g.MainCharaStatusManager.RPAttack.Value);
         Assert.Contains("SE/equipment_broke", Scenes.Se.Played);
