@@ -42,6 +42,7 @@ public class AlchemyDescription : MonoBehaviour, IBeginDragHandler, IDragHandler
 
         EventSystem.current.RaycastAll(eventData, raycastResults);
 
+        targetItemObj = null;
         // When several item hits are found, the last one in the raycast results is used.
         foreach (RaycastResult result in raycastResults)
         {
@@ -51,8 +52,8 @@ public class AlchemyDescription : MonoBehaviour, IBeginDragHandler, IDragHandler
             }
         }
 
-        // targetItemObj is not cleared between drags or when the pointer leaves an item, so the
-        // last target stays in use.
+        // targetItemObj is cleared on every drag frame, so only an item under the pointer now is
+        // previewed.
         if(targetItemObj != null)
         {
             var resultItem = SingletonMonoBehaviour<AlchemyChecker>.Instance.GetRefineItem(itemObj.item.id, targetItemObj.item.id);
@@ -71,9 +72,9 @@ public class AlchemyDescription : MonoBehaviour, IBeginDragHandler, IDragHandler
             // with a 960 reference gives 2, so the offsets become 360 and 500.
             var screenMagnification = Screen.width / canvasScaler.referenceResolution.x;
 
-            // Items on the left half get the preview to their right, and items on the right half
-            // get it to their left.
-            if (transform.position.x < canvasScaler.referenceResolution.x / 2)
+            // Items on the left half of the screen get the preview to their right, and items on the
+            // right half get it to their left.
+            if (transform.position.x < Screen.width / 2f)
             {
                 itemDescription.transform.position = new Vector2(transform.position.x + 180 * screenMagnification, transform.position.y + 250 * screenMagnification);
             }

@@ -22,7 +22,8 @@ public class BaseStatusManager : MonoBehaviour
                 // Null when the table has no row for this level, and that null is passed on as is.
                 BaseStatus baseStatus = LoadCSVUtils.LoadBaseStatusList().FirstOrDefault(a => a.level == value);
                 SetBaseStatus(baseStatus);
-            });
+            })
+            .AddTo(gameObject);
 
         //レベルアップ時にSEを鳴らす（ニューゲームなら1回、ロード時は2回の通知をスキップ）
         int skipCount = SingletonMonoBehaviour<SaveDataLoadingManager>.Instance.isNewGame ? 1 : 2;

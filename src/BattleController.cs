@@ -210,9 +210,9 @@ public class BattleController : MonoBehaviour
         }
         else
         {
-            // The range is drawn again on every check of the loop condition, so the drop count is
-            // not uniform over 1 to 3.
-            for (int i = 0; i < UnityEngine.Random.Range(1, 4); i++)
+            // The count is drawn once, so it is uniform over 1 to 3.
+            int dropCount = UnityEngine.Random.Range(1, 4);
+            for (int i = 0; i < dropCount; i++)
             {
                 dungeonManager.AddObtainedItem(item);
             }

@@ -20,6 +20,8 @@ public class CustomerMovement : MonoBehaviour
 
     private Tweener tweener;
 
+    private System.IDisposable timeStopDisposable;
+
     private SpriteRenderer spriteRenderer;
 
     public List<GameObject> targets { get; private set; }
@@ -58,9 +60,9 @@ public class CustomerMovement : MonoBehaviour
     //GameManagerから時間停止のフラグを受け取って、時間を止める
     private void OnEnable()
     {
-        // This subscription is not tied to the object's lifetime. Each time the object is enabled
-        // from the pool, another one is added.
-        gameManager.RPCanStartTime.ObserveEveryValueChanged(property => property.Value)
+        // Each time the object is enabled from the pool this subscribes again, and OnDisable
+        // disposes it when the pool takes the object back.
+        timeStopDisposable = gameManager.RPCanStartTime.ObserveEveryValueChanged(property => property.Value)
             .Subscribe(value =>
             {
                 // Only the current tweener is paused. A move that starts later begins playing
@@ -77,6 +79,11 @@ public class CustomerMovement : MonoBehaviour
                     }
                 }
             });
+    }
+
+    private void OnDisable()
+    {
+        timeStopDisposable?.Dispose();
     }
 
     public void PassThroughStore(Constants.CCustomerRoute customerRoute)

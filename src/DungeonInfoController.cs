@@ -50,9 +50,8 @@ public class DungeonInfoController : MonoBehaviour
         foreach (var dungeonAppearance in dungeonAppearances)
         {
             var item = itemList.Find(j => j.id == dungeonAppearance.dropItemId).ItemName;
-            // A Contains check on the joined text skips repeated names, but also skips a name that
-            // is part of one already added.
-            if (!itemNames.Contains(item))
+            // A Contains check on the names already added skips repeated names.
+            if (!itemNames.Split(", ").Contains(item))
             {
                 itemNames += item;
                 itemNames += ", ";

@@ -164,8 +164,7 @@ public class GameManager : MonoBehaviour
     // ゲームの状態の初期化
     public void InitializeGameState()
     {
-        // This swaps in a new collection but leaves the subscriptions made in Start on the old
-        // one. Readers of RPCGameStates will see the new collection.
-        this.rpCGameStates = new ReactiveCollection<CGameState>();
+        // Cleared in place, so the subscriptions made in Start see the change.
+        this.rpCGameStates.Clear();
     }
 }

@@ -62,7 +62,7 @@ public class HoverItemDescription : MonoBehaviour, IPointerEnterHandler, IPointe
 		float scale = (float)Screen.width / canvasScaler.referenceResolution.x;
 		// Slots on the left half put the tooltip to their right and the rest to their left,
 		// keeping it on screen.
-		if (base.transform.position.x < canvasScaler.referenceResolution.x / 2f)
+		if (base.transform.position.x < Screen.width / 2f)
 		{
 			((Component)itemDescription).transform.position = new Vector2(base.transform.position.x + 180f * scale, base.transform.position.y + 250f * scale);
 		}

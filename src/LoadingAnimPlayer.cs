@@ -20,7 +20,7 @@ public class LoadingAnimPlayer : MonoBehaviour
                 .SetDelay(DURATION * 0.5f * ((float)i / images.Length))
                 .Append(images[i].rectTransform.DOAnchorPosY(30.0f, DURATION * 0.25f))
                 .Append(images[i].rectTransform.DOAnchorPosY(0.0f, DURATION * 0.25f))
-                .AppendInterval(DURATION * 0.5f * ((float)(1 - i) / images.Length))
+                .AppendInterval(DURATION * 0.5f * ((float)(images.Length - 1 - i) / images.Length))
                 .SetAutoKill(true)
                 .SetLink(gameObject);
             sequence.Play();

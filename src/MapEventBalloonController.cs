@@ -16,8 +16,12 @@ public class MapEventBalloonController : MonoBehaviour
     [SerializeField] private CanvasGroup CanvasGroup_Button;
     [SerializeField] private Button button;
 
+    private Vector3 labelLocalPosition;
+
     private void Start()
     {
+        // The label's resting place, to which each reward label returns before it floats up.
+        labelLocalPosition = Text_Label.transform.localPosition;
         // Both groups start hidden and ignore clicks until OpenBalloon runs.
         CanvasGroup_Label.alpha = 0;
         CanvasGroup_Button.alpha = 0;
@@ -65,7 +69,8 @@ public class MapEventBalloonController : MonoBehaviour
         await CanvasGroup_Label.FadeIn(0);
         SetText(text);
         // SetLink ties the tween to this object so it stops if the object is destroyed. Each call
-        // moves the label up another 0.2 without moving it back.
+        // moves the label up 0.2 from its resting place.
+        Text_Label.transform.localPosition = labelLocalPosition;
         await Text_Label.transform.DOMoveY(Text_Label.transform.position.y + 0.2f, 0.3f).SetEase(Ease.Linear).SetLink(gameObject);
         await UniTask.Delay(duration);
         SetText("");

@@ -194,6 +194,8 @@ public class DungeonsTests
         var drop = LoadCSVUtils.LoadDungeonAppearanceList().Where(a => a.monsterId == monster.id && a.dungeonId == 1).Single().dropItemId;
         Assert.InRange(g.DungeonManager.RPObtainedItems.Count, 1, 3);
         Assert.All(g.DungeonManager.RPObtainedItems, i => Assert.Equal(drop, i.id));
+        // The collected drop spins (three whole turns) on its way to the list.
+        Assert.True(Host.RunUntil(() => Math.Abs(g.DropItems[0].transform.rotation.z) > 0.5f, 3f));
         Host.RunSeconds(3f);
         Assert.Equal(g.DungeonManager.RPObtainedItems.Count, g.ObtainedItemList.transform.childCount);
     }

@@ -158,8 +158,12 @@ public class ItemsTests
         Host.RunFrames(2);
         Assert.Equal("Refine Mode ON", game.RefineLabel.text);
 
-        // Fire stone onto the wooden sword: a flame sword (rarity A) in the sword's slot.
+        // Fire stone onto the wooden sword: a flame sword (rarity A) in the sword's slot. On a
+        // screen wider than the canvas, storage (x 1400 of 3840) is on the left half, so the preview
+        // stands to its right, its 180 pixels scaled to the screen.
+        Screen.SetResolution(3840, 2160, true);
         game.DragItem(game.PendingSlots[1], game.PendingSlots[0]);
+        Assert.Equal(1400 + 360, game.ItemDescription.transform.position.x, 0.01f);
         Assert.Equal(12, Shown(game.PendingSlots[0]));
         Assert.Null(Shown(game.PendingSlots[1]));
         Assert.Contains("Name: Flame Sword\n", game.ItemDescriptionLabel.text);

@@ -139,6 +139,8 @@ public class ShopTests
         game.CapitalManager.DecreaseCapital(1001);
         Host.RunSeconds(1);
         game.BackToTitleButton.onClick.Invoke();
+        // Leaving clears the game's states, and the shop's flag follows them.
+        Assert.False(game.GameManager.RPIsOpeningShop.Value);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == nameof(CScene.Title), 5));
         Host.RunFrames(5);
 
@@ -273,9 +275,11 @@ public class ShopTests
             return balloon;
         }
         string Label(MapEventBalloonController b) => b.GetComponentsInChildren<TMPro.TextMeshProUGUI>().Last().text;
+        float LabelY(MapEventBalloonController b) => b.GetComponentsInChildren<TMPro.TextMeshProUGUI>().Last().transform.position.y;
 
         int before = game.CapitalManager.RPCapital.Value;
         var money = Wait(game.MoneyBalloons);
+        float risen = LabelY(money);
         int gain = game.CapitalManager.RPCapital.Value - before;
         Assert.Contains(gain, new[] { before / 100, before * 2 / 100, before * 3 / 100 });
         Assert.Equal(gain + "G GET", Label(money));
@@ -297,6 +301,12 @@ public class ShopTests
         Host.RunSeconds(0.5f);
         Assert.Equal(20, rate());
         Assert.Equal(0, game.CustomerRateUpLabel.GetComponent<CanvasGroup>().alpha);
+
+        // Clicked again later, the same balloon's label rises from the same place.
+        Assert.True(Host.RunUntil(() => open(money), 300));
+        money.GetComponentInChildren<Button>().onClick.Invoke();
+        Host.RunSeconds(0.5f);
+        Assert.Equal(risen, LabelY(money));
     }
 
     [Fact]

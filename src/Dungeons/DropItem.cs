@@ -82,8 +82,8 @@ namespace Dungeons
                     .SetLink(gameObject),
 
                 transform
-                    .DORotate(new Vector3(0, 0, -1080), animConfig.ItemGetTime, RotateMode.Fast)
-                    .SetDelay((int)(animConfig.ItemGetTime / 1.5))
+                    .DORotate(new Vector3(0, 0, -1080), animConfig.ItemGetTime, RotateMode.FastBeyond360)
+                    .SetDelay(animConfig.ItemGetTime / 1.5f)
                     .SetEase(Ease.InSine)
                     .SetLink(gameObject)
             });

@@ -47,8 +47,6 @@ namespace ObtainedItem
                 .Throttle(System.TimeSpan.FromMilliseconds(15f))
                 .Subscribe(async value =>
                 {
-                    dungeonManager.SetIsAnimation(true);
-                    
                     // New items are those in the model not yet shown in the view. With more than
                     // three there are not enough drop slots, so nothing is animated.
                     int diff = dungeonManager.RPObtainedItems.Count - obtainedItems.Count;
@@ -56,6 +54,8 @@ namespace ObtainedItem
                     {
                         return;
                     }
+
+                    dungeonManager.SetIsAnimation(true);
 
                     Sprite sprite = LoadSpriteUtils.GetItemSprite(value.Value.fileName);
 

@@ -70,10 +70,11 @@ namespace ReleaseConfirm{
             SetCursorEnabled(false);
             SetButtonsEnabled(true);
 
-            // An id missing from dungeonList leaves dungeon null, so the buttons stay enabled
-            // while the text and required gold keep their previous values.
+            // An id missing from dungeonList leaves dungeon null, so the buttons are hidden and
+            // the text and required gold keep their previous values.
             if (dungeon == null)
             {
+                SetButtonsEnabled(false);
                 return;
             }
 

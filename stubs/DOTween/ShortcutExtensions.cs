@@ -49,9 +49,12 @@ namespace DG.Tweening
         }
 
         /// <summary>Interpolates the Euler angles from the current ones to endValue.</summary>
+        /// <summary>Fast turns each angle the shortest way to the end rotation; FastBeyond360 turns the whole angle given.</summary>
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            return TweenFactory.Vector(target, () => target.eulerAngles, v => target.rotation = Quaternion.Euler(v.x, v.y, v.z), endValue, duration);
+            Func<float, float, float> from = (start, end) => mode == RotateMode.Fast ? end + ((start - end) % 360f + 540f) % 360f - 180f : start;
+            return TweenFactory.Vector(target, () => new Vector3(from(target.eulerAngles.x, endValue.x), from(target.eulerAngles.y, endValue.y), from(target.eulerAngles.z, endValue.z)),
+                v => target.rotation = Quaternion.Euler(v.x, v.y, v.z), endValue, duration);
         }
 
         public static Tweener DOFade(this Material target, float endValue, float duration)

@@ -37,6 +37,7 @@ namespace DG.Tweening
     public enum RotateMode
     {
         Fast,
+        FastBeyond360,
     }
 
     /// <summary>
