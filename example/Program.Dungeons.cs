@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public static partial class Program
 {
     /// <summary>
-    /// Jobs 17-21: the player opens the dungeon menu, hovers and pages through it, releases the
+    /// The player opens the dungeon menu, hovers and pages through it, releases the
     /// cave, then sends the hero into the meadow and watches the rounds, the battles and the boss
     /// until he is home again with the drops.
     /// </summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 public static partial class Program
 {
     /// <summary>
-    /// Jobs 12-16 and 22 with what the dungeon run brought home and the map's item balloons give:
+    /// With what the dungeon run brought home and the map's item balloons give:
     /// the player turns refining on with F and refines a pair that has a recipe, wears the new item
     /// (the head slot refuses it), stores an item, hovers for the tooltip and reads the recipe book.
     /// </summary>

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public static partial class Program
 {
     /// <summary>
-    /// Jobs 24 and 4: saves the game to slot 1, goes back to the title, continues slot 1 and shows
+    /// Saves the game to slot 1, goes back to the title, continues slot 1 and shows
     /// what came back. Afterwards the continued game is Scenes.Current (the given one is gone).
     /// </summary>
     public static void PlaySave(GameScene game)

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public static partial class Program
 {
     /// <summary>
-    /// Jobs 11, 22, 23: a customer buys the first item on sale and one passes by, the money and trash
+    /// A customer buys the first item on sale and one passes by, the money and trash
     /// balloons of the map, the sister's remark on the next sale day.
     /// </summary>
     public static void PlayShop(GameScene game)
@@ -41,7 +41,7 @@ public static partial class Program
     }
 
     /// <summary>
-    /// Jobs 7-9: the days pass until the rent takes the money below 0; the result panel opens
+    /// The days pass until the rent takes the money below 0; the result panel opens
     /// and the game-over lines play. The game stops here, so this runs last.
     /// </summary>
     public static void PlayGameOver(GameScene game)

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 17-21 through the Game scene as the start builds it: the dungeon menu, the release
+/// The Game scene as the start builds it: the dungeon menu, the release
 /// dialogue, exploration, battle and the end of a run.
 /// </summary>
 public class DungeonsTests
@@ -45,7 +45,7 @@ public class DungeonsTests
     }
 
     [Fact]
-    public void Job17_MenuPagesAndHoverShowTheDungeons()
+    public void MenuPagesAndHoverShowTheDungeons()
     {
         Play.Fresh();
         var g = OpenMenu();
@@ -70,7 +70,7 @@ public class DungeonsTests
     }
 
     [Fact]
-    public void Job18_PayingThePriceReleasesTheDungeon()
+    public void PayingThePriceReleasesTheDungeon()
     {
         Play.Fresh();
         var g = OpenMenu();
@@ -119,7 +119,7 @@ public class DungeonsTests
     }
 
     [Fact]
-    public void Job19_ExplorationWalksTheRoundsToTheBoss()
+    public void ExplorationWalksTheRoundsToTheBoss()
     {
         Play.Fresh();
         var g = OpenMenu();
@@ -159,7 +159,7 @@ public class DungeonsTests
     }
 
     [Fact]
-    public void Job20_FasterSideActsFirstAndDamageFollowsTheCalculator()
+    public void FasterSideActsFirstAndDamageFollowsTheCalculator()
     {
         Play.Fresh();
         var g = OpenMenu();
@@ -201,7 +201,7 @@ public class DungeonsTests
     }
 
     [Fact]
-    public void Job20_AWornItemWithOneUseLeftCountsInTheFirstRoundAndBreaksWhenALaterOneBegins()
+    public void AWornItemWithOneUseLeftCountsInTheFirstRoundAndBreaksWhenALaterOneBegins()
     {
         Play.Fresh();
         var g = OpenMenu();
@@ -262,7 +262,7 @@ public class DungeonsTests
     }
 
     [Fact]
-    public void Job21_BeatingTheBossClearsTheDungeonAndBringsTheDropsHome()
+    public void BeatingTheBossClearsTheDungeonAndBringsTheDropsHome()
     {
         Play.Fresh();
         var g = OpenMenu();
@@ -297,7 +297,7 @@ public class DungeonsTests
     }
 
     [Fact]
-    public void Job21_TheThirdPagesDeepCaveIsReleasedAndItsClearPlaysItsLines()
+    public void TheThirdPagesDeepCaveIsReleasedAndItsClearPlaysItsLines()
     {
         Play.Fresh();
         var g = OpenMenu();

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 12-16 through the Game scene the start builds: the three item lists, drag and drop, the
+/// The Game scene as the start builds it: the three item lists, drag and drop, the
 /// tooltip, refining and the recipe book. Items reach the lists through ItemManager, as a dungeon
 /// run or a save brings them.
 /// </summary>

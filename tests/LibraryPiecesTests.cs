@@ -4,7 +4,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The two TextMeshPro example pieces (jobs 25 and 26).</summary>
+/// <summary>The two TextMeshPro example pieces.</summary>
 public class LibraryPiecesTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Saving from the game and continuing from the title (jobs 24 and 4).</summary>
+/// <summary>Saving from the game and continuing from the title.</summary>
 public class SaveTests
 {
     /// <summary>Opens the game's save list, picks the slot and confirms the overwrite.</summary>

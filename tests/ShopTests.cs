@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// A day in the shop (jobs 7-11, 22, 23), through the Game scene as the start builds it.
+/// A day in the shop, through the Game scene as the start builds it.
 /// </summary>
 public class ShopTests
 {

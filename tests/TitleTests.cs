@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The Title scene and the start of a game (jobs 1, 2, 3, 5 and 6).</summary>
+/// <summary>The Title scene and the start of a game.</summary>
 public class TitleTests
 {
     [Fact]

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Key = Translation.UICommonWordsKey;
 
 /// <summary>
-/// The dungeon objects of the Game scene (jobs 17-21): the dungeon button and menu, the release
+/// The dungeon objects of the Game scene: the dungeon button and menu, the release
 /// dialogue, the dungeon view with its battle texts and bars, the obtained-item grid, and the hero
 /// walking between his bed and the dungeon on the map.
 /// </summary>

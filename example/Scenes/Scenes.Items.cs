@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Key = Translation.UICommonWordsKey;
 
 /// <summary>
-/// The item part of the Game scene (jobs 12-16): the sale, storage and equipment slots, the item
+/// The item part of the Game scene: the sale, storage and equipment slots, the item
 /// icon prefab, the drag layer, the tooltip, refining and the recipe book, and the hero's status
 /// labels. The methods below do what the player's pointer does to them.
 /// </summary>

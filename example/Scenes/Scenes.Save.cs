@@ -2,7 +2,7 @@ using UnityEngine.UI;
 using Key = Translation.UICommonWordsKey;
 
 /// <summary>
-/// The Game scene's save button and save slot list (job 24).
+/// The Game scene's save button and save slot list.
 /// </summary>
 public partial class GameScene
 {

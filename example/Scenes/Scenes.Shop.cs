@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Key = Translation.UICommonWordsKey;
 
 /// <summary>
-/// The shop's day (jobs 8-11, 22, 23): the open/close button and the two signs, the sale-day label,
+/// The shop's day: the open/close button and the two signs, the sale-day label,
 /// the customers with their routes, and the map-event balloons. The clock, capital, result panel
 /// and the sister with her talk canvas are the core's (Scenes.Game.cs).
 /// </summary>
