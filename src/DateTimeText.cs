@@ -15,7 +15,7 @@ public class DateTimeText : MonoBehaviour
 	private void Start()
 	{
 		Text_DateTime = GetComponent<TextMeshProUGUI>();
-		((IObservable<DateTime>)((IReadOnlyReactiveProperty<DateTime>)dateTimeManager.RPDateTime).ObserveEveryValueChanged((IReadOnlyReactiveProperty<DateTime> a) => a.Value)).Subscribe((Action<DateTime>)delegate(DateTime value)
+		dateTimeManager.RPDateTime.ObserveEveryValueChanged(a => a.Value).Subscribe(value =>
 		{
 			switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
 			{
@@ -23,26 +23,26 @@ public class DateTimeText : MonoBehaviour
 			{
 				// Japanese and Chinese use year, month and day order with the 24-hour clock, for
 				// example "24年03月05日 14:30".
-				CultureInfo provider4 = new CultureInfo("ja-JP");
-				((TMP_Text)Text_DateTime).text = value.ToString("yy年MM月dd日 HH:mm", provider4);
+				CultureInfo culture = new CultureInfo("ja-JP");
+				Text_DateTime.text = value.ToString("yy年MM月dd日 HH:mm", culture);
 				break;
 			}
 			case Constants.CLanguage.EN:
 			{
-				CultureInfo provider3 = new CultureInfo("en-US");
-				((TMP_Text)Text_DateTime).text = value.ToString("dd/MM/yy hh:mm tt", provider3);
+				CultureInfo culture = new CultureInfo("en-US");
+				Text_DateTime.text = value.ToString("dd/MM/yy hh:mm tt", culture);
 				break;
 			}
 			case Constants.CLanguage.CHS:
 			{
-				CultureInfo provider2 = new CultureInfo("zh-CHS");
-				((TMP_Text)Text_DateTime).text = value.ToString("yy年MM月dd日 HH:mm", provider2);
+				CultureInfo culture = new CultureInfo("zh-CHS");
+				Text_DateTime.text = value.ToString("yy年MM月dd日 HH:mm", culture);
 				break;
 			}
 			default:
-				((TMP_Text)Text_DateTime).text = value.ToString("yy年MM月dd日 HH:mm");
+				Text_DateTime.text = value.ToString("yy年MM月dd日 HH:mm");
 				break;
 			}
-		}).AddTo(((Component)this).gameObject);
+		}).AddTo(gameObject);
 	}
 }
