@@ -81,9 +81,7 @@ public class DateTimeController : MonoBehaviour
                 interval = HighSpeedInterval;
             }
                 
-            var dateTime = dateTimeManager.RPDateTime.Value;
-            var addDateTime = dateTime.AddMinutes(15d);
-            SetDateTimeValue(addDateTime);
+            SetDateTimeValue(dateTimeManager.RPDateTime.Value.AddMinutes(15d));
         }
     }
 

@@ -111,8 +111,7 @@ public class DragDropItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
                     refineFlag = false;
                     break;
                 }
-                var (ret, _) = await RefineItems(dragingItemSlotObj, targetItemSlotObj);
-                refineFlag = ret;
+                (refineFlag, _) = await RefineItems(dragingItemSlotObj, targetItemSlotObj);
                 break;
             }
 
@@ -456,9 +455,9 @@ public class DragDropItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
         if (itemSlotList != null) {
             // Throws if the index is past the collected slot count; an index is expected to come
             // from a live ItemSlot.
-            var a_transform = itemSlotList[targetItemSlotIndex].EnumChildren().Where(a => { return a.tag == Constants.CGameObjectTag.Item.ToString(); }).FirstOrDefault();
-            if (a_transform != null) {
-                itemObj = a_transform.GetComponent<ItemObj>();
+            var itemTransform = itemSlotList[targetItemSlotIndex].EnumChildren().Where(a => { return a.tag == Constants.CGameObjectTag.Item.ToString(); }).FirstOrDefault();
+            if (itemTransform != null) {
+                itemObj = itemTransform.GetComponent<ItemObj>();
                 item = itemObj.item;
             }
         }
