@@ -28,10 +28,10 @@ public class DungeonEncounterCountroller : MonoBehaviour
                 boss = nowDungeonsAppearances.Find(i => i.isBoss);
                 nowDungeonsAppearances.Remove(boss);
                 nowDungeonsAppearanceDict = new System.Collections.Generic.Dictionary<int, float>();
-                nowDungeonsAppearances.ForEach(value =>
+                nowDungeonsAppearances.ForEach(appearance =>
                 {
                     // Dictionary.Add throws if two appearances share an id.
-                    nowDungeonsAppearanceDict.Add(value.id, value.encounterRate);
+                    nowDungeonsAppearanceDict.Add(appearance.id, appearance.encounterRate);
                 });
             })
             .AddTo(this.gameObject);
@@ -45,8 +45,8 @@ public class DungeonEncounterCountroller : MonoBehaviour
                 // the boss.
                 if (round <= roundCount)
                 {
-                    var appearanceMonsterId = RandomUtils.RandomWithWeight(nowDungeonsAppearanceDict);
-                    var dungeonAppearance = dungeonAppearanceList.Find(i => i.id == appearanceMonsterId);
+                    var appearanceId = RandomUtils.RandomWithWeight(nowDungeonsAppearanceDict);
+                    var dungeonAppearance = dungeonAppearanceList.Find(i => i.id == appearanceId);
 
                     dungeonManager.SetDungeonAppearance(dungeonAppearance);
                 }

@@ -49,11 +49,11 @@ public class DungeonInfoController : MonoBehaviour
         string itemNames = "";
         foreach (var dungeonAppearance in dungeonAppearances)
         {
-            var item = itemList.Find(j => j.id == dungeonAppearance.dropItemId).ItemName;
+            var itemName = itemList.Find(j => j.id == dungeonAppearance.dropItemId).ItemName;
             // A Contains check on the names already added skips repeated names.
-            if (!itemNames.Split(", ").Contains(item))
+            if (!itemNames.Split(", ").Contains(itemName))
             {
-                itemNames += item;
+                itemNames += itemName;
                 itemNames += ", ";
             }
         }

@@ -26,17 +26,17 @@ public class DungeonNameButton : ButtonBase, IPointerEnterHandler
         // Only the button whose index equals the selected number shows the cursor.
         dungeonMenuManager.RPDungeonMenuButtonNum.ObserveEveryValueChanged(a => a.Value).
             Subscribe(
-                buttonNum =>
+                selectedButtonNum =>
                 {
-                    cursor.enabled = buttonNum == this.buttonNum;
+                    cursor.enabled = selectedButtonNum == buttonNum;
                 }).AddTo(gameObject);
 
         dungeonManager.RPClearedDungeonIds.ObserveAdd().
-            Subscribe(cleardDungeonId =>
+            Subscribe(addEvent =>
             {
                 // Dungeon ids are 1-based across pages: button 2 on page 1 with a DungeonMenuLine
                 // of 5 gives 2 + 1 * 5 + 1 = 8.
-                if (cleardDungeonId.Value == this.buttonNum +
+                if (addEvent.Value == this.buttonNum +
                 dungeonMenuManager.RPDungeonMenuPage.Value * dungeonMenuManager.DungeonMenuLine + 1)
                     SetClearTextEnabled(true);
             }).AddTo(gameObject);
@@ -79,10 +79,10 @@ public class DungeonNameButton : ButtonBase, IPointerEnterHandler
         }
         else
         {
-            var dungeonButtonNum = dungeonMenuManager.RPDungeonMenuPage.Value * dungeonMenuManager.DungeonMenuLine + buttonNum + 1;
+            var dungeonNum = dungeonMenuManager.RPDungeonMenuPage.Value * dungeonMenuManager.DungeonMenuLine + buttonNum + 1;
             // The confirm panel is activated before it is given the dungeon number to display.
             releaseConfirmPanel.SetActive(true);
-            releaseConfirmPanel.DisplayModal(dungeonButtonNum);
+            releaseConfirmPanel.DisplayModal(dungeonNum);
             dungeonMenuPanel.ClosePanel(0.2f);
         }
     }

@@ -117,9 +117,9 @@ namespace Dungeons
         /// <summary>
         /// The value is applied as the world z angle in degrees.
         /// </summary>
-        public void SetRotate(float y)
+        public void SetRotate(float angle)
         {
-            transform.rotation = Quaternion.Euler(0, 0, y);
+            transform.rotation = Quaternion.Euler(0, 0, angle);
         }
     }   
 }
