@@ -36,15 +36,15 @@ public class SaleItemText : MonoBehaviour
 		waterWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Water) ?? "";
 		grassWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Grass) ?? "";
 		attributeWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Attribute) ?? "";
-		((IObservable<int>)((IReadOnlyReactiveProperty<int>)dateTimeManager.RPDateCountFromNewGame).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate
+		dateTimeManager.RPDateCountFromNewGame.ObserveEveryValueChanged(a => a.Value).Subscribe(_ =>
 		{
 			SetSaleItem(GetSaleItem(dateTimeManager.RPDateTime.Value.Day));
-		}).AddTo(((Component)this).gameObject);
+		}).AddTo(gameObject);
 	}
 
 	private void SetSaleItem(string saleItem)
 	{
-		((TMP_Text)Text_SaleItem).text = saleItem;
+		Text_SaleItem.text = saleItem;
 	}
 
 	/// <summary>

@@ -108,7 +108,7 @@ public class SerifPanelController : MonoBehaviour
             // their clear dialogue.
             if (saveData.ClearedDungeonIds != null)
             {
-                int saveDataClearedDungeonIdsCount = (int)saveData.ClearedDungeonIds.Count;
+                int saveDataClearedDungeonIdsCount = saveData.ClearedDungeonIds.Count;
 
                 await UniTask.WaitUntil(() =>
                 {

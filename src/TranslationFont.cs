@@ -24,7 +24,7 @@ public class TranslationFont : MonoBehaviour
                 GetComponent<TextMeshProUGUI>().font = SingletonMonoBehaviour<TranslationController>
                     .Instance
                     .GetTranslationFont(
-                        (Constants.CLanguage)System.Enum.ToObject(typeof(Constants.CLanguage), value),
+                        value,
                         this.cFont
                     );
             })
