@@ -77,7 +77,7 @@ public class SellItemListController : MonoBehaviour
             .ObserveReplace()
             .Delay(TimeSpan.FromMilliseconds(50))
             .ThrottleFirst(TimeSpan.FromMilliseconds(50))
-            .Subscribe(item =>
+            .Subscribe(_ =>
         {
             DespawnAllItemObj();
             SpawnAllItemObj();
@@ -88,7 +88,7 @@ public class SellItemListController : MonoBehaviour
         .ObserveCountChanged()
         .Delay(TimeSpan.FromMilliseconds(50))
         .ThrottleFirst(TimeSpan.FromMilliseconds(50))
-        .Subscribe(item =>
+        .Subscribe(_ =>
         {
             DespawnAllItemObj();
             SpawnAllItemObj();

@@ -25,13 +25,13 @@ public class SisterTalkController : MonoBehaviour
             .Subscribe(_ =>
         {
             // The balloon stays up for 10000 ms, compared with the 3000 ms default.
-            var (hasTweet, tweet) = GetItemSaleSelfs(dateTimeManager.RPDateTime.Value.Day);
+            var (hasTweet, tweet) = GetItemSaleTweet(dateTimeManager.RPDateTime.Value.Day);
             if (hasTweet) GenerateBalloon(tweet, 10000);
         })
         .AddTo(gameObject);
     }
 
-    private (bool, string) GetItemSaleSelfs(int day)
+    private (bool, string) GetItemSaleTweet(int day)
     {
         // Remarks appear only when the day modulo 7 is 1 to 4. For example, day 8 gives 1, which
         // picks remark Id 4, and day 13 gives 6, which picks none.

@@ -40,16 +40,15 @@ public class TrashMapEventController : MonoBehaviour
                 if (enabled)
                 {
                     // お客さん生成率上昇アチーブメント
-                    var input1 = LoadCSVUtils.LoadCommonConfig().GeneratePercent
-                                 + LoadCSVUtils.LoadCommonConfig().CustomerVisitAdditionRate;
+                    var raisedGeneratePercent = LoadCSVUtils.LoadCommonConfig().GeneratePercent
+                                                + LoadCSVUtils.LoadCommonConfig().CustomerVisitAdditionRate;
                 
-                    customerManager.SetCustomerGeneratePercent(input1);
+                    customerManager.SetCustomerGeneratePercent(raisedGeneratePercent);
                     customerGenerateUpLabel.OpenPanel(0.2f);
                 }
                 else
                 {
-                    var input2 = LoadCSVUtils.LoadCommonConfig().GeneratePercent;
-                    customerManager.SetCustomerGeneratePercent(input2);
+                    customerManager.SetCustomerGeneratePercent(LoadCSVUtils.LoadCommonConfig().GeneratePercent);
                     customerGenerateUpLabel.ClosePanel(0.2f);
                 }
             })
