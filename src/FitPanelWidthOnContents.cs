@@ -19,8 +19,7 @@ public class FitPanelWidthOnContents : MonoBehaviour
 
     private async void Start()
     {
-        var layoutGroups = await GetLayoutGroups();
-        this.layoutGroups = layoutGroups;
+        this.layoutGroups = await GetLayoutGroups();
 
         // The assignment is also the test, so this polls each frame until the singleton exists.
         await UniTask.WaitUntil(() => this.languageSetting = SingletonMonoBehaviour<LanguageSetting>.Instance);

@@ -32,16 +32,16 @@ public class HoverItemDescription : MonoBehaviour, IPointerEnterHandler, IPointe
 	public void OnPointerEnter(PointerEventData eventData)
 	{
 		// Only a direct active child tagged as an item counts; an empty slot shows no tooltip.
-		GameObject item = gameObject.GetChildren(false).FirstOrDefault((GameObject a) => a.gameObject.tag == Constants.CGameObjectTag.Item.ToString());
-		if (!(item != null))
+		GameObject itemObject = gameObject.GetChildren(false).FirstOrDefault(a => a.tag == Constants.CGameObjectTag.Item.ToString());
+		if (itemObject == null)
 		{
 			return;
 		}
 		// Each enter makes a new subscription, and only the newest is kept in the field, so exit
 		// must dispose it before the next enter.
-		disposable = itemManager.RPEquipmentItemList.ObserveReplace().Subscribe(delegate(CollectionReplaceEvent<Item> value)
+		disposable = itemManager.RPEquipmentItemList.ObserveReplace().Subscribe(value =>
 		{
-			Item hoveredItem = GetItem(item);
+			Item hoveredItem = GetItem(itemObject);
 			// A replacement anywhere in the list redraws this slot's item; clearing the hovered
 			// item hides the tooltip and stops listening.
 			if (value.NewValue != null)
@@ -53,22 +53,21 @@ public class HoverItemDescription : MonoBehaviour, IPointerEnterHandler, IPointe
 				itemDescription.canvasGroup.FadeOut(0.2f);
 				disposable?.Dispose();
 			}
-		}).AddTo(base.gameObject);
-		Item currentItem = GetItem(item);
-		SetItemDescription(currentItem);
+		}).AddTo(gameObject);
+		SetItemDescription(GetItem(itemObject));
 		itemDescription.canvasGroup.FadeIn(0.2f);
 		// Offsets are in reference pixels, so they are scaled by screen width; for example, a 1920
 		// screen with a 960 reference doubles the 180 and 250 offsets.
 		float scale = (float)Screen.width / canvasScaler.referenceResolution.x;
 		// Slots on the left half put the tooltip to their right and the rest to their left,
 		// keeping it on screen.
-		if (base.transform.position.x < Screen.width / 2f)
+		if (transform.position.x < Screen.width / 2f)
 		{
-			((Component)itemDescription).transform.position = new Vector2(base.transform.position.x + 180f * scale, base.transform.position.y + 250f * scale);
+			itemDescription.transform.position = new Vector2(transform.position.x + 180f * scale, transform.position.y + 250f * scale);
 		}
 		else
 		{
-			((Component)itemDescription).transform.position = new Vector2(base.transform.position.x - 180f * scale, base.transform.position.y + 250f * scale);
+			itemDescription.transform.position = new Vector2(transform.position.x - 180f * scale, transform.position.y + 250f * scale);
 		}
 	}
 
@@ -78,9 +77,9 @@ public class HoverItemDescription : MonoBehaviour, IPointerEnterHandler, IPointe
 		disposable?.Dispose();
 	}
 
-	private Item GetItem(GameObject obj)
+	private Item GetItem(GameObject itemObject)
 	{
-		return obj.GetComponent<ItemObj>().item;
+		return itemObject.GetComponent<ItemObj>().item;
 	}
 
 	private void SetItemDescription(Item item)

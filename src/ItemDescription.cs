@@ -47,13 +47,13 @@ public class ItemDescription : MonoBehaviour
 	private void Awake()
 	{
 		canvasGroup = GetComponent<CanvasGroup>();
-		((IObservable<int>)gameManager.RPCGameStates.ObserveCountChanged(false)).Subscribe((Action<int>)delegate
+		gameManager.RPCGameStates.ObserveCountChanged(false).Subscribe(_ =>
 		{
 			if (gameManager.RPCGameStates.Where((Constants.CGameState b) => b == Constants.CGameState.DragingItem).Count() != 0)
 			{
 				canvasGroup.FadeOut(0.2f);
 			}
-		}).AddTo(((Component)this).gameObject);
+		}).AddTo(gameObject);
 	}
 
 	private void Start()
@@ -77,13 +77,11 @@ public class ItemDescription : MonoBehaviour
 	/// </summary>
 	public void SetDescription(Item item)
 	{
-		string itemName = item.ItemName;
-		string description = item.Description;
 		string text = "";
-		text = text + nameWord + ": " + itemName + "\n";
+		text = text + nameWord + ": " + item.ItemName + "\n";
 		// Rarity is shown by its enum name and is not translated.
 		text = text + rarityWord + ": " + item.cRarity.ToString() + "\n";
-		text = text + descriptionWord + ": " + description + "\n\n";
+		text = text + descriptionWord + ": " + item.Description + "\n\n";
 		// Prices always carry the G suffix, in any language.
 		text += $"{priceWord}: {item.salePrice} G\n";
 		text = text + attributeWord + ": " + EnumUtils.AttributeToStr(item.cAttribute) + "\n";
@@ -92,7 +90,7 @@ public class ItemDescription : MonoBehaviour
 		text += $"{defenseWord}: {item.defense}\n";
 		text += $"{speedWord}: {item.speed}\n";
 		text += $"{numberOfRemainingUsesWord}: {item.availableCount}\n";
-		((TMP_Text)Text_Description).text = text;
+		Text_Description.text = text;
 		// The background list is indexed by the attribute's enum value, so it needs one sprite per
 		// attribute value in enum order.
 		Image_Background.sprite = backgroundSprites[(int)item.cAttribute];
