@@ -78,8 +78,8 @@ public class GameManager : MonoBehaviour
         {
             // Time may run only when none of the time-stopping states is present. An empty state
             // collection lets time run.
-            bool isTimeStopTarget = RPCGameStates.Where(c => timeStopGameStates.Contains(c)).Count() == 0;
-            SetCanStartTimeValue(isTimeStopTarget);
+            bool hasNoTimeStopState = RPCGameStates.Where(c => timeStopGameStates.Contains(c)).Count() == 0;
+            SetCanStartTimeValue(hasNoTimeStopState);
         })
         .AddTo(this.gameObject);
 

@@ -113,15 +113,15 @@ public class ItemManager : MonoBehaviour
 
     private List<Item> GetLoadItemList(CItemSlot cItemSlot)
     {
-        var saveSata = SaveDataLoadingManager.Instance.GetCurrentSaveData();
+        var saveData = SaveDataLoadingManager.Instance.GetCurrentSaveData();
         switch (cItemSlot)
         {
             case CItemSlot.SELL:
-                return CheckItemTypeName(saveSata.SellItems);
+                return CheckItemTypeName(saveData.SellItems);
             case CItemSlot.PENDING:
-                return CheckItemTypeName(saveSata.PendingItems);
+                return CheckItemTypeName(saveData.PendingItems);
             case CItemSlot.EQUIPMENT:
-                return CheckItemTypeName(saveSata.EquipmentItems);
+                return CheckItemTypeName(saveData.EquipmentItems);
             default:
                 return null;
         }
@@ -292,28 +292,28 @@ public class ItemManager : MonoBehaviour
         // CDay depends on how that enum is numbered.
         CDay cDay = (CDay)(dateTimeManager.RPDateTime.Value.Day % 7);
         bool result = false;
-        CAttribute description = CAttribute.None;
+        CAttribute bonusAttribute = CAttribute.None;
         switch (cDay)
         {
             // アイビー
             case CDay.Monday:
                 result = true;
-                description = CAttribute.None;
+                bonusAttribute = CAttribute.None;
                 break;
             // マシロ
             case CDay.Tuesday:
                 result = true;
-                description = CAttribute.Grass;
+                bonusAttribute = CAttribute.Grass;
                 break;
             // サザメ
             case CDay.Wednesday:
                 result = true;
-                description = CAttribute.Water;
+                bonusAttribute = CAttribute.Water;
                 break;
             // ルビー
             case CDay.Thursday:
                 result = true;
-                description = CAttribute.Fire;
+                bonusAttribute = CAttribute.Fire;
                 break;
             default:
                 result = false;
@@ -321,7 +321,7 @@ public class ItemManager : MonoBehaviour
         }
         // A bonus applies only on the four listed days, and only when the item's attribute matches
         // that day's attribute.
-        return result && cAttribute == description;
+        return result && cAttribute == bonusAttribute;
     }
 
     /// <summary>
@@ -360,9 +360,8 @@ public class ItemManager : MonoBehaviour
             if (item.id != 0 && item.TypeName == CTypeName.NotSet)
             {
                 CTypeName cTypeName = itemList.Find(a => a.id == item.id).TypeName;
-                Item _item = item;
-                _item.TypeName = cTypeName;
-                newItemList.Add(_item);
+                item.TypeName = cTypeName;
+                newItemList.Add(item);
             }
             else
             {
