@@ -20,9 +20,9 @@ public class MainCharaAttackText : MonoBehaviour
 	{
 		// The label is read once, so a later language change is not shown.
 		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Attack);
-		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPAttack).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int attack)
+		mainCharaStatusManager.RPAttack.ObserveEveryValueChanged(a => a.Value).Subscribe(attack =>
 		{
-			((TMP_Text)Text_attack).text = $"{translationUICommonWord}: {attack}";
-		}).AddTo(((Component)this).gameObject);
+			Text_attack.text = $"{translationUICommonWord}: {attack}";
+		}).AddTo(gameObject);
 	}
 }

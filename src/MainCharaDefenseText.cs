@@ -20,9 +20,9 @@ public class MainCharaDefenseText : MonoBehaviour
 	{
 		// The label is read once, so a later language change is not shown.
 		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Defense);
-		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPDefense).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int defense)
+		mainCharaStatusManager.RPDefense.ObserveEveryValueChanged(a => a.Value).Subscribe(defense =>
 		{
-			((TMP_Text)Text_defense).text = $"{translationUICommonWord}: {defense}";
-		}).AddTo(((Component)this).gameObject);
+			Text_defense.text = $"{translationUICommonWord}: {defense}";
+		}).AddTo(gameObject);
 	}
 }

@@ -20,9 +20,9 @@ public class MainCharaExpText : MonoBehaviour
 	{
 		// The label is read once, so a later language change is not shown.
 		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Exp);
-		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPExp).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int exp)
+		mainCharaStatusManager.RPExp.ObserveEveryValueChanged(a => a.Value).Subscribe(exp =>
 		{
-			((TMP_Text)Text_Exp).text = $"{translationUICommonWord}: {exp}";
-		}).AddTo(((Component)this).gameObject);
+			Text_Exp.text = $"{translationUICommonWord}: {exp}";
+		}).AddTo(gameObject);
 	}
 }

@@ -18,13 +18,13 @@ public class MainCharaHPText : MonoBehaviour
 
 	private void Start()
 	{
-		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPHp).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int hp)
+		mainCharaStatusManager.RPHp.ObserveEveryValueChanged(a => a.Value).Subscribe(hp =>
 		{
-			((TMP_Text)Text_hp).text = $"HP: {hp} / {mainCharaStatusManager.RPMaxHp}";
-		}).AddTo(((Component)this).gameObject);
-		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPMaxHp).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int maxHp)
+			Text_hp.text = $"HP: {hp} / {mainCharaStatusManager.RPMaxHp}";
+		}).AddTo(gameObject);
+		mainCharaStatusManager.RPMaxHp.ObserveEveryValueChanged(a => a.Value).Subscribe(maxHp =>
 		{
-			((TMP_Text)Text_hp).text = $"HP: {mainCharaStatusManager.RPHp} / {maxHp}";
-		}).AddTo(((Component)this).gameObject);
+			Text_hp.text = $"HP: {mainCharaStatusManager.RPHp} / {maxHp}";
+		}).AddTo(gameObject);
 	}
 }

@@ -20,9 +20,9 @@ public class MainCharaLevelText : MonoBehaviour
 	{
 		// The label is read once, so a later language change is not shown.
 		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Level);
-		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPLevel).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int level)
+		mainCharaStatusManager.RPLevel.ObserveEveryValueChanged(a => a.Value).Subscribe(level =>
 		{
-			((TMP_Text)Text_level).text = $"{translationUICommonWord}: {level}";
-		}).AddTo(((Component)this).gameObject);
+			Text_level.text = $"{translationUICommonWord}: {level}";
+		}).AddTo(gameObject);
 	}
 }

@@ -20,9 +20,9 @@ public class MainCharaNeedLevelUpExpText : MonoBehaviour
 	{
 		// The label is read once, so a later language change is not shown.
 		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.LevelUp);
-		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPNeedLevelUpExp).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int exp)
+		mainCharaStatusManager.RPNeedLevelUpExp.ObserveEveryValueChanged(a => a.Value).Subscribe(exp =>
 		{
-			((TMP_Text)Text_Exp).text = $"{translationUICommonWord}: {exp}";
-		}).AddTo(((Component)this).gameObject);
+			Text_Exp.text = $"{translationUICommonWord}: {exp}";
+		}).AddTo(gameObject);
 	}
 }

@@ -20,9 +20,9 @@ public class MainCharaSpeedText : MonoBehaviour
 	{
 		// The label is read once, so a later language change is not shown.
 		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.Speed);
-		((IObservable<int>)((IReadOnlyReactiveProperty<int>)mainCharaStatusManager.RPSpeed).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int level)
+		mainCharaStatusManager.RPSpeed.ObserveEveryValueChanged(a => a.Value).Subscribe(speed =>
 		{
-			((TMP_Text)Text_speed).text = $"{translationUICommonWord}: {level}";
-		}).AddTo(((Component)this).gameObject);
+			Text_speed.text = $"{translationUICommonWord}: {speed}";
+		}).AddTo(gameObject);
 	}
 }
