@@ -12,8 +12,8 @@ public class QuitConfirmDescriptionText : MonoBehaviour
 	private void Start()
 	{
 		// The text is built once at start, so a later language change is not shown.
-		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.DoseQuitGame);
-		string translationUICommonWord2 = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.UnsavedData);
-		((TMP_Text)description).text = translationUICommonWord + "\n" + translationUICommonWord2;
+		string quitQuestion = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.DoseQuitGame);
+		string unsavedDataWarning = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.UnsavedData);
+		description.text = quitQuestion + "\n" + unsavedDataWarning;
 	}
 }
