@@ -96,22 +96,22 @@ public class LoadCSVUtils
             // and stops the whole load.
             int id = e[0] == "" ? 0 : int.Parse(e[0]);
             var rarity = EnumUtils.StrToRarity(e[1]);
-            var imageKey = e[2];
+            var fileName = e[2];
             // Columns 3 to 5 hold the name and 15 to 17 the description, in Japanese, English and
             // Chinese order; adding a language shifts every later index.
             var itemName = e[itemNameIndex];
-            int price = e[6] == "" ? 0 : int.Parse(e[6]);
+            int salePrice = e[6] == "" ? 0 : int.Parse(e[6]);
             int hp = e[7] == "" ? 0 : int.Parse(e[7]);
-            int mp = e[8] == "" ? 0 : int.Parse(e[8]);
-            int attackPower = e[9] == "" ? 0 : int.Parse(e[9]);
-            int defence = e[10] == "" ? 0 : int.Parse(e[10]);
+            int attack = e[8] == "" ? 0 : int.Parse(e[8]);
+            int defense = e[9] == "" ? 0 : int.Parse(e[9]);
+            int speed = e[10] == "" ? 0 : int.Parse(e[10]);
             var attribute = EnumUtils.StrToAttribute(e[11]);
             var equipmentLocation = EnumUtils.StrToEquipmentLocation(e[12]);
-            int bonusGold = e[13] == "" ? 0 : int.Parse(e[13]);
+            int availableCount = e[13] == "" ? 0 : int.Parse(e[13]);
             var typeName = EnumUtils.StrToTypeName(e[14]);
             var description = e[descriptionIndex];
 
-            Item tmp = new Item(id, rarity, imageKey, itemName, price, hp, mp, attackPower, defence, attribute, equipmentLocation, bonusGold, description, typeName);
+            Item tmp = new Item(id, rarity, fileName, itemName, salePrice, hp, attack, defense, speed, attribute, equipmentLocation, availableCount, description, typeName);
             itemList.Add(tmp);
         });
         return itemList;
@@ -124,11 +124,11 @@ public class LoadCSVUtils
         userStrList.ForEach(e =>
         {
             int id = e[0] == "" ? 0 : int.Parse(e[0]);
-            int materialItemId = e[1] == "" ? 0 : int.Parse(e[1]);
-            int itemId = e[2] == "" ? 0 : int.Parse(e[2]);
-            int status = e[3] == "" ? 0 : int.Parse(e[3]);
+            int aItemId = e[1] == "" ? 0 : int.Parse(e[1]);
+            int bItemId = e[2] == "" ? 0 : int.Parse(e[2]);
+            int alchemizedItemId = e[3] == "" ? 0 : int.Parse(e[3]);
 
-            Alchemy tmp = new Alchemy(id, materialItemId, itemId, status);
+            Alchemy tmp = new Alchemy(id, aItemId, bItemId, alchemizedItemId);
             alchemyList.Add(tmp);
         });
         return alchemyList;
@@ -162,15 +162,15 @@ public class LoadCSVUtils
         userStrList.ForEach(e =>
         {
             int id = e[0] == "" ? 0 : int.Parse(e[0]);
-            string key = e[1];
+            string fileName = e[1];
             string name = e[nameIndex];
-            int monsterAppearanceIndex = e[5] == "" ? 0 : int.Parse(e[5]);
+            int roundCount = e[5] == "" ? 0 : int.Parse(e[5]);
             string description = e[descriptionIndex];
             // The release condition is stored as its integer value and cast to the enum, so the
             // CSV numbers must match the enum's declaration order.
-            Dungeons.CReleaseCondition releaseType = (Dungeons.CReleaseCondition)(e[9] == "" ? 0 : int.Parse(e[9]));
-            int conditionStoryId = e[10] == "" ? 0 : int.Parse(e[10]);
-            Dungeon tmp = new Dungeon(id, key, name, monsterAppearanceIndex, description, releaseType, conditionStoryId);
+            Dungeons.CReleaseCondition releaseCondition = (Dungeons.CReleaseCondition)(e[9] == "" ? 0 : int.Parse(e[9]));
+            int requiredGold = e[10] == "" ? 0 : int.Parse(e[10]);
+            Dungeon tmp = new Dungeon(id, fileName, name, roundCount, description, releaseCondition, requiredGold);
             dungeonList.Add(tmp);
         });
         return dungeonList;
@@ -187,15 +187,15 @@ public class LoadCSVUtils
         userStrList.ForEach(e =>
         {
             int id = e[0] == "" ? 0 : int.Parse(e[0]);
-            int monsterId = e[1] == "" ? 0 : int.Parse(e[1]);
-            bool isSpecialEnemy = e[2] == "" ? false : int.Parse(e[2]) == 1;
+            int dungeonId = e[1] == "" ? 0 : int.Parse(e[1]);
+            bool isBoss = e[2] == "" ? false : int.Parse(e[2]) == 1;
             // The percentage is parsed as an integer and widened to float, so a decimal such as
             // 12.5 in the table makes the load throw.
-            float percentage = e[3] == "" ? 0.0f : int.Parse(e[3]);
-            int maxQuantity = e[4] == "" ? 0 : int.Parse(e[4]);
-            int minLevel = e[5] == "" ? 0 : int.Parse(e[5]);
+            float encounterRate = e[3] == "" ? 0.0f : int.Parse(e[3]);
+            int monsterId = e[4] == "" ? 0 : int.Parse(e[4]);
+            int dropItemId = e[5] == "" ? 0 : int.Parse(e[5]);
 
-            DungeonAppearance tmp = new DungeonAppearance(id, monsterId, isSpecialEnemy, percentage, maxQuantity, minLevel);
+            DungeonAppearance tmp = new DungeonAppearance(id, dungeonId, isBoss, encounterRate, monsterId, dropItemId);
             dungeonAppearanceList.Add(tmp);
         });
         return dungeonAppearanceList;
@@ -231,13 +231,13 @@ public class LoadCSVUtils
             string fileName = e[fileNameIndex];
             string monsterName = e[monsterNameIndex];
             int hp = e[5] == "" ? 0 : int.Parse(e[5]);
-            int goldMin = e[6] == "" ? 0 : int.Parse(e[6]);
-            int goldMax = e[7] == "" ? 0 : int.Parse(e[7]);
-            int agility = e[8] == "" ? 0 : int.Parse(e[8]);
+            int attack = e[6] == "" ? 0 : int.Parse(e[6]);
+            int defense = e[7] == "" ? 0 : int.Parse(e[7]);
+            int speed = e[8] == "" ? 0 : int.Parse(e[8]);
             Constants.CAttribute attribute = EnumUtils.StrToAttribute(e[9]);
-            int defence = e[10] == "" ? 0 : int.Parse(e[10]);
+            int exp = e[10] == "" ? 0 : int.Parse(e[10]);
 
-            Monster tmp = new Monster(id, fileName, monsterName, hp, goldMin, goldMax, agility, attribute, defence);
+            Monster tmp = new Monster(id, fileName, monsterName, hp, attack, defense, speed, attribute, exp);
             monsterList.Add(tmp);
         });
         return monsterList;
@@ -253,14 +253,14 @@ public class LoadCSVUtils
         List<string[]> userStrList = LoadCSV("BaseStatusList");
         userStrList.ForEach(e =>
         {
-            int id = e[0] == "" ? 0 : int.Parse(e[0]);
-            int statusType = e[1] == "" ? 0 : int.Parse(e[1]);
-            int price = e[2] == "" ? 0 : int.Parse(e[2]);
-            int value = e[3] == "" ? 0 : int.Parse(e[3]);
-            int valueDiff = e[4] == "" ? 0 : int.Parse(e[4]);
-            int maxLevel = e[5] == "" ? 0 : int.Parse(e[5]);
+            int level = e[0] == "" ? 0 : int.Parse(e[0]);
+            int totalExp = e[1] == "" ? 0 : int.Parse(e[1]);
+            int hp = e[2] == "" ? 0 : int.Parse(e[2]);
+            int attack = e[3] == "" ? 0 : int.Parse(e[3]);
+            int defense = e[4] == "" ? 0 : int.Parse(e[4]);
+            int speed = e[5] == "" ? 0 : int.Parse(e[5]);
 
-            BaseStatus tmp = new BaseStatus(id, statusType, price, value, valueDiff, maxLevel);
+            BaseStatus tmp = new BaseStatus(level, totalExp, hp, attack, defense, speed);
             baseStatusList.Add(tmp);
         });
         return baseStatusList;
