@@ -204,7 +204,7 @@ public class MainCharaStatusManager : MonoBehaviour
                 {
                     // Runs once per date-time change after the first, only while the dungeon
                     // state's underlying value is 0 and HP is below max.
-                    if((int)dungeonManager.RPDungeonState.Value == 0 && RPHp.Value < rpMaxHp.Value)
+                    if(dungeonManager.RPDungeonState.Value == CDungeonState.None && RPHp.Value < rpMaxHp.Value)
                     {
                         var recoveryPercent = commonConfig.RecoveryPercent / 100f;
                         // For example, max HP 45 and RecoveryPercent 10 gives 4.5, rounded up to

@@ -105,7 +105,7 @@ public class PendingItemListController : MonoBehaviour
                     var sprite = GetSprite(pendingItem.fileName);
                     
                     // 持ち込み中アイテムリストが満杯のとき、拠点でお金を受け取れないスロットは小さくする
-                    if(index >= 6)
+                    if(index >= startPendingItemBoxIndex)
                     {
                         itemSlots[index].SpawnChildItem(pendingItem, sprite, 10, 10, 10, 10);
                     }
@@ -128,7 +128,7 @@ public class PendingItemListController : MonoBehaviour
             {
                 // Counts non-null items that sit in a drawn box slot. For example, with 8 slots
                 // (limit 7) and items at 2, 6, 7 and 9, the count is 2.
-                if(limitItemCount >= index && index >= 6)
+                if(limitItemCount >= index && index >= startPendingItemBoxIndex)
                 {
                     boxItemCount += 1;
                 }
