@@ -18,8 +18,8 @@ public static class LoadSpriteUtils
     public static Sprite GetMosterSprite(string key)
     {
         // Monster sprites are looked up in the "Monsters" bundle by file name.
-        Sprite itemSprite = AssetBundleManager.Instance.GetAssetBundle("Monsters").LoadAsset<Sprite>(key);
-        return itemSprite;
+        Sprite monsterSprite = AssetBundleManager.Instance.GetAssetBundle("Monsters").LoadAsset<Sprite>(key);
+        return monsterSprite;
     }
 
     /// <summary>

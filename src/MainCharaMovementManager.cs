@@ -16,9 +16,9 @@ public class MainCharaMovementManager : MonoBehaviour
     {
         // Evaluated once at Start. Both subscriptions below use this load-time value, even after
         // the dungeon state later changes.
-        var IsInDungeon = SingletonMonoBehaviour<SaveDataLoadingManager>.Instance.GetCurrentDungeonSaveData() != null ? true : false;
+        var isInDungeon = SingletonMonoBehaviour<SaveDataLoadingManager>.Instance.GetCurrentDungeonSaveData() != null ? true : false;
         
-        if (!IsInDungeon)
+        if (!isInDungeon)
         {
             // ダンジョンのセーブデータが無い時、ベットで寝るメインキャラクターを生成する
             GenerateMainCharaOnTheBed();
@@ -35,7 +35,7 @@ public class MainCharaMovementManager : MonoBehaviour
                 {
                     // Only the first state change after Start reaches here. With dungeon save data
                     // nothing is spawned, and the second subscription never sees this change.
-                    if (!IsInDungeon && dungeonState == CDungeonState.Start)
+                    if (!isInDungeon && dungeonState == CDungeonState.Start)
                     {
                         GenerateMainChara(dungeonState);
                     }

@@ -11,10 +11,10 @@ public static class RandomUtils
     /// <param name="percent">当たり確率</param>
     public static bool RandomWithPercent(float percent)
     {
-        // Range(0, 100) yields 0 to 99, so num + 1 runs 1 to 100. The fraction of percent is cut
+        // Range(0, 100) yields 0 to 99, so roll + 1 runs 1 to 100. The fraction of percent is cut
         // off: 30.9 gives a 30% chance, 0 never hits and 100 or more always does.
-        int num = UnityEngine.Random.Range(0, 100);
-        bool isSelected = (num + 1) <= (int)percent;  // 事象発生判定
+        int roll = UnityEngine.Random.Range(0, 100);
+        bool isSelected = (roll + 1) <= (int)percent;  // 事象発生判定
 
         return isSelected;
     }

@@ -38,7 +38,7 @@ public class RefinedPatternsManager : MonoBehaviour
     public void HandleSetRPRefinedPatterns(Alchemy alchemyPattern)
     {
         // 精錬レシピリストに登録されていない場合は新規で追加する
-        bool isContainDictionary = rpRefinedPatterns
+        bool isNewPattern = rpRefinedPatterns
                                 .Where(a => alchemyPattern.aItemId == a.aItemId 
                                         && alchemyPattern.bItemId == a.bItemId 
                                         && alchemyPattern.alchemizedItemId == a.alchemizedItemId)
@@ -46,7 +46,7 @@ public class RefinedPatternsManager : MonoBehaviour
 
         // True only when no stored recipe has the same a, b and result item ids. A recipe with a
         // new id but the same three item ids is not added.
-        if (isContainDictionary)
+        if (isNewPattern)
         {
             SetRPRefinedPatterns(alchemyPattern);
         }
@@ -58,9 +58,9 @@ public class RefinedPatternsManager : MonoBehaviour
     public void SetRPRefinedPatterns(Alchemy alchemyPattern)
     {
         // IDで比較して、存在しなければ追加
-        bool isContainDictionary = rpRefinedPatterns
+        bool isRegistered = rpRefinedPatterns
                                         .Any(a => a.id == alchemyPattern.id);
-        if (!isContainDictionary)
+        if (!isRegistered)
         {
             rpRefinedPatterns.Add(alchemyPattern);
         }
