@@ -277,79 +277,79 @@ public class LoadCSVUtils
         // be the Nth setting below, and the value is always in column 1. Inserting or reordering a
         // row shifts every later setting.
         List<string[]> userStrList = LoadCSV("CommonConfig");
-        int initGold = userStrList[0][1] == "" ? 0 : int.Parse(userStrList[0][1]);
-        int giveUpGoal = userStrList[1][1] == "" ? 0 : int.Parse(userStrList[1][1]);
+        int initCapital = userStrList[0][1] == "" ? 0 : int.Parse(userStrList[0][1]);
+        int clearCapital = userStrList[1][1] == "" ? 0 : int.Parse(userStrList[1][1]);
         // float.Parse uses the current culture, so the decimal separator in the table must match
         // it.
-        float fireBossResValue = userStrList[2][1] == "" ? 0.0f : float.Parse(userStrList[2][1]);
-        float waterBossResValue = userStrList[3][1] == "" ? 0.0f : float.Parse(userStrList[3][1]);
-        float electBossResValue = userStrList[4][1] == "" ? 0.0f : float.Parse(userStrList[4][1]);
-        float windBossResValue = userStrList[5][1] == "" ? 0.0f : float.Parse(userStrList[5][1]);
-        float holySpiritResValue = userStrList[6][1] == "" ? 0.0f : float.Parse(userStrList[6][1]);
-        float astralSpiritResValue = userStrList[7][1] == "" ? 0.0f : float.Parse(userStrList[7][1]);
-        float demonSpiritResValue = userStrList[8][1] == "" ? 0.0f : float.Parse(userStrList[8][1]);
-        float noneSpiritResValue = userStrList[9][1] == "" ? 0.0f : float.Parse(userStrList[9][1]);
-        float waterDefenceResValue = userStrList[10][1] == "" ? 0.0f : float.Parse(userStrList[10][1]);
-        int goToMainStoryId = userStrList[11][1] == "" ? 0 : int.Parse(userStrList[11][1]);
-        int goToSubStoryId = userStrList[12][1] == "" ? 0 : int.Parse(userStrList[12][1]);
-        int goToGameClearStoryId = userStrList[13][1] == "" ? 0 : int.Parse(userStrList[13][1]);
-        float dmgBonusOfAttackToFire = userStrList[14][1] == "" ? 0.0f : float.Parse(userStrList[14][1]);
-        int weaponRareSkillInitTurn = userStrList[15][1] == "" ? 0 : int.Parse(userStrList[15][1]);
-        float precisely = userStrList[16][1] == "" ? 0.0f : float.Parse(userStrList[16][1]);
-        float atkScalingOfBeast = userStrList[17][1] == "" ? 0.0f : float.Parse(userStrList[17][1]);
-        float bombAtkScaling = userStrList[18][1] == "" ? 0.0f : float.Parse(userStrList[18][1]);
-        int mindOpenStoryId = userStrList[19][1] == "" ? 0 : int.Parse(userStrList[19][1]);
-        int theEndStoryId = userStrList[20][1] == "" ? 0 : int.Parse(userStrList[20][1]);
-        float gainIncreaseValue = userStrList[21][1] == "" ? 0.0f : float.Parse(userStrList[21][1]);
-        float hpIncreaseValue = userStrList[22][1] == "" ? 0.0f : float.Parse(userStrList[22][1]);
-        float attackIncreaseValue = userStrList[23][1] == "" ? 0.0f : float.Parse(userStrList[23][1]);
-        float agilityIncreaseValue = userStrList[24][1] == "" ? 0.0f : float.Parse(userStrList[24][1]);
-        float defenceIncreaseValue = userStrList[25][1] == "" ? 0.0f : float.Parse(userStrList[25][1]);
-        float weaponBonusValue = userStrList[26][1] == "" ? 0.0f : float.Parse(userStrList[26][1]);
-        float shieldBonusValue = userStrList[27][1] == "" ? 0.0f : float.Parse(userStrList[27][1]);
-        float armorBonusValue = userStrList[28][1] == "" ? 0.0f : float.Parse(userStrList[28][1]);
-        float headBonusValue = userStrList[29][1] == "" ? 0.0f : float.Parse(userStrList[29][1]);
-        float accessoryBonusValue = userStrList[30][1] == "" ? 0.0f : float.Parse(userStrList[30][1]);
-        float expBonusValue = userStrList[31][1] == "" ? 0.0f : float.Parse(userStrList[31][1]);
-        float hpRegenBonusValue = userStrList[32][1] == "" ? 0.0f : float.Parse(userStrList[32][1]);
-        float allResBonusValue = userStrList[33][1] == "" ? 0.0f : float.Parse(userStrList[33][1]);
-        int alchemyCounterMax = userStrList[34][1] == "" ? 0 : int.Parse(userStrList[34][1]);
+        float generatePercent = userStrList[2][1] == "" ? 0.0f : float.Parse(userStrList[2][1]);
+        float customer01Percent = userStrList[3][1] == "" ? 0.0f : float.Parse(userStrList[3][1]);
+        float customer02Percent = userStrList[4][1] == "" ? 0.0f : float.Parse(userStrList[4][1]);
+        float customer03Percent = userStrList[5][1] == "" ? 0.0f : float.Parse(userStrList[5][1]);
+        float customer04Percent = userStrList[6][1] == "" ? 0.0f : float.Parse(userStrList[6][1]);
+        float customer05Percent = userStrList[7][1] == "" ? 0.0f : float.Parse(userStrList[7][1]);
+        float routeAPercent = userStrList[8][1] == "" ? 0.0f : float.Parse(userStrList[8][1]);
+        float routeBPercent = userStrList[9][1] == "" ? 0.0f : float.Parse(userStrList[9][1]);
+        float routeCPercent = userStrList[10][1] == "" ? 0.0f : float.Parse(userStrList[10][1]);
+        int decreaseSlope = userStrList[11][1] == "" ? 0 : int.Parse(userStrList[11][1]);
+        int decreaseBase = userStrList[12][1] == "" ? 0 : int.Parse(userStrList[12][1]);
+        int decreaseThresholdDay = userStrList[13][1] == "" ? 0 : int.Parse(userStrList[13][1]);
+        float decreaseRise = userStrList[14][1] == "" ? 0.0f : float.Parse(userStrList[14][1]);
+        int decreaseMax = userStrList[15][1] == "" ? 0 : int.Parse(userStrList[15][1]);
+        float alhecmiseEffectSpeed = userStrList[16][1] == "" ? 0.0f : float.Parse(userStrList[16][1]);
+        float dominance = userStrList[17][1] == "" ? 0.0f : float.Parse(userStrList[17][1]);
+        float inferior = userStrList[18][1] == "" ? 0.0f : float.Parse(userStrList[18][1]);
+        int randomDamageLowerLimit = userStrList[19][1] == "" ? 0 : int.Parse(userStrList[19][1]);
+        int randomDamageUpperLimit = userStrList[20][1] == "" ? 0 : int.Parse(userStrList[20][1]);
+        float recoveryPercent = userStrList[21][1] == "" ? 0.0f : float.Parse(userStrList[21][1]);
+        float mapEventInterval = userStrList[22][1] == "" ? 0.0f : float.Parse(userStrList[22][1]);
+        float mapEventDispalyTime = userStrList[23][1] == "" ? 0.0f : float.Parse(userStrList[23][1]);
+        float moneyMapEventPercent = userStrList[24][1] == "" ? 0.0f : float.Parse(userStrList[24][1]);
+        float trashMapEventPercent = userStrList[25][1] == "" ? 0.0f : float.Parse(userStrList[25][1]);
+        float itemMapEventPercent = userStrList[26][1] == "" ? 0.0f : float.Parse(userStrList[26][1]);
+        float customerVisitAdditionRate = userStrList[27][1] == "" ? 0.0f : float.Parse(userStrList[27][1]);
+        float customerVisitUpSustainedInterval = userStrList[28][1] == "" ? 0.0f : float.Parse(userStrList[28][1]);
+        float itemRarityDPercent = userStrList[29][1] == "" ? 0.0f : float.Parse(userStrList[29][1]);
+        float itemRarityCPercent = userStrList[30][1] == "" ? 0.0f : float.Parse(userStrList[30][1]);
+        float itemRarityBPercent = userStrList[31][1] == "" ? 0.0f : float.Parse(userStrList[31][1]);
+        float itemRarityAPercent = userStrList[32][1] == "" ? 0.0f : float.Parse(userStrList[32][1]);
+        float itemRaritySPercent = userStrList[33][1] == "" ? 0.0f : float.Parse(userStrList[33][1]);
+        int capitalLimit = userStrList[34][1] == "" ? 0 : int.Parse(userStrList[34][1]);
         CommonConfig commonConfig = new CommonConfig(
-            initGold,
-            giveUpGoal,
-            fireBossResValue,
-            waterBossResValue,
-            electBossResValue,
-            windBossResValue,
-            holySpiritResValue,
-            astralSpiritResValue,
-            demonSpiritResValue,
-            noneSpiritResValue,
-            waterDefenceResValue,
-            goToMainStoryId,
-            goToSubStoryId,
-            goToGameClearStoryId,
-            dmgBonusOfAttackToFire,
-            weaponRareSkillInitTurn,
-            precisely,
-            atkScalingOfBeast,
-            bombAtkScaling,
-            mindOpenStoryId,
-            theEndStoryId,
-            gainIncreaseValue,
-            hpIncreaseValue,
-            attackIncreaseValue,
-            agilityIncreaseValue,
-            defenceIncreaseValue,
-            weaponBonusValue,
-            shieldBonusValue,
-            armorBonusValue,
-            headBonusValue,
-            accessoryBonusValue,
-            expBonusValue,
-            hpRegenBonusValue,
-            allResBonusValue,
-            alchemyCounterMax
+            initCapital,
+            clearCapital,
+            generatePercent,
+            customer01Percent,
+            customer02Percent,
+            customer03Percent,
+            customer04Percent,
+            customer05Percent,
+            routeAPercent,
+            routeBPercent,
+            routeCPercent,
+            decreaseSlope,
+            decreaseBase,
+            decreaseThresholdDay,
+            decreaseRise,
+            decreaseMax,
+            alhecmiseEffectSpeed,
+            dominance,
+            inferior,
+            randomDamageLowerLimit,
+            randomDamageUpperLimit,
+            recoveryPercent,
+            mapEventInterval,
+            mapEventDispalyTime,
+            moneyMapEventPercent,
+            trashMapEventPercent,
+            itemMapEventPercent,
+            customerVisitAdditionRate,
+            customerVisitUpSustainedInterval,
+            itemRarityDPercent,
+            itemRarityCPercent,
+            itemRarityBPercent,
+            itemRarityAPercent,
+            itemRaritySPercent,
+            capitalLimit
             );
 
         return commonConfig;
