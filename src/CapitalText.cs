@@ -14,9 +14,9 @@ public class CapitalText : MonoBehaviour
 	private void Start()
 	{
 		Text_Capital = GetComponent<TextMeshProUGUI>();
-		((IObservable<int>)((IReadOnlyReactiveProperty<int>)capitalManager.RPCapital).ObserveEveryValueChanged((IReadOnlyReactiveProperty<int> a) => a.Value)).Subscribe((Action<int>)delegate(int value)
+		capitalManager.RPCapital.ObserveEveryValueChanged(a => a.Value).Subscribe(value =>
 		{
-			((TMP_Text)Text_Capital).text = value.ToString("N0") + " G";
-		}).AddTo(((Component)this).gameObject);
+			Text_Capital.text = value.ToString("N0") + " G";
+		}).AddTo(gameObject);
 	}
 }

@@ -18,7 +18,7 @@ public class CompletedSaveText : MonoBehaviour
 	/// </summary>
 	public void Initialize()
 	{
-		((TMP_Text)Text_Description).text = "";
+		Text_Description.text = "";
 	}
 
 	/// <summary>
@@ -27,13 +27,7 @@ public class CompletedSaveText : MonoBehaviour
 	public void SetText(int saveDataId)
 	{
 		string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.SavingCompleted);
-		TranslationController instance = SingletonMonoBehaviour<TranslationController>.Instance;
-		string translationWord = translationUICommonWord;
 		// The slot number is the only parameter that gets placed into the translated template.
-		string[] obj = new string[1] { $"{saveDataId}" };
-		List<string> paramList = new List<string>();
-		paramList.AddRange(obj);
-		string translationWordWithParamList = instance.GetTranslationWordWithParamList(translationWord, paramList);
-		((TMP_Text)Text_Description).text = translationWordWithParamList;
+		Text_Description.text = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationWordWithParamList(translationUICommonWord, new List<string> { $"{saveDataId}" });
 	}
 }

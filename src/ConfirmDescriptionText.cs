@@ -33,24 +33,12 @@ public class ConfirmDescriptionText : MonoBehaviour
 		if (SceneManager.GetActiveScene().name == Constants.CScene.Game.ToString())
 		{
 			string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.OverwriteSaveData);
-			TranslationController instance = SingletonMonoBehaviour<TranslationController>.Instance;
-			string translationWord = translationUICommonWord;
-			string[] obj = new string[1] { string.Format("{0}", (object)saveDataId) };
-			List<string> paramList = new List<string>();
-			paramList.AddRange(obj);
-			string translationWordWithParamList = instance.GetTranslationWordWithParamList(translationWord, paramList);
-			((TMP_Text)Text_Description).text = translationWordWithParamList;
+			Text_Description.text = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationWordWithParamList(translationUICommonWord, new List<string> { string.Format("{0}", saveDataId) });
 		}
 		else if (SceneManager.GetActiveScene().name == Constants.CScene.Title.ToString())
 		{
-			string translationUICommonWord2 = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.LoadSaveData);
-			TranslationController instance2 = SingletonMonoBehaviour<TranslationController>.Instance;
-			string translationWord2 = translationUICommonWord2;
-			string[] obj2 = new string[1] { string.Format("{0}", (object)saveDataId) };
-			List<string> paramList2 = new List<string>();
-			paramList2.AddRange(obj2);
-			string translationWordWithParamList2 = instance2.GetTranslationWordWithParamList(translationWord2, paramList2);
-			((TMP_Text)Text_Description).text = translationWordWithParamList2;
+			string translationUICommonWord = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationUICommonWord(SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value, Translation.UICommonWordsKey.LoadSaveData);
+			Text_Description.text = SingletonMonoBehaviour<TranslationController>.Instance.GetTranslationWordWithParamList(translationUICommonWord, new List<string> { string.Format("{0}", saveDataId) });
 		}
 	}
 }
