@@ -13,14 +13,14 @@ public class AgilityComparer
     public List<int> Compare(List<int> speedList)
     {
         //int型の連想配列（インデックス値：素早さ）
-        Dictionary<int, int> assosiative_strings = new Dictionary<int, int>();
+        Dictionary<int, int> speedByIndex = new Dictionary<int, int>();
         // Maps each position in the list to its speed, so the position survives the sort.
         for (int i = 0; i < speedList.Count; i++)
         {
-            assosiative_strings.Add(i, speedList[i]);
+            speedByIndex.Add(i, speedList[i]);
         }
 
         //素早さの降順でソート
-        return assosiative_strings.OrderByDescending(i => i.Value).Select(i => i.Key).ToList();
+        return speedByIndex.OrderByDescending(i => i.Value).Select(i => i.Key).ToList();
     }
 }

@@ -62,7 +62,7 @@ public class BattleController : MonoBehaviour
                       break;
 
                   case CBattleState.AllyTurn:
-                      CBattleState nextBattleState1 = await this.StartAllyTurn();
+                      CBattleState battleStateAfterAlly = await this.StartAllyTurn();
                       await UniTask.WaitUntil(() => this.dungeonManager.CanBattle);
                       if (this.battleManager.RPBattleState.Value == CBattleState.AllyTurn)
                       {
@@ -71,19 +71,19 @@ public class BattleController : MonoBehaviour
                           // still fires.
                           this.battleManager.SetBattleState(CBattleState.Wait);
                           await UniTask.DelayFrame(1);
-                          this.battleManager.SetBattleState(nextBattleState1);
+                          this.battleManager.SetBattleState(battleStateAfterAlly);
                       }
                       break;
 
                   case CBattleState.EnemyTurn:
-                      CBattleState nextBattleState2 = await this.StartEnemyTurn();
+                      CBattleState battleStateAfterEnemy = await this.StartEnemyTurn();
                       await UniTask.WaitUntil(() => this.dungeonManager.CanBattle);
 
                       if (this.battleManager.RPBattleState.Value == CBattleState.EnemyTurn)
                       {
                           this.battleManager.SetBattleState(CBattleState.Wait);
                           await UniTask.DelayFrame(1);
-                          this.battleManager.SetBattleState(nextBattleState2);
+                          this.battleManager.SetBattleState(battleStateAfterEnemy);
                       }
                       break;
 
@@ -100,11 +100,11 @@ public class BattleController : MonoBehaviour
                       break;
 
                   case CBattleState.Loss:
-                      CDungeonState nextDungeonState2 = WithdrawDungeon();
+                      CDungeonState dungeonStateAfterLoss = WithdrawDungeon();
                       await UniTask.WaitUntil(() => this.dungeonManager.CanBattle);
                       if (this.battleManager.RPBattleState.Value == CBattleState.Loss)
                       {
-                          dungeonManager.SetDungeonState(nextDungeonState2);
+                          dungeonManager.SetDungeonState(dungeonStateAfterLoss);
                       }
                       break;
 

@@ -74,10 +74,10 @@ public class CustomerManager : MonoBehaviour
     private void GenerateCustomer()
     {
         //お客を確率で生成する
-        int randomNum = RandomUtils.RandomWithWeight(customerRandomDict);
+        int customerIndex = RandomUtils.RandomWithWeight(customerRandomDict);
 
         //指定したお客オブジェクトを生成する。
-        GameObject customer = LeanPool.Spawn(customers[randomNum], new Vector2(0, 0), Quaternion.identity, null);
+        GameObject customer = LeanPool.Spawn(customers[customerIndex], new Vector2(0, 0), Quaternion.identity, null);
 
         //お客移動処理に登録する。
         CustomerMovement customerMovement = customer.GetComponent<CustomerMovement>();
