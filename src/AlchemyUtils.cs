@@ -9,10 +9,10 @@ public static class AlchemyUtils
 	public static Item GetRefineItem(int aItemId, int bItemId)
 	{
 		// Both lists are reloaded on every call, and the first matching recipe wins.
-		Alchemy alchemy = LoadCSVUtils.LoadAlchemyList().FirstOrDefault((Alchemy alchemyItem) => (alchemyItem.aItemId == aItemId && alchemyItem.bItemId == bItemId) || (alchemyItem.aItemId == bItemId && alchemyItem.bItemId == aItemId));
+		Alchemy alchemy = LoadCSVUtils.LoadAlchemyList().FirstOrDefault(alchemyItem => (alchemyItem.aItemId == aItemId && alchemyItem.bItemId == bItemId) || (alchemyItem.aItemId == bItemId && alchemyItem.bItemId == aItemId));
 		if (alchemy != null)
 		{
-			return LoadCSVUtils.LoadItemList().FirstOrDefault((Item a) => a.id == alchemy.alchemizedItemId);
+			return LoadCSVUtils.LoadItemList().FirstOrDefault(a => a.id == alchemy.alchemizedItemId);
 		}
 		return null;
 	}

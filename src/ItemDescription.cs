@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
@@ -49,7 +48,7 @@ public class ItemDescription : MonoBehaviour
 		canvasGroup = GetComponent<CanvasGroup>();
 		gameManager.RPCGameStates.ObserveCountChanged(false).Subscribe(_ =>
 		{
-			if (gameManager.RPCGameStates.Where((Constants.CGameState b) => b == Constants.CGameState.DragingItem).Count() != 0)
+			if (gameManager.RPCGameStates.Where(b => b == Constants.CGameState.DragingItem).Count() != 0)
 			{
 				canvasGroup.FadeOut(0.2f);
 			}
