@@ -20,7 +20,7 @@ public class EquipmentItemList : MonoBehaviour
 
     private ItemManager itemManager;
     private List<ItemSlot> itemSlots;
-    private int lastSlotIndex;
+    private int limitItemCount;
 
     void Start()
     {
@@ -60,7 +60,7 @@ public class EquipmentItemList : MonoBehaviour
 
                 // After the loop this holds the last index, for example 4 with five slots. It is
                 // the highest list index SpawnAllItemObj fills.
-                lastSlotIndex = v.i;
+                limitItemCount = v.i;
             });
 
         //装着品リストのアップデートを購読
@@ -114,7 +114,7 @@ public class EquipmentItemList : MonoBehaviour
             .ForEach(v => {
                 // Entries beyond the last slot index are skipped, so a longer list can't index
                 // past itemSlots.
-                if (v.x != null && lastSlotIndex >= v.i)
+                if (v.x != null && limitItemCount >= v.i)
                 {
                     Sprite sprite = GetSprite(v.x.fileName);
 

@@ -11,15 +11,15 @@ public class ItemMapEventController : MonoBehaviour
 {
     [SerializeField] private ItemManager itemManager;
 
-    private List<MapEventBalloonController> balloonList;
+    private List<MapEventBalloonController> itemList;
     private Dictionary<int, float> itemCRarityDict;
 
     private void Start()
     {
         // Every child is expected to carry a balloon component; a child without one gives a null
         // entry here and fails at SetButtonEvent.
-        balloonList = transform.EnumChildren().Select(a => a.GetComponent<MapEventBalloonController>()).ToList();
-        balloonList.ForEach(a =>
+        itemList = transform.EnumChildren().Select(a => a.GetComponent<MapEventBalloonController>()).ToList();
+        itemList.ForEach(a =>
         {
             // Each balloon's click is bound to that same balloon, so the balloon that was clicked
             // is the one closed and labelled.
@@ -85,6 +85,6 @@ public class ItemMapEventController : MonoBehaviour
 
     public MapEventBalloonController GetBallonRandom()
     {
-        return RandomUtils.GetRandom(balloonList);
+        return RandomUtils.GetRandom(itemList);
     }
 }
