@@ -9,7 +9,7 @@ public static class BGMController
     public static void PlayBgm01()
     {
         // Clip paths are resource paths that the audio manager resolves.
-        BGMManager.Instance.Play("BGM/natsuyasuminotanken");
+        BGMManager.Instance.Play(BGMPath.NATSUYASUMINOTANKEN);
     }
 
     /// <summary>
@@ -17,7 +17,7 @@ public static class BGMController
     /// </summary>
     public static void PlayBoss()
     {
-        BGMManager.Instance.Play("BGM/boss");
+        BGMManager.Instance.Play(BGMPath.BOSS);
     }
 
     /// <summary>

@@ -11,97 +11,97 @@ public static class SEController
     /// </summary>
     public static void ClickApplyButton()
     {
-        SEManager.Instance.Play("SE/click_apply_button");
+        SEManager.Instance.Play(SEPath.CLICK_APPLY_BUTTON);
     }
 
     public static void ClickCancelButton()
     {
-        SEManager.Instance.Play("SE/click_cancel_button");
+        SEManager.Instance.Play(SEPath.CLICK_CANCEL_BUTTON);
     }
 
     public static void TouchMenu()
     {
-        SEManager.Instance.Play("SE/touch_menu");
+        SEManager.Instance.Play(SEPath.TOUCH_MENU);
     }
 
     public static void DragItem()
     {
-        SEManager.Instance.Play("SE/drag_item");
+        SEManager.Instance.Play(SEPath.DRAG_ITEM);
     }
 
     public static void DropItem()
     {
-        SEManager.Instance.Play("SE/drop_item");
+        SEManager.Instance.Play(SEPath.DROP_ITEM);
     }
 
     public static void GoDungeon()
     {
-        SEManager.Instance.Play("SE/go_dungeon");
+        SEManager.Instance.Play(SEPath.GO_DUNGEON);
     }
 
     public static void PlayerAttack()
     {
-        SEManager.Instance.Play("SE/player_attack");
+        SEManager.Instance.Play(SEPath.PLAYER_ATTACK);
     }
 
     public static void EnemyAttack()
     {
-        SEManager.Instance.Play("SE/enemy_attack");
+        SEManager.Instance.Play(SEPath.ENEMY_ATTACK);
     }
 
     public static void EnemyDown()
     {
-        SEManager.Instance.Play("SE/enemy_down");
+        SEManager.Instance.Play(SEPath.ENEMY_DOWN);
     }
 
     public static void GoNextRound()
     {
-        SEManager.Instance.Play("SE/go_next_round");
+        SEManager.Instance.Play(SEPath.GO_NEXT_ROUND);
     }
 
     public static void BossRound()
     {
-        SEManager.Instance.Play("SE/boss_round");
+        SEManager.Instance.Play(SEPath.BOSS_ROUND);
     }
 
     public static void SelledItem()
     {
-        SEManager.Instance.Play("SE/selled_item");
+        SEManager.Instance.Play(SEPath.SELLED_ITEM);
     }
 
     public static void DeductCapital()
     {
-        SEManager.Instance.Play("SE/deduct_capital");
+        SEManager.Instance.Play(SEPath.DEDUCT_CAPITAL);
     }
 
     public static void GameClear()
     {
-        SEManager.Instance.Play("SE/game_clear");
+        SEManager.Instance.Play(SEPath.GAME_CLEAR);
     }
 
     public static void GameOver()
     {
-        SEManager.Instance.Play("SE/game_over");
+        SEManager.Instance.Play(SEPath.GAME_OVER);
     }
 
     public static void SAVE()
     {
-        SEManager.Instance.Play("SE/save");
+        SEManager.Instance.Play(SEPath.SAVE);
     }
 
     public static void PutItemEquipmentList()
     {
-        SEManager.Instance.Play("SE/put_item_equipment_list");
+        SEManager.Instance.Play(SEPath.PUT_ITEM_EQUIPMENT_LIST);
     }
 
     public static void PutItemPendingitem()
     {
-        SEManager.Instance.Play("SE/put_item_pending_item");
+        SEManager.Instance.Play(SEPath.PUT_ITEM_PENDING_ITEM);
     }
 
     public static void PutItemSellList()
     {
-        SEManager.Instance.Play("SE/put_item_sell_list");
+        SEManager.Instance.Play(SEPath.PUT_ITEM_SELL_LIST);
     }
 
     /// <summary>
@@ -109,82 +109,82 @@ public static class SEController
     /// </summary>
     public static void AlchemiseRarityS()
     {
-        SEManager.Instance.Play("SE/alchemise_rarity_s");
+        SEManager.Instance.Play(SEPath.ALCHEMISE_RARITY_S);
     }
 
     public static void AlchemiseRarityA()
     {
-        SEManager.Instance.Play("SE/alchemise_rarity_a");
+        SEManager.Instance.Play(SEPath.ALCHEMISE_RARITY_A);
     }
 
     public static void AlchemiseRarityB()
     {
-        SEManager.Instance.Play("SE/alchemise_rarity_b");
+        SEManager.Instance.Play(SEPath.ALCHEMISE_RARITY_B);
     }
 
     public static void AlchemiseRarityC()
     {
-        SEManager.Instance.Play("SE/alchemise_rarity_c");
+        SEManager.Instance.Play(SEPath.ALCHEMISE_RARITY_C);
     }
 
     public static void AlchemiseRarityD()
     {
-        SEManager.Instance.Play("SE/alchemise_rarity_d");
+        SEManager.Instance.Play(SEPath.ALCHEMISE_RARITY_D);
     }
 
     public static void EquipmentBroke()
     {
-        SEManager.Instance.Play("SE/equipment_broke");
+        SEManager.Instance.Play(SEPath.EQUIPMENT_BROKE);
     }
 
     public static void SelledItemMissing()
     {
-        SEManager.Instance.Play("SE/selled_item_missing");
+        SEManager.Instance.Play(SEPath.SELLED_ITEM_MISSING);
     }
 
     public static void ObtainMoney()
     {
-        SEManager.Instance.Play("SE/obtain_money");
+        SEManager.Instance.Play(SEPath.OBTAIN_MONEY);
     }
 
     public static void ObtainExp()
     {
-        SEManager.Instance.Play("SE/obtain_exp");
+        SEManager.Instance.Play(SEPath.OBTAIN_EXP);
     }
 
     public static void DirectItemSales()
     {
-        SEManager.Instance.Play("SE/direct_item_sales");
+        SEManager.Instance.Play(SEPath.DIRECT_ITEM_SALES);
     }
 
     public static void PickUpTrash()
     {
-        SEManager.Instance.Play("SE/pick_up_trash");
+        SEManager.Instance.Play(SEPath.PICK_UP_TRASH);
     }
 
     public static void PickUpItem()
     {
-        SEManager.Instance.Play("SE/pick_up_item");
+        SEManager.Instance.Play(SEPath.PICK_UP_ITEM);
     }
 
     public static void DungeonClearJingle()
     {
-        SEManager.Instance.Play("SE/dungeon_clear_jingle");
+        SEManager.Instance.Play(SEPath.DUNGEON_CLEAR_JINGLE);
     }
 
     public static void OpenShop()
     {
-        SEManager.Instance.Play("SE/open_shop");
+        SEManager.Instance.Play(SEPath.OPEN_SHOP);
     }
 
     public static void CloseShop()
     {
-        SEManager.Instance.Play("SE/close_shop");
+        SEManager.Instance.Play(SEPath.CLOSE_SHOP);
     }
 
     public static void LevelUp()
     {
-        SEManager.Instance.Play("SE/level_up");
+        SEManager.Instance.Play(SEPath.LEVEL_UP);
     }
 
     /// <summary>
@@ -192,37 +192,37 @@ public static class SEController
     /// </summary>
     public static void SwordAttack()
     {
-        SEManager.Instance.Play("SE/sword_attack");
+        SEManager.Instance.Play(SEPath.SWORD_ATTACK);
     }
 
     public static void SpearAttack()
     {
-        SEManager.Instance.Play("SE/spear_attack");
+        SEManager.Instance.Play(SEPath.SPEAR_ATTACK);
     }
 
     public static void ArrowAttack()
     {
-        SEManager.Instance.Play("SE/arrow_attack");
+        SEManager.Instance.Play(SEPath.ARROW_ATTACK);
     }
 
     public static void ShieldAttack()
     {
-        SEManager.Instance.Play("SE/shield_attack");
+        SEManager.Instance.Play(SEPath.SHIELD_ATTACK);
     }
 
     public static void StickAttack()
     {
-        SEManager.Instance.Play("SE/stick_attack");
+        SEManager.Instance.Play(SEPath.STICK_ATTACK);
     }
 
     public static void AxeAttack()
     {
-        SEManager.Instance.Play("SE/axe_attack");
+        SEManager.Instance.Play(SEPath.AXE_ATTACK);
     }
 
     public static void GunAttack()
     {
-        SEManager.Instance.Play("SE/gun_attack");
+        SEManager.Instance.Play(SEPath.GUN_ATTACK);
     }
 
     /// <summary>
