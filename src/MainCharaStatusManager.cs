@@ -244,7 +244,7 @@ public class MainCharaStatusManager : MonoBehaviour
         {
             var baseStatusMaster = LoadCSVUtils.LoadBaseStatusList();
             // A new game starts at the level 1 row's HP with no equipment added.
-            return baseStatusMaster.Find(i => i.level == 1).hp;
+            return baseStatusMaster.Find(i => i.level == initLevel).hp;
         } else 
         {
             return SingletonMonoBehaviour<SaveDataLoadingManager>.Instance.GetCurrentSaveData().Hp;
@@ -256,7 +256,7 @@ public class MainCharaStatusManager : MonoBehaviour
         if (isNewGame)
         {
             var baseStatusMaster = LoadCSVUtils.LoadBaseStatusList();
-            return baseStatusMaster.Find(i => i.level == 1).hp;
+            return baseStatusMaster.Find(i => i.level == initLevel).hp;
         } else 
         {
             // Loaded max HP is the HP of every non-null saved equipment item plus the base HP of
