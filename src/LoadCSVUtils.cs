@@ -1,6 +1,7 @@
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
+using Constants;
 
 /// <summary>
 /// Static loaders that turn each CSV table into model objects, picking the text columns that match
@@ -73,42 +74,42 @@ public class LoadCSVUtils
         List<string[]> userStrList = LoadCSV("ItemList");
         // Defaults are the Japanese columns, so a language not listed in the switch falls back to
         // Japanese text.
-        var itemNameIndex = 3;
-        var descriptionIndex = 15;
+        var itemNameIndex = (int)CItemArrayIndex.ITEM_NAME_JA;
+        var descriptionIndex = (int)CItemArrayIndex.DESCRIPTION_JA;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                itemNameIndex = 3;
-                descriptionIndex = 15;
+                itemNameIndex = (int)CItemArrayIndex.ITEM_NAME_JA;
+                descriptionIndex = (int)CItemArrayIndex.DESCRIPTION_JA;
                 break;
             case Constants.CLanguage.EN:
-                itemNameIndex = 4;
-                descriptionIndex = 16;
+                itemNameIndex = (int)CItemArrayIndex.ITEM_NAME_EN;
+                descriptionIndex = (int)CItemArrayIndex.DESCRIPTION_EN;
                 break;
             case Constants.CLanguage.CHS:
-                itemNameIndex = 5;
-                descriptionIndex = 17;
+                itemNameIndex = (int)CItemArrayIndex.ITEM_NAME_CHS;
+                descriptionIndex = (int)CItemArrayIndex.DESCRIPTION_CHS;
                 break;
         }
         userStrList.ForEach(e =>
         {
             // An empty numeric cell reads as 0; any other non-integer text makes int.Parse throw
             // and stops the whole load.
-            int id = e[0] == "" ? 0 : int.Parse(e[0]);
-            var rarity = EnumUtils.StrToRarity(e[1]);
-            var fileName = e[2];
+            int id = e[(int)CItemArrayIndex.ID] == "" ? 0 : int.Parse(e[(int)CItemArrayIndex.ID]);
+            var rarity = EnumUtils.StrToRarity(e[(int)CItemArrayIndex.RARITY]);
+            var fileName = e[(int)CItemArrayIndex.FILE_NAME];
             // Columns 3 to 5 hold the name and 15 to 17 the description, in Japanese, English and
             // Chinese order; adding a language shifts every later index.
             var itemName = e[itemNameIndex];
-            int salePrice = e[6] == "" ? 0 : int.Parse(e[6]);
-            int hp = e[7] == "" ? 0 : int.Parse(e[7]);
-            int attack = e[8] == "" ? 0 : int.Parse(e[8]);
-            int defense = e[9] == "" ? 0 : int.Parse(e[9]);
-            int speed = e[10] == "" ? 0 : int.Parse(e[10]);
-            var attribute = EnumUtils.StrToAttribute(e[11]);
-            var equipmentLocation = EnumUtils.StrToEquipmentLocation(e[12]);
-            int availableCount = e[13] == "" ? 0 : int.Parse(e[13]);
-            var typeName = EnumUtils.StrToTypeName(e[14]);
+            int salePrice = e[(int)CItemArrayIndex.SALE_PRICE] == "" ? 0 : int.Parse(e[(int)CItemArrayIndex.SALE_PRICE]);
+            int hp = e[(int)CItemArrayIndex.HP] == "" ? 0 : int.Parse(e[(int)CItemArrayIndex.HP]);
+            int attack = e[(int)CItemArrayIndex.ATTACK] == "" ? 0 : int.Parse(e[(int)CItemArrayIndex.ATTACK]);
+            int defense = e[(int)CItemArrayIndex.DEFENSE] == "" ? 0 : int.Parse(e[(int)CItemArrayIndex.DEFENSE]);
+            int speed = e[(int)CItemArrayIndex.SPEED] == "" ? 0 : int.Parse(e[(int)CItemArrayIndex.SPEED]);
+            var attribute = EnumUtils.StrToAttribute(e[(int)CItemArrayIndex.ATTRIBUTE]);
+            var equipmentLocation = EnumUtils.StrToEquipmentLocation(e[(int)CItemArrayIndex.EQUIPMENT_LOCATION]);
+            int availableCount = e[(int)CItemArrayIndex.AVAILABLE_COUNT] == "" ? 0 : int.Parse(e[(int)CItemArrayIndex.AVAILABLE_COUNT]);
+            var typeName = EnumUtils.StrToTypeName(e[(int)CItemArrayIndex.TypeName]);
             var description = e[descriptionIndex];
 
             Item tmp = new Item(id, rarity, fileName, itemName, salePrice, hp, attack, defense, speed, attribute, equipmentLocation, availableCount, description, typeName);
@@ -123,10 +124,10 @@ public class LoadCSVUtils
         List<string[]> userStrList = LoadCSV("AlchemyList");
         userStrList.ForEach(e =>
         {
-            int id = e[0] == "" ? 0 : int.Parse(e[0]);
-            int aItemId = e[1] == "" ? 0 : int.Parse(e[1]);
-            int bItemId = e[2] == "" ? 0 : int.Parse(e[2]);
-            int alchemizedItemId = e[3] == "" ? 0 : int.Parse(e[3]);
+            int id = e[(int)CAlchemyArrayIndex.ID] == "" ? 0 : int.Parse(e[(int)CAlchemyArrayIndex.ID]);
+            int aItemId = e[(int)CAlchemyArrayIndex.A_ITEM_ID] == "" ? 0 : int.Parse(e[(int)CAlchemyArrayIndex.A_ITEM_ID]);
+            int bItemId = e[(int)CAlchemyArrayIndex.B_ITEM_ID] == "" ? 0 : int.Parse(e[(int)CAlchemyArrayIndex.B_ITEM_ID]);
+            int alchemizedItemId = e[(int)CAlchemyArrayIndex.ALCHEMIZED_ITEM_ID] == "" ? 0 : int.Parse(e[(int)CAlchemyArrayIndex.ALCHEMIZED_ITEM_ID]);
 
             Alchemy tmp = new Alchemy(id, aItemId, bItemId, alchemizedItemId);
             alchemyList.Add(tmp);
@@ -142,34 +143,34 @@ public class LoadCSVUtils
     {
         List<Dungeon> dungeonList = new List<Dungeon>();
         List<string[]> userStrList = LoadCSV("DungeonList");
-        var nameIndex = 2;
-        var descriptionIndex = 6;
+        var nameIndex = (int)CDungeonArrayIndex.NameJa;
+        var descriptionIndex = (int)CDungeonArrayIndex.DescriptionJa;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                nameIndex = 2;
-                descriptionIndex = 6;
+                nameIndex = (int)CDungeonArrayIndex.NameJa;
+                descriptionIndex = (int)CDungeonArrayIndex.DescriptionJa;
                 break;
             case Constants.CLanguage.EN:
-                nameIndex = 3;
-                descriptionIndex = 7;
+                nameIndex = (int)CDungeonArrayIndex.NameEn;
+                descriptionIndex = (int)CDungeonArrayIndex.DescriptionEn;
                 break;
             case Constants.CLanguage.CHS:
-                nameIndex = 4;
-                descriptionIndex = 8;
+                nameIndex = (int)CDungeonArrayIndex.NameChs;
+                descriptionIndex = (int)CDungeonArrayIndex.DescriptionChs;
                 break;
         }
         userStrList.ForEach(e =>
         {
-            int id = e[0] == "" ? 0 : int.Parse(e[0]);
-            string fileName = e[1];
+            int id = e[(int)CDungeonArrayIndex.Id] == "" ? 0 : int.Parse(e[(int)CDungeonArrayIndex.Id]);
+            string fileName = e[(int)CDungeonArrayIndex.FileName];
             string name = e[nameIndex];
-            int roundCount = e[5] == "" ? 0 : int.Parse(e[5]);
+            int roundCount = e[(int)CDungeonArrayIndex.RoundCount] == "" ? 0 : int.Parse(e[(int)CDungeonArrayIndex.RoundCount]);
             string description = e[descriptionIndex];
             // The release condition is stored as its integer value and cast to the enum, so the
             // CSV numbers must match the enum's declaration order.
-            Dungeons.CReleaseCondition releaseCondition = (Dungeons.CReleaseCondition)(e[9] == "" ? 0 : int.Parse(e[9]));
-            int requiredGold = e[10] == "" ? 0 : int.Parse(e[10]);
+            Dungeons.CReleaseCondition releaseCondition = (Dungeons.CReleaseCondition)(e[(int)CDungeonArrayIndex.ReleaseCondition] == "" ? 0 : int.Parse(e[(int)CDungeonArrayIndex.ReleaseCondition]));
+            int requiredGold = e[(int)CDungeonArrayIndex.RequiredGold] == "" ? 0 : int.Parse(e[(int)CDungeonArrayIndex.RequiredGold]);
             Dungeon tmp = new Dungeon(id, fileName, name, roundCount, description, releaseCondition, requiredGold);
             dungeonList.Add(tmp);
         });
@@ -186,14 +187,14 @@ public class LoadCSVUtils
         List<string[]> userStrList = LoadCSV("DungeonAppearanceList");
         userStrList.ForEach(e =>
         {
-            int id = e[0] == "" ? 0 : int.Parse(e[0]);
-            int dungeonId = e[1] == "" ? 0 : int.Parse(e[1]);
-            bool isBoss = e[2] == "" ? false : int.Parse(e[2]) == 1;
+            int id = e[(int)CDungeonAppearanceArrayIndex.ID] == "" ? 0 : int.Parse(e[(int)CDungeonAppearanceArrayIndex.ID]);
+            int dungeonId = e[(int)CDungeonAppearanceArrayIndex.DUNGEON_ID] == "" ? 0 : int.Parse(e[(int)CDungeonAppearanceArrayIndex.DUNGEON_ID]);
+            bool isBoss = e[(int)CDungeonAppearanceArrayIndex.IS_BOSS] == "" ? false : int.Parse(e[(int)CDungeonAppearanceArrayIndex.IS_BOSS]) == 1;
             // The percentage is parsed as an integer and widened to float, so a decimal such as
             // 12.5 in the table makes the load throw.
-            float encounterRate = e[3] == "" ? 0.0f : int.Parse(e[3]);
-            int monsterId = e[4] == "" ? 0 : int.Parse(e[4]);
-            int dropItemId = e[5] == "" ? 0 : int.Parse(e[5]);
+            float encounterRate = e[(int)CDungeonAppearanceArrayIndex.ENCOUNTER_RATE] == "" ? 0.0f : int.Parse(e[(int)CDungeonAppearanceArrayIndex.ENCOUNTER_RATE]);
+            int monsterId = e[(int)CDungeonAppearanceArrayIndex.MONSTER_ID] == "" ? 0 : int.Parse(e[(int)CDungeonAppearanceArrayIndex.MONSTER_ID]);
+            int dropItemId = e[(int)CDungeonAppearanceArrayIndex.DROP_ITEM_ID] == "" ? 0 : int.Parse(e[(int)CDungeonAppearanceArrayIndex.DROP_ITEM_ID]);
 
             DungeonAppearance tmp = new DungeonAppearance(id, dungeonId, isBoss, encounterRate, monsterId, dropItemId);
             dungeonAppearanceList.Add(tmp);
@@ -211,31 +212,31 @@ public class LoadCSVUtils
         List<string[]> userStrList = LoadCSV("MonsterList");
         // The file name column is the same for every language; only the display name column
         // changes.
-        var fileNameIndex = 1;
-        var monsterNameIndex = 2;
+        var fileNameIndex = (int)CMonsterArrayIndex.FILE_NAME;
+        var monsterNameIndex = (int)CMonsterArrayIndex.MONSTER_NAME_JA;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                monsterNameIndex = 2;
+                monsterNameIndex = (int)CMonsterArrayIndex.MONSTER_NAME_JA;
                 break;
             case Constants.CLanguage.EN:
-                monsterNameIndex = 3;
+                monsterNameIndex = (int)CMonsterArrayIndex.MONSTER_NAME_EN;
                 break;
             case Constants.CLanguage.CHS:
-                monsterNameIndex = 4;
+                monsterNameIndex = (int)CMonsterArrayIndex.MONSTER_NAME_CHS;
                 break;
         }
         userStrList.ForEach(e =>
         {
-            int id = e[0] == "" ? 0 : int.Parse(e[0]);
+            int id = e[(int)CMonsterArrayIndex.ID] == "" ? 0 : int.Parse(e[(int)CMonsterArrayIndex.ID]);
             string fileName = e[fileNameIndex];
             string monsterName = e[monsterNameIndex];
-            int hp = e[5] == "" ? 0 : int.Parse(e[5]);
-            int attack = e[6] == "" ? 0 : int.Parse(e[6]);
-            int defense = e[7] == "" ? 0 : int.Parse(e[7]);
-            int speed = e[8] == "" ? 0 : int.Parse(e[8]);
-            Constants.CAttribute attribute = EnumUtils.StrToAttribute(e[9]);
-            int exp = e[10] == "" ? 0 : int.Parse(e[10]);
+            int hp = e[(int)CMonsterArrayIndex.HP] == "" ? 0 : int.Parse(e[(int)CMonsterArrayIndex.HP]);
+            int attack = e[(int)CMonsterArrayIndex.ATTACK] == "" ? 0 : int.Parse(e[(int)CMonsterArrayIndex.ATTACK]);
+            int defense = e[(int)CMonsterArrayIndex.DEFENSE] == "" ? 0 : int.Parse(e[(int)CMonsterArrayIndex.DEFENSE]);
+            int speed = e[(int)CMonsterArrayIndex.SPEED] == "" ? 0 : int.Parse(e[(int)CMonsterArrayIndex.SPEED]);
+            Constants.CAttribute attribute = EnumUtils.StrToAttribute(e[(int)CMonsterArrayIndex.ATTRIBUTE]);
+            int exp = e[(int)CMonsterArrayIndex.EXP] == "" ? 0 : int.Parse(e[(int)CMonsterArrayIndex.EXP]);
 
             Monster tmp = new Monster(id, fileName, monsterName, hp, attack, defense, speed, attribute, exp);
             monsterList.Add(tmp);
@@ -253,12 +254,12 @@ public class LoadCSVUtils
         List<string[]> userStrList = LoadCSV("BaseStatusList");
         userStrList.ForEach(e =>
         {
-            int level = e[0] == "" ? 0 : int.Parse(e[0]);
-            int totalExp = e[1] == "" ? 0 : int.Parse(e[1]);
-            int hp = e[2] == "" ? 0 : int.Parse(e[2]);
-            int attack = e[3] == "" ? 0 : int.Parse(e[3]);
-            int defense = e[4] == "" ? 0 : int.Parse(e[4]);
-            int speed = e[5] == "" ? 0 : int.Parse(e[5]);
+            int level = e[(int)CBaseStatusArrayIndex.LEVEL] == "" ? 0 : int.Parse(e[(int)CBaseStatusArrayIndex.LEVEL]);
+            int totalExp = e[(int)CBaseStatusArrayIndex.TOTAL_EXP] == "" ? 0 : int.Parse(e[(int)CBaseStatusArrayIndex.TOTAL_EXP]);
+            int hp = e[(int)CBaseStatusArrayIndex.HP] == "" ? 0 : int.Parse(e[(int)CBaseStatusArrayIndex.HP]);
+            int attack = e[(int)CBaseStatusArrayIndex.ATTACK] == "" ? 0 : int.Parse(e[(int)CBaseStatusArrayIndex.ATTACK]);
+            int defense = e[(int)CBaseStatusArrayIndex.DEFENSE] == "" ? 0 : int.Parse(e[(int)CBaseStatusArrayIndex.DEFENSE]);
+            int speed = e[(int)CBaseStatusArrayIndex.SPEED] == "" ? 0 : int.Parse(e[(int)CBaseStatusArrayIndex.SPEED]);
 
             BaseStatus tmp = new BaseStatus(level, totalExp, hp, attack, defense, speed);
             baseStatusList.Add(tmp);
@@ -277,43 +278,43 @@ public class LoadCSVUtils
         // be the Nth setting below, and the value is always in column 1. Inserting or reordering a
         // row shifts every later setting.
         List<string[]> userStrList = LoadCSV("CommonConfig");
-        int initCapital = userStrList[0][1] == "" ? 0 : int.Parse(userStrList[0][1]);
-        int clearCapital = userStrList[1][1] == "" ? 0 : int.Parse(userStrList[1][1]);
+        int initCapital = userStrList[(int)CCommonConfigArrayIndex.initCapital][1] == "" ? 0 : int.Parse(userStrList[(int)CCommonConfigArrayIndex.initCapital][1]);
+        int clearCapital = userStrList[(int)CCommonConfigArrayIndex.clearCapital][1] == "" ? 0 : int.Parse(userStrList[(int)CCommonConfigArrayIndex.clearCapital][1]);
         // float.Parse uses the current culture, so the decimal separator in the table must match
         // it.
-        float generatePercent = userStrList[2][1] == "" ? 0.0f : float.Parse(userStrList[2][1]);
-        float customer01Percent = userStrList[3][1] == "" ? 0.0f : float.Parse(userStrList[3][1]);
-        float customer02Percent = userStrList[4][1] == "" ? 0.0f : float.Parse(userStrList[4][1]);
-        float customer03Percent = userStrList[5][1] == "" ? 0.0f : float.Parse(userStrList[5][1]);
-        float customer04Percent = userStrList[6][1] == "" ? 0.0f : float.Parse(userStrList[6][1]);
-        float customer05Percent = userStrList[7][1] == "" ? 0.0f : float.Parse(userStrList[7][1]);
-        float routeAPercent = userStrList[8][1] == "" ? 0.0f : float.Parse(userStrList[8][1]);
-        float routeBPercent = userStrList[9][1] == "" ? 0.0f : float.Parse(userStrList[9][1]);
-        float routeCPercent = userStrList[10][1] == "" ? 0.0f : float.Parse(userStrList[10][1]);
-        int decreaseSlope = userStrList[11][1] == "" ? 0 : int.Parse(userStrList[11][1]);
-        int decreaseBase = userStrList[12][1] == "" ? 0 : int.Parse(userStrList[12][1]);
-        int decreaseThresholdDay = userStrList[13][1] == "" ? 0 : int.Parse(userStrList[13][1]);
-        float decreaseRise = userStrList[14][1] == "" ? 0.0f : float.Parse(userStrList[14][1]);
-        int decreaseMax = userStrList[15][1] == "" ? 0 : int.Parse(userStrList[15][1]);
-        float alhecmiseEffectSpeed = userStrList[16][1] == "" ? 0.0f : float.Parse(userStrList[16][1]);
-        float dominance = userStrList[17][1] == "" ? 0.0f : float.Parse(userStrList[17][1]);
-        float inferior = userStrList[18][1] == "" ? 0.0f : float.Parse(userStrList[18][1]);
-        int randomDamageLowerLimit = userStrList[19][1] == "" ? 0 : int.Parse(userStrList[19][1]);
-        int randomDamageUpperLimit = userStrList[20][1] == "" ? 0 : int.Parse(userStrList[20][1]);
-        float recoveryPercent = userStrList[21][1] == "" ? 0.0f : float.Parse(userStrList[21][1]);
-        float mapEventInterval = userStrList[22][1] == "" ? 0.0f : float.Parse(userStrList[22][1]);
-        float mapEventDispalyTime = userStrList[23][1] == "" ? 0.0f : float.Parse(userStrList[23][1]);
-        float moneyMapEventPercent = userStrList[24][1] == "" ? 0.0f : float.Parse(userStrList[24][1]);
-        float trashMapEventPercent = userStrList[25][1] == "" ? 0.0f : float.Parse(userStrList[25][1]);
-        float itemMapEventPercent = userStrList[26][1] == "" ? 0.0f : float.Parse(userStrList[26][1]);
-        float customerVisitAdditionRate = userStrList[27][1] == "" ? 0.0f : float.Parse(userStrList[27][1]);
-        float customerVisitUpSustainedInterval = userStrList[28][1] == "" ? 0.0f : float.Parse(userStrList[28][1]);
-        float itemRarityDPercent = userStrList[29][1] == "" ? 0.0f : float.Parse(userStrList[29][1]);
-        float itemRarityCPercent = userStrList[30][1] == "" ? 0.0f : float.Parse(userStrList[30][1]);
-        float itemRarityBPercent = userStrList[31][1] == "" ? 0.0f : float.Parse(userStrList[31][1]);
-        float itemRarityAPercent = userStrList[32][1] == "" ? 0.0f : float.Parse(userStrList[32][1]);
-        float itemRaritySPercent = userStrList[33][1] == "" ? 0.0f : float.Parse(userStrList[33][1]);
-        int capitalLimit = userStrList[34][1] == "" ? 0 : int.Parse(userStrList[34][1]);
+        float generatePercent = userStrList[(int)CCommonConfigArrayIndex.generatePercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.generatePercent][1]);
+        float customer01Percent = userStrList[(int)CCommonConfigArrayIndex.customer01Percent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.customer01Percent][1]);
+        float customer02Percent = userStrList[(int)CCommonConfigArrayIndex.customer02Percent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.customer02Percent][1]);
+        float customer03Percent = userStrList[(int)CCommonConfigArrayIndex.customer03Percent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.customer03Percent][1]);
+        float customer04Percent = userStrList[(int)CCommonConfigArrayIndex.customer04Percent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.customer04Percent][1]);
+        float customer05Percent = userStrList[(int)CCommonConfigArrayIndex.customer05Percent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.customer05Percent][1]);
+        float routeAPercent = userStrList[(int)CCommonConfigArrayIndex.routeAPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.routeAPercent][1]);
+        float routeBPercent = userStrList[(int)CCommonConfigArrayIndex.routeBPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.routeBPercent][1]);
+        float routeCPercent = userStrList[(int)CCommonConfigArrayIndex.routeCPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.routeCPercent][1]);
+        int decreaseSlope = userStrList[(int)CCommonConfigArrayIndex.decreaseSlope][1] == "" ? 0 : int.Parse(userStrList[(int)CCommonConfigArrayIndex.decreaseSlope][1]);
+        int decreaseBase = userStrList[(int)CCommonConfigArrayIndex.decreaseBase][1] == "" ? 0 : int.Parse(userStrList[(int)CCommonConfigArrayIndex.decreaseBase][1]);
+        int decreaseThresholdDay = userStrList[(int)CCommonConfigArrayIndex.decreaseThresholdDay][1] == "" ? 0 : int.Parse(userStrList[(int)CCommonConfigArrayIndex.decreaseThresholdDay][1]);
+        float decreaseRise = userStrList[(int)CCommonConfigArrayIndex.decreaseRise][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.decreaseRise][1]);
+        int decreaseMax = userStrList[(int)CCommonConfigArrayIndex.decreaseMax][1] == "" ? 0 : int.Parse(userStrList[(int)CCommonConfigArrayIndex.decreaseMax][1]);
+        float alhecmiseEffectSpeed = userStrList[(int)CCommonConfigArrayIndex.alhecmiseEffectSpeed][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.alhecmiseEffectSpeed][1]);
+        float dominance = userStrList[(int)CCommonConfigArrayIndex.dominance][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.dominance][1]);
+        float inferior = userStrList[(int)CCommonConfigArrayIndex.inferior][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.inferior][1]);
+        int randomDamageLowerLimit = userStrList[(int)CCommonConfigArrayIndex.randomDamageLowerLimit][1] == "" ? 0 : int.Parse(userStrList[(int)CCommonConfigArrayIndex.randomDamageLowerLimit][1]);
+        int randomDamageUpperLimit = userStrList[(int)CCommonConfigArrayIndex.randomDamageUpperLimit][1] == "" ? 0 : int.Parse(userStrList[(int)CCommonConfigArrayIndex.randomDamageUpperLimit][1]);
+        float recoveryPercent = userStrList[(int)CCommonConfigArrayIndex.recoveryPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.recoveryPercent][1]);
+        float mapEventInterval = userStrList[(int)CCommonConfigArrayIndex.mapEventInterval][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.mapEventInterval][1]);
+        float mapEventDispalyTime = userStrList[(int)CCommonConfigArrayIndex.mapEventDispalyTime][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.mapEventDispalyTime][1]);
+        float moneyMapEventPercent = userStrList[(int)CCommonConfigArrayIndex.moneyMapEventPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.moneyMapEventPercent][1]);
+        float trashMapEventPercent = userStrList[(int)CCommonConfigArrayIndex.trashMapEventPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.trashMapEventPercent][1]);
+        float itemMapEventPercent = userStrList[(int)CCommonConfigArrayIndex.itemMapEventPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.itemMapEventPercent][1]);
+        float customerVisitAdditionRate = userStrList[(int)CCommonConfigArrayIndex.customerVisitAdditionRate][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.customerVisitAdditionRate][1]);
+        float customerVisitUpSustainedInterval = userStrList[(int)CCommonConfigArrayIndex.customerVisitUpSustainedInterval][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.customerVisitUpSustainedInterval][1]);
+        float itemRarityDPercent = userStrList[(int)CCommonConfigArrayIndex.itemRarityDPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.itemRarityDPercent][1]);
+        float itemRarityCPercent = userStrList[(int)CCommonConfigArrayIndex.itemRarityCPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.itemRarityCPercent][1]);
+        float itemRarityBPercent = userStrList[(int)CCommonConfigArrayIndex.itemRarityBPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.itemRarityBPercent][1]);
+        float itemRarityAPercent = userStrList[(int)CCommonConfigArrayIndex.itemRarityAPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.itemRarityAPercent][1]);
+        float itemRaritySPercent = userStrList[(int)CCommonConfigArrayIndex.itemRaritySPercent][1] == "" ? 0.0f : float.Parse(userStrList[(int)CCommonConfigArrayIndex.itemRaritySPercent][1]);
+        int capitalLimit = userStrList[(int)CCommonConfigArrayIndex.capitalLimit][1] == "" ? 0 : int.Parse(userStrList[(int)CCommonConfigArrayIndex.capitalLimit][1]);
         CommonConfig commonConfig = new CommonConfig(
             initCapital,
             clearCapital,
@@ -365,13 +366,13 @@ public class LoadCSVUtils
         List<string[]> userStrList = LoadCSV("UICommonWords");
         // All three language columns are kept, so the word can be switched at run time without
         // reloading.
-        var jaWordIndex = 2;
-        var enWordIndex = 3;
-        var chsWordIndex = 4;
+        var jaWordIndex = (int)CUICommonWordArrayIndex.WordJa;
+        var enWordIndex = (int)CUICommonWordArrayIndex.WordEn;
+        var chsWordIndex = (int)CUICommonWordArrayIndex.WordChs;
         userStrList.ForEach(e =>
         {
-            int id = e[0] == "" ? 0 : int.Parse(e[0]);
-            var key = e[1];
+            int id = e[(int)CUICommonWordArrayIndex.Id] == "" ? 0 : int.Parse(e[(int)CUICommonWordArrayIndex.Id]);
+            var key = e[(int)CUICommonWordArrayIndex.Key];
             var jaWord = e[jaWordIndex];
             var enWord = e[enWordIndex];
             var chsWord = e[chsWordIndex];
@@ -393,23 +394,23 @@ public class LoadCSVUtils
         List<string[]> userStrList = LoadCSV("IntroSerifs");
         // Dialogue rows are id, character, then the Japanese, English and Chinese text in columns
         // 2 to 4.
-        var wordIndex = 2;
+        var wordIndex = (int)CSerifArrayIndex.ContentJa;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                wordIndex = 2;
+                wordIndex = (int)CSerifArrayIndex.ContentJa;
                 break;
             case Constants.CLanguage.EN:
-                wordIndex = 3;
+                wordIndex = (int)CSerifArrayIndex.ContentEn;
                 break;
             case Constants.CLanguage.CHS:
-                wordIndex = 4;
+                wordIndex = (int)CSerifArrayIndex.ContentChs;
                 break;
         }
         userStrList.ForEach(str =>
         {
-            var id = str[0] == "" ? 0 : int.Parse(str[0]);
-            var cCharacter = EnumUtils.StrToCharacter(str[1]);
+            var id = str[(int)CSerifArrayIndex.Id] == "" ? 0 : int.Parse(str[(int)CSerifArrayIndex.Id]);
+            var cCharacter = EnumUtils.StrToCharacter(str[(int)CSerifArrayIndex.Speaker]);
             var word = str[wordIndex];
             Serif serif = new Serif(id, cCharacter, word);
             introSerifs.Add(serif);
@@ -426,23 +427,23 @@ public class LoadCSVUtils
         var dungeonClearSerifs = new List<Serif>();
         // Each dungeon has its own table, named DungeonClearSerifs followed by the dungeon id.
         List<string[]> userStrList = LoadCSV("DungeonClearSerifs" + dungeonId);
-        var wordIndex = 2;
+        var wordIndex = (int)CSerifArrayIndex.ContentJa;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                wordIndex = 2;
+                wordIndex = (int)CSerifArrayIndex.ContentJa;
                 break;
             case Constants.CLanguage.EN:
-                wordIndex = 3;
+                wordIndex = (int)CSerifArrayIndex.ContentEn;
                 break;
             case Constants.CLanguage.CHS:
-                wordIndex = 4;
+                wordIndex = (int)CSerifArrayIndex.ContentChs;
                 break;
         }
         userStrList.ForEach(str =>
         {
-            var id = str[0] == "" ? 0 : int.Parse(str[0]);
-            var cCharacter = EnumUtils.StrToCharacter(str[1]);
+            var id = str[(int)CSerifArrayIndex.Id] == "" ? 0 : int.Parse(str[(int)CSerifArrayIndex.Id]);
+            var cCharacter = EnumUtils.StrToCharacter(str[(int)CSerifArrayIndex.Speaker]);
             var word = str[wordIndex];
             Serif serif = new Serif(id, cCharacter, word);
             dungeonClearSerifs.Add(serif);
@@ -458,23 +459,23 @@ public class LoadCSVUtils
     {
         var gameCleraSerifs = new List<Serif>();
         List<string[]> userStrList = LoadCSV("GameClearSerifs");
-        var wordIndex = 2;
+        var wordIndex = (int)CSerifArrayIndex.ContentJa;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                wordIndex = 2;
+                wordIndex = (int)CSerifArrayIndex.ContentJa;
                 break;
             case Constants.CLanguage.EN:
-                wordIndex = 3;
+                wordIndex = (int)CSerifArrayIndex.ContentEn;
                 break;
             case Constants.CLanguage.CHS:
-                wordIndex = 4;
+                wordIndex = (int)CSerifArrayIndex.ContentChs;
                 break;
         }
         userStrList.ForEach(str =>
         {
-            var id = str[0] == "" ? 0 : int.Parse(str[0]);
-            var cCharacter = EnumUtils.StrToCharacter(str[1]);
+            var id = str[(int)CSerifArrayIndex.Id] == "" ? 0 : int.Parse(str[(int)CSerifArrayIndex.Id]);
+            var cCharacter = EnumUtils.StrToCharacter(str[(int)CSerifArrayIndex.Speaker]);
             var word = str[wordIndex];
             Serif serif = new Serif(id, cCharacter, word);
             gameCleraSerifs.Add(serif);
@@ -490,23 +491,23 @@ public class LoadCSVUtils
     {
         var gameOverSerifs = new List<Serif>();
         List<string[]> userStrList = LoadCSV("GameOverSerifs");
-        var wordIndex = 2;
+        var wordIndex = (int)CSerifArrayIndex.ContentJa;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                wordIndex = 2;
+                wordIndex = (int)CSerifArrayIndex.ContentJa;
                 break;
             case Constants.CLanguage.EN:
-                wordIndex = 3;
+                wordIndex = (int)CSerifArrayIndex.ContentEn;
                 break;
             case Constants.CLanguage.CHS:
-                wordIndex = 4;
+                wordIndex = (int)CSerifArrayIndex.ContentChs;
                 break;
         }
         userStrList.ForEach(str =>
         {
-            var id = str[0] == "" ? 0 : int.Parse(str[0]);
-            var cCharacter = EnumUtils.StrToCharacter(str[1]);
+            var id = str[(int)CSerifArrayIndex.Id] == "" ? 0 : int.Parse(str[(int)CSerifArrayIndex.Id]);
+            var cCharacter = EnumUtils.StrToCharacter(str[(int)CSerifArrayIndex.Speaker]);
             var word = str[wordIndex];
             Serif serif = new Serif(id, cCharacter, word);
             gameOverSerifs.Add(serif);
@@ -521,22 +522,22 @@ public class LoadCSVUtils
         var sisterEventTweets = new List<SisterEventTweet>();
         List<string[]> userStrList = LoadCSV("SisterEventTweets");
         // This table has no character column, so the text starts at column 1.
-        var wordIndex = 1;
+        var wordIndex = (int)CSisterEventTweetArrayIndex.ContentJa;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                wordIndex = 1;
+                wordIndex = (int)CSisterEventTweetArrayIndex.ContentJa;
                 break;
             case Constants.CLanguage.EN:
-                wordIndex = 2;
+                wordIndex = (int)CSisterEventTweetArrayIndex.ContentEn;
                 break;
             case Constants.CLanguage.CHS:
-                wordIndex = 3;
+                wordIndex = (int)CSisterEventTweetArrayIndex.ContentChs;
                 break;
         }
         userStrList.ForEach(str =>
         {
-            var id = str[0] == "" ? 0 : int.Parse(str[0]);
+            var id = str[(int)CSisterEventTweetArrayIndex.Id] == "" ? 0 : int.Parse(str[(int)CSisterEventTweetArrayIndex.Id]);
             var word = str[wordIndex];
             SisterEventTweet sisterEventTweet = new SisterEventTweet(id, word);
             sisterEventTweets.Add(sisterEventTweet);
@@ -552,22 +553,22 @@ public class LoadCSVUtils
         var customerSpeechBubbleEvents = new List<CustomerSpeechBubbleEvent>();
         List<string[]> userStrList = LoadCSV("CustomerSpeechBubbleEvents");
         // Text starts at column 3 here, so columns 1 and 2 are skipped.
-        var wordIndex = 3;
+        var wordIndex = (int)CCustomerSpeechBubbleEventArrayIndex.ContentJa;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                wordIndex = 3;
+                wordIndex = (int)CCustomerSpeechBubbleEventArrayIndex.ContentJa;
                 break;
             case Constants.CLanguage.EN:
-                wordIndex = 4;
+                wordIndex = (int)CCustomerSpeechBubbleEventArrayIndex.ContentEn;
                 break;
             case Constants.CLanguage.CHS:
-                wordIndex = 5;
+                wordIndex = (int)CCustomerSpeechBubbleEventArrayIndex.ContentChs;
                 break;
         }
         userStrList.ForEach(str =>
         {
-            var id = str[0] == "" ? 0 : int.Parse(str[0]);
+            var id = str[(int)CCustomerSpeechBubbleEventArrayIndex.Id] == "" ? 0 : int.Parse(str[(int)CCustomerSpeechBubbleEventArrayIndex.Id]);
             var word = str[wordIndex];
             CustomerSpeechBubbleEvent customerSpeechBubbleEvent = new CustomerSpeechBubbleEvent(id, word);
             customerSpeechBubbleEvents.Add(customerSpeechBubbleEvent);
@@ -582,22 +583,22 @@ public class LoadCSVUtils
     {
         var charaNames = new List<CharaName>();
         List<string[]> userStrList = LoadCSV("CharaNames");
-        var wordIndex = 1;
+        var wordIndex = (int)CCharaNamesArrayIndex.NameJa;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                wordIndex = 1;
+                wordIndex = (int)CCharaNamesArrayIndex.NameJa;
                 break;
             case Constants.CLanguage.EN:
-                wordIndex = 2;
+                wordIndex = (int)CCharaNamesArrayIndex.NameEn;
                 break;
             case Constants.CLanguage.CHS:
-                wordIndex = 3;
+                wordIndex = (int)CCharaNamesArrayIndex.NameChs;
                 break;
         }
         userStrList.ForEach(str =>
         {
-            var id = str[0] == "" ? 0 : int.Parse(str[0]);
+            var id = str[(int)CCharaNamesArrayIndex.Id] == "" ? 0 : int.Parse(str[(int)CCharaNamesArrayIndex.Id]);
             var word = str[wordIndex];
             CharaName charaName = new CharaName(id, word);
             charaNames.Add(charaName);
@@ -612,22 +613,22 @@ public class LoadCSVUtils
     {
         var customerTweets = new List<CustomerTweet>();
         List<string[]> userStrList = LoadCSV("CustomerTweets");
-        var wordIndex = 3;
+        var wordIndex = (int)CCustomerTweetsArrayIndex.ContentJA;
         switch (SingletonMonoBehaviour<LanguageSetting>.Instance.RPCLanguage.Value)
         {
             case Constants.CLanguage.JA:
-                wordIndex = 3;
+                wordIndex = (int)CCustomerTweetsArrayIndex.ContentJA;
                 break;
             case Constants.CLanguage.EN:
-                wordIndex = 4;
+                wordIndex = (int)CCustomerTweetsArrayIndex.ContentEN;
                 break;
             case Constants.CLanguage.CHS:
-                wordIndex = 5;
+                wordIndex = (int)CCustomerTweetsArrayIndex.ContentCHS;
                 break;
         }
         userStrList.ForEach(str =>
         {
-            var id = str[0] == "" ? 0 : int.Parse(str[0]);
+            var id = str[(int)CCustomerTweetsArrayIndex.Id] == "" ? 0 : int.Parse(str[(int)CCustomerTweetsArrayIndex.Id]);
             var word = str[wordIndex];
             CustomerTweet customerTweet = new CustomerTweet(id, word);
             customerTweets.Add(customerTweet);
