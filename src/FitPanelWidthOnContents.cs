@@ -35,12 +35,12 @@ public class FitPanelWidthOnContents : MonoBehaviour
     
     private async UniTask<LayoutGroup[]> GetLayoutGroups()
     {
-        var layoutGroupsCast = GetComponentsInChildren<LayoutGroup>();
-        await UniTask.WaitUntil(() => layoutGroupsCast is not null);
+        var layoutGroupsInChildren = GetComponentsInChildren<LayoutGroup>();
+        await UniTask.WaitUntil(() => layoutGroupsInChildren is not null);
         // This object comes first, so two are dropped; finding fewer than two gives a negative
         // length and throws.
-        var result = new LayoutGroup[layoutGroupsCast.Length - 2]; // 親ゲームオブジェクトと、帯広げでそもそも幅計算が不要なものを除く
-        Array.Copy(layoutGroupsCast, 2, result, 0, result.Length);
+        var result = new LayoutGroup[layoutGroupsInChildren.Length - 2]; // 親ゲームオブジェクトと、帯広げでそもそも幅計算が不要なものを除く
+        Array.Copy(layoutGroupsInChildren, 2, result, 0, result.Length);
         return result;
     }
 

@@ -24,6 +24,6 @@ public class LevelUpText : DungeonTextBase
             SetEnabled(true);
             await MoveTextY(+0.5f, animConfig.BattleTextTime);
             SetEnabled(false);
-        }).AddTo(gameObject); ;
+        }).AddTo(gameObject);
     }
 }

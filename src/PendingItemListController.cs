@@ -41,18 +41,18 @@ public class PendingItemListController : MonoBehaviour
             }
         }
 
-        foreach(var (item, index) in itemSlots.Select((x, i) => (x, i)))
+        foreach(var (itemSlot, index) in itemSlots.Select((x, i) => (x, i)))
         {
             if(index >= startPendingItemBoxIndex)
             {
-                item.SetIsInBox(true);
+                itemSlot.SetIsInBox(true);
             }
             else
             {
-                item.SetIsInBox(false);
+                itemSlot.SetIsInBox(false);
             }
 
-            item.SetIndex(index);
+            itemSlot.SetIndex(index);
 
             // 錬金釜にドラッグ&ドロップできる上限値を作る用に取得しておく
             limitItemCount = index;
