@@ -58,7 +58,7 @@ public class HoverItemDescription : MonoBehaviour, IPointerEnterHandler, IPointe
 		itemDescription.canvasGroup.FadeIn(0.2f);
 		// Offsets are in reference pixels, so they are scaled by screen width; for example, a 1920
 		// screen with a 960 reference doubles the 180 and 250 offsets.
-		float scale = (float)Screen.width / canvasScaler.referenceResolution.x;
+		float scale = Screen.width / canvasScaler.referenceResolution.x;
 		// Slots on the left half put the tooltip to their right and the rest to their left,
 		// keeping it on screen.
 		if (transform.position.x < Screen.width / 2f)
